@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
+{
+    public interface ISelectDocumentView
+    {
+       Control TreeView { get; }
+    }
+}
