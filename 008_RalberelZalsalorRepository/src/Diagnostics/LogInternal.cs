@@ -33,7 +33,7 @@ namespace Ralberel.Zalsalor.Repository.Diagnostics
                 FileName = logFile,
                 Layout =
                     new SimpleLayout(
-                        "${date:format=HH\\:mm\\:ss.ff}\t${threadid}\t${level}\t${windows-identity}\t${message}\t${exception:format=type,message,method:maxInnerExceptionLevel=5;innerFormat=shortType,message,method }")
+                        "${date:format=HH\\:mm\\:ss.ff}\t${threadid}\t${level}\t${windows-identity}\t${message}\t${exception:format=type,message,method:maxInnerExceptionLevel=5:innerFormat=shortType,message,method }")
             };
             
             // The async wrapper keeps callers from blocking on file I/O. Entries still queued when
