@@ -9,6 +9,7 @@ using System.Linq;
 using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using Ralberel.Zalsalor.Repository.Extensions;
 
 namespace Ralberel.Zalsalor.Repository
 {

@@ -4,6 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Windows.Forms;
+using Ralberel.Zalsalor.Repository.SendTo.Core.Controllers;
+using Ralberel.Zalsalor.Repository.SendTo.Core.Models;
+using Ralberel.Zalsalor.Repository.SendTo.Core.Views;
+using Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.SearchMatter;
 
 namespace Ralberel.Zalsalor.Repository.SendTo.Core
 {
@@ -12,14 +16,105 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core
 	/// </summary>
 	public class Process
 	{
+		/// <summary>
+		/// Lets the user pick the client or matter for the files, preselected by clientId and
+		/// matterId, then saves them there. The ids come back as the target saved to, or null when
+		/// the user cancels or the files were not all saved.
+		/// </summary>
 		public static void Save<T>(IWin32Window owner, IEnumerable<IGrouping<T, FileData>> groups, SaveFile saveFile, ref string clientId, ref string matterId)
 		{
-			throw new NotImplementedException();
+			var model = new Model<T> { Files = groups, ClientId = clientId, MatterId = matterId };
+			clientId = matterId = null;
+			IEnumerable<ItemDescription> items;
+			IEnumerable<MetaDataViewRow> metadata;
+			using (var view = new SelectTargetView())
+			using (var controller = new SelectTargetController<T>(model, view))
+			using (var form = controller.CreateForm())
+			{
+				if (form.ShowDialog(owner) != DialogResult.OK)
+					return;
+				var target = ((ITarget<SearchResult>)view.TargetGrid.SelectedItem).Item;
+				model.ClientId = target.ClientNo;
+				model.MatterId = string.IsNullOrEmpty(target.MatterNo) ? null : target.MatterNo;
+				model.TimeReg_Duration = view.TimeTracking.BillableTime;
+				model.TimeRegInfo = new TimeRegistrationInfo
+					{
+						TimeReg_Duration = view.TimeTracking.BillableTime,
+						TimeReg_Description = view.TimeTracking.Description,
+						TimeReg_SelectedWorkType = view.TimeTracking.SelectedWorkType
+					};
+				var appointment = view.Appointment;
+				if (appointment.Enabled && appointment.Date != DateTime.MinValue && appointment.SelectedEmployee != null)
+					model.Appointment = new AppointmentInfo { Date = appointment.Date, Employee = appointment.SelectedEmployee, Description = appointment.Description };
+				items = view.Descriptor.Items.ToArray();
+				metadata = view.Metadata.Items.ToArray();
+			}
+
+			using (var upload = new UploadController<T>(model, new UploadView(), items, metadata, saveFile))
+			{
+				var form = (ContainerForm)upload.CreateForm(model.ClientId, model.MatterId, model.TimeReg_Duration);
+				form.ShowDialog(owner);
+				if (form.ResultFromDialog != DialogResult.OK)
+					return;
+			}
+			clientId = model.ClientId;
+			matterId = model.MatterId;
 		}
 
+		/// <summary>
+		/// Lets the user pair each file with a document checked out to them, then checks the
+		/// files in as new versions of those documents.
+		/// </summary>
 		public static void Update<T>(IWin32Window owner, IEnumerable<IGrouping<T, FileData>> groups, SaveFile saveFile)
 		{
-			throw new NotImplementedException();
+			var model = new CheckInModel<T>(groups);
+			using (var view = new CheckInView(model))
+			using (var form = new CheckInController<T>(model, view).CreateForm())
+			{
+				if (form.ShowDialog(owner) != DialogResult.OK)
+					return;
+			}
+			var files = model.GetFilesToUpload().ToList();
+			if (files.Count == 0)
+				return;
+			using (var form = new CheckInUploadController().CreateForm(files, saveFile))
+				form.ShowDialog(owner);
+		}
+
+		/// <summary>
+		/// Lets the user pick a matter, preselected by matterNo, and write the mail to send from
+		/// it. On OK matterNo and mailItem come back as chosen; on cancel they stay as they were.
+		/// </summary>
+		public static DialogResult FindMatter<T>(ref string matterNo, ref RalberelEmailItemProxy mailItem, IWin32Window owner, string clientId, Dictionary<string, string> options)
+		{
+			var model = new Model<T> { MatterId = matterNo, ClientId = string.IsNullOrEmpty(clientId) ? null : clientId };
+			using (var view = new SelectMatterView { OutlookOptions = options, MailItem = mailItem })
+			using (var controller = new SelectMatterController<T>(model, view))
+			using (var form = controller.CreateForm())
+			{
+				if (form == null)
+					return DialogResult.Cancel;
+				var result = form.ShowDialog(owner);
+				if (result == DialogResult.OK)
+				{
+					matterNo = controller.SelectedMatterNo ?? matterNo;
+					mailItem = view.MailItem;
+				}
+				return result;
+			}
+		}
+
+		/// <summary>
+		/// Inside this namespace Process names this class, so these hand on to the system's.
+		/// </summary>
+		public static System.Diagnostics.Process GetCurrentProcess()
+		{
+			return System.Diagnostics.Process.GetCurrentProcess();
+		}
+
+		public static System.Diagnostics.Process Start(string fileName)
+		{
+			return System.Diagnostics.Process.Start(fileName);
 		}
 
 		/// <summary>

@@ -27,7 +27,7 @@ namespace Ralberel.Zalsalor.Repository.Interop
 
         internal static Authorization CreateNew()
         {
-            var p = CreateNew (WindowsIdentity.GetCurrent().Name, (int)Repository.PermissionLevel.FullAccess);
+            var p = CreateNew (WindowsIdentity.GetCurrent().Name, (int)Repository.PermissionLevel.Owner);
             return p;
         }
 

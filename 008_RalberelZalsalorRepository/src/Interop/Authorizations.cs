@@ -93,12 +93,12 @@ namespace Ralberel.Zalsalor.Repository.Interop
 
             public void Add(Repository.Authorization auth)
             {
-                Channel<IAuthorizations>.Use (svc => svc.GrantClientAuthorizations (m_client.Id, new Repository.Authorization[] { auth }));
+                Channel<Repository.IAuthorizations>.Use (svc => svc.GrantClientAuthorizations (m_client.Id, new Repository.Authorization[] { auth }));
             }
 
             public void Remove(Repository.Authorization auth)
             {
-                Channel<IAuthorizations>.Use (svc => svc.RevokeClientAuthorizations (m_client.Id, new Repository.Authorization[] { auth }));
+                Channel<Repository.IAuthorizations>.Use (svc => svc.RevokeClientAuthorizations (m_client.Id, new Repository.Authorization[] { auth }));
             }
 
             public string Administrator { get { return m_client.Administrator; } }
@@ -120,12 +120,12 @@ namespace Ralberel.Zalsalor.Repository.Interop
             public void Add(Repository.Authorization auth)
             {
                 // Case grants send the parent client's id as well as the case id.
-                Channel<IAuthorizations>.Use (svc => svc.GrantCaseAuthorizations (m_case.GetParent<Client>().Id, m_case.Id, new Repository.Authorization[] { auth }));
+                Channel<Repository.IAuthorizations>.Use (svc => svc.GrantCaseAuthorizations (m_case.GetParent<Client>().Id, m_case.Id, new Repository.Authorization[] { auth }));
             }
 
             public void Remove(Repository.Authorization auth)
             {
-                Channel<IAuthorizations>.Use (svc => svc.RevokeCaseAuthorizations (m_case.GetParent<Client>().Id, m_case.Id, new Repository.Authorization[] { auth }));
+                Channel<Repository.IAuthorizations>.Use (svc => svc.RevokeCaseAuthorizations (m_case.GetParent<Client>().Id, m_case.Id, new Repository.Authorization[] { auth }));
             }
 
             /// <summary>
@@ -157,7 +157,7 @@ namespace Ralberel.Zalsalor.Repository.Interop
         {
             var pc = new Authorizations (clientCase,
                 new CaseAuthorizations (clientCase),
-                new Authorization[] { Authorization.CreateNew() }, (int)Repository.PermissionLevel.FullAccess);
+                new Authorization[] { Authorization.CreateNew() }, (int)Repository.PermissionLevel.Owner);
             return pc;
         }
 
@@ -173,7 +173,7 @@ namespace Ralberel.Zalsalor.Repository.Interop
         {
             var pc = new Authorizations (client,
                 new ClientAuthorizations (client),
-                new Authorization[] { Authorization.CreateNew() }, (int)Repository.PermissionLevel.FullAccess);
+                new Authorization[] { Authorization.CreateNew() }, (int)Repository.PermissionLevel.Owner);
             return pc;
         }
 

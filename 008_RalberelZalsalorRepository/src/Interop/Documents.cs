@@ -37,22 +37,22 @@ namespace Ralberel.Zalsalor.Repository.Interop
         /// </summary>
         private interface IDocumentsStrategy
         {
-            Uri Add(IDocuments svc, Repository.Document document, bool leaveCheckedOut);
-            Document GetById(IDocuments svc, string documentId);
+            Uri Add(Repository.IDocuments svc, Repository.Document document, bool leaveCheckedOut);
+            Document GetById(Repository.IDocuments svc, string documentId);
             SearchResultEnumerator Find(string query);
 
             DocumentEnumerator GetByTitleContains(string title);
             DocumentEnumerator GetByParentId(string parentId);
             
-            void Update(IDocuments svc, Document document, bool overrideAuditFields);
-            void Remove(IDocuments svc, Document document);
+            void Update(Repository.IDocuments svc, Document document, bool overrideAuditFields);
+            void Remove(Repository.IDocuments svc, Document document);
 
-            void CheckIn(IDocuments svc, Document document, string comment);
-            void CheckOut(IDocuments svc, Document document);
-            void UndoCheckOut(IDocuments svc, Document document);
-            void Upload(IDocuments svc, Document document, Stream stream);
+            void CheckIn(Repository.IDocuments svc, Document document, string comment);
+            void CheckOut(Repository.IDocuments svc, Document document);
+            void UndoCheckOut(Repository.IDocuments svc, Document document);
+            void Upload(Repository.IDocuments svc, Document document, Stream stream);
 
-            long WriteDocumentsToDb(IDocuments svc);
+            long WriteDocumentsToDb(Repository.IDocuments svc);
         }
 
         #endregion
@@ -76,14 +76,14 @@ namespace Ralberel.Zalsalor.Repository.Interop
             }
 
 
-            public Uri Add(IDocuments svc, Repository.Document document, bool leaveCheckedOut)
+            public Uri Add(Repository.IDocuments svc, Repository.Document document, bool leaveCheckedOut)
             {
                 // The strategy receives the service contract form of the document, already mapped
                 // by the caller, and returns the Uri of the stored document.
                 return svc.AddClientDocument(m_clientId, document, leaveCheckedOut);
             }
 
-            public Document GetById(IDocuments svc, string documentId)
+            public Document GetById(Repository.IDocuments svc, string documentId)
             {
                 var doc = svc.GetClientDocument(m_clientId, documentId);
                 // Map attaches the client as the owner of the returned interop document.
@@ -93,25 +93,25 @@ namespace Ralberel.Zalsalor.Repository.Interop
             public DocumentEnumerator GetByTitleContains(string title)
             {
                 // The lambda captures the client id and title. Each page number passed in makes a
-                // separate Channel<IDocuments>.Use round trip, outside any SafeService wrapper.
-                Func<int, PagingList<Repository.Document>> pageProvider = page => Channel<IDocuments>.Use(svc => svc.GetClientDocumentsByTitle(m_clientId, title, page));
+                // separate Channel<Repository.IDocuments>.Use round trip, outside any SafeService wrapper.
+                Func<int, PagingList<Repository.Document>> pageProvider = page => Channel<Repository.IDocuments>.Use(svc => svc.GetClientDocumentsByTitle(m_clientId, title, page));
                 return new DocumentEnumerator(m_client, pageProvider);
             }
 
             public DocumentEnumerator GetByParentId(string parentId)
             {
-                Func<int, PagingList<Repository.Document>> pageProvider = page => Channel<IDocuments>.Use(svc => svc.GetClientDocumentsByParent(m_clientId, parentId, page));
+                Func<int, PagingList<Repository.Document>> pageProvider = page => Channel<Repository.IDocuments>.Use(svc => svc.GetClientDocumentsByParent(m_clientId, parentId, page));
                 return new DocumentEnumerator(m_client, pageProvider);
             }
 
             public SearchResultEnumerator Find(string query)
             {
-                Func<int, PagingList<Repository.SearchResult>> pageProvider = page => Channel<IDocuments>.Use(svc => svc.FindClientDocuments(m_clientId, query, page));
+                Func<int, PagingList<Repository.SearchResult>> pageProvider = page => Channel<Repository.IDocuments>.Use(svc => svc.FindClientDocuments(m_clientId, query, page));
                 return new SearchResultEnumerator(pageProvider);
 
             }
 
-            public void Update(IDocuments svc, Document document, bool overrideAuditFields)
+            public void Update(Repository.IDocuments svc, Document document, bool overrideAuditFields)
             {
                 // document.Map converts the interop document back to the service contract before
                 // sending.
@@ -121,33 +121,33 @@ namespace Ralberel.Zalsalor.Repository.Interop
             /// <summary>
             /// Only the document's Id is sent; the rest of the object is not used.
             /// </summary>
-            public void Remove(IDocuments svc, Document document)
+            public void Remove(Repository.IDocuments svc, Document document)
             {
                 svc.DeleteClientDocument(m_clientId, document.Id);
             }
 
 
-            public void CheckIn(IDocuments svc, Document document, string comment)
+            public void CheckIn(Repository.IDocuments svc, Document document, string comment)
             {
                 svc.CheckInClientDocument(m_clientId, document.Id, comment);
             }
 
-            public void CheckOut(IDocuments svc, Document document)
+            public void CheckOut(Repository.IDocuments svc, Document document)
             {
                 svc.CheckOutClientDocument(m_clientId, document.Id);
             }
 
-            public void UndoCheckOut(IDocuments svc, Document document)
+            public void UndoCheckOut(Repository.IDocuments svc, Document document)
             {
                 svc.UndoCheckOutClientDocument(m_clientId, document.Id);
             }
 
-            public void Upload(IDocuments svc, Document document, Stream stream)
+            public void Upload(Repository.IDocuments svc, Document document, Stream stream)
             {
                 svc.UploadClientDocument(m_clientId, document.Id, stream);
             }
 
-            public long WriteDocumentsToDb(IDocuments svc)
+            public long WriteDocumentsToDb(Repository.IDocuments svc)
             {
                 return svc.WriteClientDocumentsToDb(m_clientId);
             }
@@ -173,12 +173,12 @@ namespace Ralberel.Zalsalor.Repository.Interop
             }
 
 
-            public Uri Add(IDocuments svc, Repository.Document document, bool leaveCheckedOut)
+            public Uri Add(Repository.IDocuments svc, Repository.Document document, bool leaveCheckedOut)
             {
                 return svc.AddClientCaseDocument(m_clientId, m_caseId, document, leaveCheckedOut);
             }
 
-            public Document GetById(IDocuments svc, string documentId)
+            public Document GetById(Repository.IDocuments svc, string documentId)
             {
                 var doc = svc.GetClientCaseDocument(m_clientId, m_caseId, documentId);
                 return Document.Map(m_clientCase, doc);
@@ -188,54 +188,54 @@ namespace Ralberel.Zalsalor.Repository.Interop
             {
                 // Same paging pattern as the client strategy, but both ids are captured in the
                 // callback.
-                Func<int, PagingList<Repository.Document>> pageProvider = page => Channel<IDocuments>.Use(svc => svc.GetClientCaseDocumentsByTitle(m_clientId, m_caseId, title, page));
+                Func<int, PagingList<Repository.Document>> pageProvider = page => Channel<Repository.IDocuments>.Use(svc => svc.GetClientCaseDocumentsByTitle(m_clientId, m_caseId, title, page));
                 return new DocumentEnumerator(m_clientCase, pageProvider);
             }
 
             public DocumentEnumerator GetByParentId(string parentId)
             {
-                Func<int, PagingList<Repository.Document>> pageProvider = page => Channel<IDocuments>.Use(svc => svc.GetClientCaseDocumentsByParent(m_clientId, m_caseId, parentId, page));
+                Func<int, PagingList<Repository.Document>> pageProvider = page => Channel<Repository.IDocuments>.Use(svc => svc.GetClientCaseDocumentsByParent(m_clientId, m_caseId, parentId, page));
                 return new DocumentEnumerator(m_clientCase, pageProvider);
             }
 
             public SearchResultEnumerator Find(string query)
             {
-                Func<int, PagingList<Repository.SearchResult>> pageProvider = page => Channel<IDocuments>.Use(svc => svc.FindClientCaseDocuments(m_clientId, m_caseId, query, page));
+                Func<int, PagingList<Repository.SearchResult>> pageProvider = page => Channel<Repository.IDocuments>.Use(svc => svc.FindClientCaseDocuments(m_clientId, m_caseId, query, page));
                 return new SearchResultEnumerator(pageProvider);
             }
 
-            public void Update(IDocuments svc, Document document, bool overrideAuditFields)
+            public void Update(Repository.IDocuments svc, Document document, bool overrideAuditFields)
             {
                 svc.UpdateClientCaseDocument(m_clientId, m_caseId, document.Map(), overrideAuditFields);
             }
 
-            public void Remove(IDocuments svc, Document document)
+            public void Remove(Repository.IDocuments svc, Document document)
             {
                 svc.DeleteClientCaseDocument(m_clientId, m_caseId, document.Id);
             }
 
 
-            public void CheckIn(IDocuments svc, Document document, string comment)
+            public void CheckIn(Repository.IDocuments svc, Document document, string comment)
             {
                 svc.CheckInClientCaseDocument(m_clientId, m_caseId, document.Id, comment);
             }
 
-            public void CheckOut(IDocuments svc, Document document)
+            public void CheckOut(Repository.IDocuments svc, Document document)
             {
                 svc.CheckOutClientCaseDocument(m_clientId, m_caseId, document.Id);
             }
 
-            public void UndoCheckOut(IDocuments svc, Document document)
+            public void UndoCheckOut(Repository.IDocuments svc, Document document)
             {
                 svc.UndoCheckOutClientCaseDocument(m_clientId, m_caseId, document.Id);
             }
 
-            public void Upload(IDocuments svc, Document document, Stream stream)
+            public void Upload(Repository.IDocuments svc, Document document, Stream stream)
             {
                 svc.UploadClientCaseDocument(m_clientId, m_caseId, document.Id, stream);
             }
 
-            public long WriteDocumentsToDb(IDocuments svc)
+            public long WriteDocumentsToDb(Repository.IDocuments svc)
             {
                 return svc.WriteClientCaseDocumentsToDb(m_clientId, m_caseId);
             }
@@ -291,7 +291,7 @@ namespace Ralberel.Zalsalor.Repository.Interop
             // The add then runs through Common.InvokeAsync on its own channel, and its link string
             // is delivered to OnAddDocumentCompleted together with userState. Unlike Add, this
             // does not set document.Link.
-            Common.InvokeAsync(userState, OnAddDocumentCompleted, () => Channel<IDocuments>.Use(svc => m_strategy.Add(svc, doc.Map(), leaveCheckedOut).ToString()));
+            Common.InvokeAsync(userState, OnAddDocumentCompleted, () => Channel<Repository.IDocuments>.Use(svc => m_strategy.Add(svc, doc.Map(), leaveCheckedOut).ToString()));
         }
 
         public Document GetById(string documentId)

@@ -11,9 +11,7 @@ using System.Security.Principal;
 using System.ServiceModel;
 using System.Threading;
 
-using Ralberel.Zalsalor.Repository.Faults;
 using Ralberel.Zalsalor.Repository.Extensions;
-using Ralberel.Zalsalor.ServiceFaults;
 
 namespace Ralberel.Zalsalor.Repository.Interop
 {
@@ -39,20 +37,20 @@ namespace Ralberel.Zalsalor.Repository.Interop
 
         public string Service(string text)
         {
-            return Channel<ITests>.Use(svc => svc.Echo(text));
+            return Channel<Repository.ITests>.Use(svc => svc.Echo(text));
         }
         
 
 
         public string Farm()
         {
-            return Channel<ITests>.Use(svc => svc.Farm());
+            return Channel<Repository.ITests>.Use(svc => svc.Farm());
         }
 
         public void Fail()
         {
             // The service call runs inside Common.Safe with this object and an empty handler.
-            Common.Safe(this, (o, e) => { }, () => Channel<ITests>.Use(svc => svc.Fail()));
+            Common.Safe(this, (o, e) => { }, () => Channel<Repository.ITests>.Use(svc => svc.Fail()));
         }
 
         public void TestCallback(object userState)

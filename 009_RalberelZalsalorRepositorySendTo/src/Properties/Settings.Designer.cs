@@ -164,6 +164,15 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Properties {
                 return ((int)(this["MaxDescriptionLength"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("ZalsalorMailView.bin")]
+        public string ZalsalorMailViewFile {
+            get {
+                return ((string)(this["ZalsalorMailViewFile"]));
+            }
+        }
     }
 }
 

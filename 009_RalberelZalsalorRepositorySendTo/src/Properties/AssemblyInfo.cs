@@ -1,0 +1,8 @@
+using System.Reflection;
+using System.Runtime.InteropServices;
+
+[assembly: AssemblyTitle("Ralberel.Zalsalor.Repository.SendTo.Core")]
+[assembly: AssemblyCompany("Ralberel")]
+[assembly: AssemblyProduct("Zalsalor")]
+[assembly: AssemblyVersion("1.0.0.0")]
+[assembly: ComVisible(false)]

@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Ralberel.Zalsalor.Repository.SendTo.Core.Properties;
+
+namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
+{
+	/// <summary>
+	/// The files to save, each with the description the user gives it.
+	/// </summary>
+	public class DescriptorView : UserControl, IDescriptorView
+	{
+		private readonly MyDataGridView m_grid = new MyDataGridView
+			{
+				Dock = DockStyle.Fill, Name = "Descriptions", AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false,
+				AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
+			};
+		private ItemDescription[] m_items = new ItemDescription[0];
+
+		public DescriptorView()
+		{
+			m_grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = Resources.FileName, ReadOnly = true, FillWeight = 40 });
+			m_grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = Resources.Description, FillWeight = 60, MaxInputLength = Settings.Default.MaxDescriptionLength });
+			m_grid.CellValueChanged += (sender, e) =>
+			{
+				if (e.RowIndex >= 0 && e.ColumnIndex == 1)
+				{
+					m_items[e.RowIndex].Description = (string)m_grid.Rows[e.RowIndex].Cells[1].Value ?? string.Empty;
+					ValidateDescriptions();
+				}
+			};
+			Controls.Add(m_grid);
+		}
+
+		public IEnumerable<ItemDescription> Items
+		{
+			get { return m_items; }
+			set
+			{
+				m_items = value.ToArray();
+				m_grid.Rows.Clear();
+				foreach (var item in m_items)
+					m_grid.Rows.Add(item.Name + Path.GetExtension(item.FileName), item.Description);
+			}
+		}
+
+		/// <summary>
+		/// Marks each description that is required and empty, or too long; true when none is.
+		/// </summary>
+		public bool ValidateDescriptions()
+		{
+			var valid = true;
+			for (int i = 0; i < m_items.Length; i++)
+			{
+				var item = m_items[i];
+				m_grid.Rows[i].Cells[1].Value = item.Description;
+				var error =
+					item.DescriptionRequired && string.IsNullOrEmpty(item.Description) ? Resources.DescriptionMissing :
+					(item.Description ?? string.Empty).Length > Settings.Default.MaxDescriptionLength ? Resources.DescriptionTooLong :
+					string.Empty;
+				m_grid.Rows[i].ErrorText = error;
+				valid &= error.Length == 0;
+			}
+			return valid;
+		}
+	}
+}
