@@ -107,14 +107,16 @@ namespace Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient
             {
                 if (m_factory == null || m_address != address + Channel.m_NavSpn + Channel.m_Ntlm)
                 {
-                    var binding = new BasicHttpBinding(BasicHttpSecurityMode.TransportCredentialOnly)
+                    // NAV asks for the Windows user; Mono off Windows has no Windows credentials to send.
+                    var windows = Environment.OSVersion.Platform == PlatformID.Win32NT;
+                    var binding = new BasicHttpBinding(windows ? BasicHttpSecurityMode.TransportCredentialOnly : BasicHttpSecurityMode.None)
                     {
                         MaxReceivedMessageSize = int.MaxValue,
                         SendTimeout = TimeSpan.FromMinutes(5),
                         ReceiveTimeout = TimeSpan.FromMinutes(5)
                     };
                     binding.ReaderQuotas.MaxStringContentLength = binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
-                    binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Windows;
+                    binding.Security.Transport.ClientCredentialType = windows ? HttpClientCredentialType.Windows : HttpClientCredentialType.None;
                     var identity = string.IsNullOrEmpty(Channel.m_NavSpn) ? null : EndpointIdentity.CreateSpnIdentity(Channel.m_NavSpn);
                     m_factory = new ChannelFactory<TPort>(binding, new EndpointAddress(new Uri(address), identity));
                     m_factory.Credentials.Windows.AllowNtlm = Channel.m_Ntlm;

@@ -45,11 +45,17 @@ namespace NavServer
             Directory.CreateDirectory(Path.Combine(outDir, "uploads"));
             Service = new NavService(dataFile, root, outDir);
             m_host = new ServiceHost(Service, new Uri(root));
-            var binding = new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue };
+            // A binding of its own and an address relative to the host for each endpoint: with one
+            // shared binding and absolute addresses, Mono's endpoints did not answer here.
             foreach (var company in Service.Companies)
                 foreach (var port_ in Ports)
-                    m_host.AddServiceEndpoint(port_, binding, company.NavBaseAddress[0] + Channel.ServicePath(port_));
+                    m_host.AddServiceEndpoint(port_, new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, company.NavBaseAddress[0].Substring(root.Length) + Channel.ServicePath(port_));
             m_host.Open();
+            // Mono readies the endpoints after Open; one call waits for that.
+            var lof = new ChannelFactory<Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.LegalOfficeFunctions.LegalOfficeFunctions_Port>(
+                new BasicHttpBinding { SendTimeout = TimeSpan.FromMinutes(5) }, Service.Companies[0].NavBaseAddress[0] + Channel.ServicePath(Ports[5]));
+            lof.CreateChannel().GetCompaniesList(new Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.LegalOfficeFunctions.GetCompaniesList());
+            lof.Close();
             // Mono's WCF listens on every address of the port, so the uploads share that listener.
             m_uploads.Prefixes.Add("http://*:" + port + "/upload/");
             m_uploads.Start();

@@ -25,13 +25,13 @@ using Meta = Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.MatterMetaData.Met
 
 namespace NavServer
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Single, IncludeExceptionDetailInFaults = true)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Single, IncludeExceptionDetailInFaults = true, UseSynchronizationContext = false)]
     public class NavService : SearchMatter_Port, MatterMetaData_Port, SaveFile_Port, ExternalCheckOut_Port, MailContacts_Port,
         LegalOfficeFunctions_Port, DocumentExport_Port, Emp.Employee_Port, App.Appointment_Port, TimeRegistration_Port,
         Mk2.TimeReg_Port, Wt.WorkType_Port, FileStoreInfo_Port
     {
         /// <summary>_SearchType codes of matter search (009's Scope as int); other codes search all matters.</summary>
-        public const int SearchMine = 1, SearchClients = 4;
+        public const int SearchMine = 0, SearchClients = 2;
 
         private readonly string m_root, m_user, m_uploads;
         public readonly string JournalPath;

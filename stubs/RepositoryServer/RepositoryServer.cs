@@ -41,6 +41,9 @@ namespace Ralberel.Zalsalor.Stubs
         /// </summary>
         public static ServiceHost Start(string baseAddress)
         {
+            // Mono's host keeps a pool thread waiting on each endpoint; without spare threads the
+            // first requests wait for the pool to grow.
+            ThreadPool.SetMinThreads(64, 64);
             var host = new ServiceHost(new RepositoryService(baseAddress), new Uri(baseAddress));
             Add<IAuthorizations>(host, "authorizations");
             Add<IClientCases>(host, "clientcases");

@@ -9,19 +9,19 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Security.Principal;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Text;
-using System.Xml;
 using Ralberel.Zalsalor.Repository;
 using Version = Ralberel.Zalsalor.Repository.Version;
 using Authorization = Ralberel.Zalsalor.Repository.Authorization;
 
 namespace Ralberel.Zalsalor.Stubs
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Single)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Single, UseSynchronizationContext = false)]
     public sealed class RepositoryService : IAuthorizations, IClientCases, IClients, IDocuments, IFileProperties,
         IPropertyValues, ITests, IVersions, IArchiveFeed, IContent
     {
@@ -282,11 +282,15 @@ namespace Ralberel.Zalsalor.Stubs
         }
 
         /// <summary>
-        /// The body of a DELETE, which Mono's host does not hand to the operation.
+        /// The body of a DELETE, which Mono's host leaves unread in its HttpListenerRequest.
         /// </summary>
         private static T RequestBody<T>()
         {
-            throw new NotSupportedException("The request has no body.");
+            var context = OperationContext.Current.RequestContext;
+            var info = context.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                .Select(f => f.GetValue(context)).First(v => v?.GetType().GetProperty("Request") != null);
+            var request = info.GetType().GetProperty("Request").GetValue(info);
+            return (T)new DataContractSerializer(typeof(T)).ReadObject((Stream)request.GetType().GetProperty("InputStream").GetValue(request));
         }
 
         private static void AddProperty(Owner o, FileProperty p)

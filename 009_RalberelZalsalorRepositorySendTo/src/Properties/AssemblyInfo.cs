@@ -6,3 +6,4 @@ using System.Runtime.InteropServices;
 [assembly: AssemblyProduct("Zalsalor")]
 [assembly: AssemblyVersion("1.0.0.0")]
 [assembly: ComVisible(false)]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("SendTo.Tests")]

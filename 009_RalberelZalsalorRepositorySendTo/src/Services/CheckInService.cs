@@ -82,7 +82,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Services
                                                  }
                         })
                        .documentResult.Document);
-                return documents;
+                // A search without hits arrives as no array at all.
+                return documents ?? new exclientNS.Document[0];
             }
             catch (EndpointNotFoundException ex)
             {

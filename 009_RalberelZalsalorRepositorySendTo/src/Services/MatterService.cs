@@ -150,7 +150,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Services
                 // NoConnection message; other exceptions pass through unchanged.
                 throw new WarningException(Resources.NoConnection, exception);
             }
-            return result;
+            // A search without hits arrives as no array at all.
+            return result ?? new SearchResult[0];
         } 
         #endregion
     }

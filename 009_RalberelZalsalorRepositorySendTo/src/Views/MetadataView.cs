@@ -37,14 +37,15 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 		}
 
 		/// <summary>
-		/// Marks each required field left empty; true when none is.
+		/// Marks each required field left empty; true when none is. The description field is filled
+		/// from each file's description when saving.
 		/// </summary>
 		public bool ValidateRequired()
 		{
 			var valid = true;
 			foreach (var row in m_items)
 			{
-				var missing = row.Required && string.IsNullOrEmpty(row.Value);
+				var missing = row.Required && string.IsNullOrEmpty(row.Value) && row.Name != Settings.Default.DokumentBeskrivelse;
 				m_grid.Rows[System.Array.IndexOf(m_items, row)].ErrorText = missing ? Resources.DescriptionMissing : string.Empty;
 				valid &= !missing;
 			}
