@@ -1,11 +1,17 @@
 #!/usr/bin/env bash
-# Builds everything and runs all tests under Mono and Xvfb; extra arguments go to the xunit runner.
-set -euo pipefail
+# Builds everything and runs all tests under Mono and Xvfb, each test assembly in a runner of its
+# own; the results go to run/results-<assembly>.xml.
+set -uo pipefail
 cd "$(dirname "$0")"
-dotnet build Ralberel.Zalsalor.slnx
+dotnet build Ralberel.Zalsalor.slnx || exit 1
 runner=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 # HOME holds Mono's emulated registry, where the tests write the user settings; Mono expands
 # %public% (the log folder) only from a variable spelled "public".
 mkdir -p run/appdata run/public run/home
-HOME=$PWD/run/home APPDATA=$PWD/run/appdata PUBLIC=$PWD/run/public public=$PWD/run/public MONO_IOMAP=all xvfb-run -a \
-  mono $runner bin/*.Tests.dll -noshadow "$@"
+rm -f run/results-*.xml
+rc=0
+for tests in bin/*.Tests.dll; do
+  HOME=$PWD/run/home APPDATA=$PWD/run/appdata PUBLIC=$PWD/run/public public=$PWD/run/public MONO_IOMAP=all xvfb-run -a \
+    mono $runner "$tests" -noshadow -xml "run/results-$(basename "$tests" .dll).xml" || rc=1
+done
+exit $rc

@@ -30,7 +30,7 @@ namespace NavServer
         LegalOfficeFunctions_Port, DocumentExport_Port, Emp.Employee_Port, App.Appointment_Port, TimeRegistration_Port,
         Mk2.TimeReg_Port, Wt.WorkType_Port, FileStoreInfo_Port
     {
-        /// <summary>_SearchType codes of matter search (009's Scope as int); other codes search all matters.</summary>
+        /// <summary>_SearchType codes of matter search (009's Scope as int); other codes, such as 4 (AllMatters), search all matters.</summary>
         public const int SearchMine = 0, SearchClients = 2;
 
         private readonly string m_root, m_user, m_uploads;

@@ -57,7 +57,7 @@ public class NavClientTests : IClassFixture<NavFixture>
     [Fact]
     public void SearchMatter_FindsMattersOrClientsByQuery()
     {
-        var matters = Channel<Sm.SearchMatter_Port>.Use(c => c.SearchRequest(new Sm.SearchRequest { query = "hansen*", pageSize = 100, searchResult = new Sm.SearchResults { SearchResult = new[] { new Sm.SearchResult() } } })).searchResult.SearchResult;
+        var matters = Channel<Sm.SearchMatter_Port>.Use(c => c.SearchRequest(new Sm.SearchRequest { query = "hansen*", _SearchType = 4, pageSize = 100, searchResult = new Sm.SearchResults { SearchResult = new[] { new Sm.SearchResult() } } })).searchResult.SearchResult;
         var clients = Channel<Sm.SearchMatter_Port>.Use(c => c.SearchRequest(new Sm.SearchRequest { query = "*", _SearchType = NavServer.NavService.SearchClients, pageSize = 100 })).searchResult.SearchResult;
         Assert.Equal(new[] { "1000-001", "1000-002" }, matters.Select(m => m.MatterNo));
         Assert.Equal(3, clients.Length);
