@@ -51,15 +51,47 @@ namespace NavServer
                 foreach (var port_ in Ports)
                     m_host.AddServiceEndpoint(port_, new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, company.NavBaseAddress[0].Substring(root.Length) + Channel.ServicePath(port_));
             m_host.Open();
-            // Mono readies the endpoints after Open; one call waits for that.
-            var lof = new ChannelFactory<Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.LegalOfficeFunctions.LegalOfficeFunctions_Port>(
-                new BasicHttpBinding { SendTimeout = TimeSpan.FromMinutes(5) }, Service.Companies[0].NavBaseAddress[0] + Channel.ServicePath(Ports[5]));
-            lof.CreateChannel().GetCompaniesList(new Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.LegalOfficeFunctions.GetCompaniesList());
-            lof.Close();
-            // Mono's WCF listens on every address of the port, so the uploads share that listener.
-            m_uploads.Prefixes.Add("http://*:" + port + "/upload/");
+            // Mono readies the endpoints after Open, and a request that comes too early is lost:
+            // each endpoint is asked until it answers (with a fault, as the request is empty).
+            foreach (var endpoint in m_host.Description.Endpoints)
+                WaitUntilAnswered(endpoint.Address.Uri);
+            // The file store is on the next port: a kept-alive connection that an upload used went
+            // on to the upload listener, and the web service request sent on it was lost.
+            m_uploads.Prefixes.Add("http://127.0.0.1:" + (port + 1) + "/upload/");
             m_uploads.Start();
             new Thread(Serve) { IsBackground = true, Name = "uploads" }.Start();
+        }
+
+        private static void WaitUntilAnswered(Uri address)
+        {
+            for (int i = 0; ; i++)
+            {
+                var request = (HttpWebRequest)WebRequest.Create(address);
+                request.Method = "POST";
+                request.ContentType = "text/xml";
+                request.Headers.Add("SOAPAction", "\"\"");
+                request.Timeout = 2000;
+                try
+                {
+                    using (var body = request.GetRequestStream())
+                    {
+                        var envelope = System.Text.Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body/></s:Envelope>");
+                        body.Write(envelope, 0, envelope.Length);
+                    }
+                    request.GetResponse().Close();
+                    return;
+                }
+                catch (WebException e)
+                {
+                    if (e.Response != null)
+                    {
+                        e.Response.Close();
+                        return;
+                    }
+                    if (i == 30)
+                        throw;
+                }
+            }
         }
 
         /// <summary>PUT upload/...: the body becomes the file uploads/... of outDir.</summary>

@@ -48,7 +48,9 @@ namespace NavServer
 
         public NavService(string dataFile, string root, string outDir)
         {
-            m_root = root;
+            // The file store answers on the next port, so that uploads share no connection with
+            // the web services.
+            m_root = new UriBuilder(root) { Port = new Uri(root).Port + 1 }.Uri.ToString();
             m_uploads = Path.Combine(outDir, "uploads");
             JournalPath = Path.Combine(outDir, "journal.txt");
             var data = XElement.Load(dataFile);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using Xunit;
 using Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient;
 
@@ -18,7 +19,10 @@ namespace SendTo.Tests
 
         public NavFixture()
         {
-            Server = new NavServer.NavServer(ProgramTests.FreePort(), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "navdata.xml"), OutDir);
+            // The stand-in shares this process, so its connections count against the client's limit.
+            System.Net.ServicePointManager.DefaultConnectionLimit = 20;
+            // Started away from xunit's synchronization context, which the blocked test thread holds.
+            Server = Task.Run(() => new NavServer.NavServer(ProgramTests.FreePort(), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "navdata.xml"), OutDir)).Result;
             Channel.ChangeBaseAddress(Server.Service.Companies[0].NavBaseAddress[0], "", "", "", false, "");
         }
 
