@@ -1,6 +1,6 @@
 using System;
+using System.Diagnostics;
 using System.IO;
-using System.Threading.Tasks;
 using Xunit;
 using Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient;
 
@@ -10,36 +10,44 @@ using Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient;
 namespace SendTo.Tests
 {
     /// <summary>
-    /// The NAV stand-in on a free port, with the NAV clients pointed at its first company.
+    /// The NAV stand-in on a free port, in a process of its own as beside the real program, with
+    /// the NAV clients pointed at its first company.
     /// </summary>
     public class NavFixture : IDisposable
     {
-        public readonly NavServer.NavServer Server;
+        private readonly System.Diagnostics.Process m_server;
         public readonly string OutDir = Ui.TempFolder();
 
         public NavFixture()
         {
-            // The stand-in shares this process, so its connections count against the client's limit.
-            System.Net.ServicePointManager.DefaultConnectionLimit = 20;
-            // Started away from xunit's synchronization context, which the blocked test thread holds.
-            Server = Task.Run(() => new NavServer.NavServer(ProgramTests.FreePort(), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "navdata.xml"), OutDir)).Result;
-            Channel.ChangeBaseAddress(Server.Service.Companies[0].NavBaseAddress[0], "", "", "", false, "");
+            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NavServer.exe") + "\" " + ProgramTests.FreePort() + " \"" + OutDir + "\"")
+                {
+                    UseShellExecute = false, RedirectStandardOutput = true
+                };
+            m_server = System.Diagnostics.Process.Start(start);
+            // "NAV company NAME: ADDRESS" comes first, then the line that says it is ready.
+            var first = m_server.StandardOutput.ReadLine();
+            while (!m_server.StandardOutput.ReadLine().EndsWith("Ctrl+C ends."))
+            {
+            }
+            Channel.ChangeBaseAddress(first.Substring(first.IndexOf(": ") + 2), "", "", "", false, "");
         }
 
         public string Journal
         {
-            get { return File.Exists(Server.Service.JournalPath) ? File.ReadAllText(Server.Service.JournalPath) : string.Empty; }
+            get
+            {
+                var path = Path.Combine(OutDir, "journal.txt");
+                return File.Exists(path) ? File.ReadAllText(path) : string.Empty;
+            }
         }
 
         public void Dispose()
         {
-            Server.Dispose();
+            m_server.Kill();
         }
     }
-}
 
-namespace SendTo.Tests
-{
     /// <summary>
     /// The tests that talk to the NAV stand-in share one.
     /// </summary>
