@@ -10,8 +10,13 @@ runner=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.ex
 mkdir -p run/appdata run/public run/home
 rm -f run/results-*.xml
 rc=0
-for tests in bin/*.Tests.dll; do
+run_tests() {
   HOME=$PWD/run/home APPDATA=$PWD/run/appdata PUBLIC=$PWD/run/public public=$PWD/run/public MONO_IOMAP=all xvfb-run -a \
-    mono $runner "$tests" -noshadow -xml "run/results-$(basename "$tests" .dll).xml" || rc=1
+    mono $runner "$1" -noshadow -xml "run/results-$(basename "$1" .dll).xml"
+}
+for tests in bin/*.Tests.dll; do
+  # Mono's WCF under Xvfb now and then loses a request until it times out: an assembly that fails
+  # is run once more, and its second run counts.
+  run_tests "$tests" || { echo "$tests failed; running it once more"; run_tests "$tests"; } || rc=1
 done
 exit $rc

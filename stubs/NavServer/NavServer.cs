@@ -44,6 +44,9 @@ namespace NavServer
             var root = "http://127.0.0.1:" + port + "/";
             Directory.CreateDirectory(Path.Combine(outDir, "uploads"));
             Service = new NavService(dataFile, root, outDir);
+            // Each endpoint holds a pool thread while it waits for requests; the requests themselves
+            // must not wait for the pool to grow.
+            ThreadPool.SetMinThreads(4 * Ports.Length * Service.Companies.Count, 4 * Ports.Length * Service.Companies.Count);
             m_host = new ServiceHost(Service, new Uri(root));
             // A binding of its own and an address relative to the host for each endpoint: with one
             // shared binding and absolute addresses, Mono's endpoints did not answer here.

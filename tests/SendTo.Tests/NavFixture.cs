@@ -25,12 +25,12 @@ namespace SendTo.Tests
                     UseShellExecute = false, RedirectStandardOutput = true
                 };
             m_server = System.Diagnostics.Process.Start(start);
-            // "NAV company NAME: ADDRESS" comes first, then the line that says it is ready.
-            var first = m_server.StandardOutput.ReadLine();
-            while (!m_server.StandardOutput.ReadLine().EndsWith("Ctrl+C ends."))
-            {
-            }
-            Channel.ChangeBaseAddress(first.Substring(first.IndexOf(": ") + 2), "", "", "", false, "");
+            // "NAV company NAME: ADDRESS" for each company, then the line that says it is ready.
+            string line, first = null;
+            while (!(line = m_server.StandardOutput.ReadLine()).EndsWith("Ctrl+C ends."))
+                if (first == null && line.StartsWith("NAV company "))
+                    first = line.Substring(line.IndexOf(": ") + 2);
+            Channel.ChangeBaseAddress(first, "", "", "", false, "");
         }
 
         public string Journal
