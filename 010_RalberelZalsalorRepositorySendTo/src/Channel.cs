@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.Threading;
 using Microsoft.Win32;
 using Ralberel.UserSettings;
 
@@ -78,12 +79,17 @@ namespace Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient
         public static TResult Use<TResult>(Func<TPort, TResult> func)
         {
             var channel = Factory().CreateChannel();
+            // Called on a window's thread, Mono's client now and then left its reply to that
+            // thread's context, which the waiting call blocks; the call runs without it.
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
             try
             {
                 return func(channel);
             }
             finally
             {
+                SynchronizationContext.SetSynchronizationContext(context);
                 try
                 {
                     ((IChannel)channel).Close();
