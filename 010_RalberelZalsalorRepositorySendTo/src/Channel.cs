@@ -124,11 +124,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient
                     binding.ReaderQuotas.MaxStringContentLength = binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
                     binding.Security.Transport.ClientCredentialType = windows ? HttpClientCredentialType.Windows : HttpClientCredentialType.None;
                     var identity = string.IsNullOrEmpty(Channel.m_NavSpn) ? null : EndpointIdentity.CreateSpnIdentity(Channel.m_NavSpn);
-                    // A fresh connection per call: Mono's client now and then lost a request sent on a
-                    // kept-alive one.
-                    var custom = new CustomBinding(binding);
-                    custom.Elements.Find<HttpTransportBindingElement>().KeepAliveEnabled = false;
-                    m_factory = new ChannelFactory<TPort>(custom, new EndpointAddress(new Uri(address), identity));
+                    m_factory = new ChannelFactory<TPort>(binding, new EndpointAddress(new Uri(address), identity));
                     m_factory.Credentials.Windows.AllowNtlm = Channel.m_Ntlm;
                     m_factory.Credentials.Windows.AllowedImpersonationLevel = System.Security.Principal.TokenImpersonationLevel.Impersonation;
                     m_address = address + Channel.m_NavSpn + Channel.m_Ntlm;
