@@ -8,13 +8,13 @@ namespace Microsoft.Office.Interop.Outlook
     public enum OlSaveAsType { olMSG = 3, olHTML = 5 }
     public enum OlInspectorClose { olSave = 0, olDiscard = 1 }
 
-    public interface Application
+    public partial interface Application
     {
         NameSpace Session { get; }
         void Quit();
     }
 
-    public interface NameSpace
+    public partial interface NameSpace
     {
         object OpenSharedItem(string Path);
     }
@@ -27,7 +27,7 @@ namespace Microsoft.Office.Interop.Outlook
         void Close(OlInspectorClose SaveMode);
     }
 
-    public class ApplicationClass : Application, NameSpace
+    public partial class ApplicationClass : Application, NameSpace
     {
         public NameSpace Session { get { return this; } }
 
