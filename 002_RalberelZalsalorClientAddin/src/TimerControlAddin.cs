@@ -65,9 +65,9 @@ namespace Ralberel.Zalsalor.ClientAddin
 
         private void Application_LeaveThreadModal(object sender, EventArgs e)
         {
-            // An interval of zero means the timer was never configured, so it is not restarted
-            // after the dialog closes.
-            if (timer.Interval != 0)
+            // An interval of zero means the timer is not set or was stopped, so it is not
+            // restarted after the dialog closes.
+            if (interval != 0)
             {
                 timer.Start();
             }
@@ -112,17 +112,16 @@ namespace Ralberel.Zalsalor.ClientAddin
 
                 // The value is in tenths of a second: "50" gives 5000 ms. Text that does not parse
                 // counts as zero.
+                int old = interval;
                 if (!int.TryParse(value, out interval))
                     interval = 0;
 
                 interval = interval * 100;
 
 
-                // A zero interval is filtered out here, so a value of zero or invalid text leaves
-                // the running timer unchanged instead of stopping it.
-                if (timer != null && timer.Interval != interval && interval != 0)
+                // A value of zero or invalid text stops the timer; Interval itself can't be zero.
+                if (timer != null && old != interval)
                 {
-                    timer.Interval = interval;
                     count = 0;
 
                     if (interval == 0)
@@ -131,6 +130,7 @@ namespace Ralberel.Zalsalor.ClientAddin
                     }
                     else
                     {
+                        timer.Interval = interval;
                         timer.Start();
                     }
                 }
