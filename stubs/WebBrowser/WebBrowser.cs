@@ -11,7 +11,7 @@ using System.Windows.Forms;
 
 namespace Ralberel.Zalsalor.ClientAddin
 {
-    internal class WebBrowser : Control
+    public class WebBrowser : Control
     {
         private static readonly Regex s_link = new Regex("<a\\s[^>]*href=\"(?'href'[^\"]*)\"[^>]*>(?'text'.*?)</a>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_tag = new Regex("<[^>]*>");
@@ -82,7 +82,7 @@ namespace Ralberel.Zalsalor.ClientAddin
                 m_page.Controls.Add(new Label { Text = text, AutoSize = true });
         }
 
-        internal class HtmlDocument
+        public class HtmlDocument
         {
             private readonly WebBrowser m_browser;
 
