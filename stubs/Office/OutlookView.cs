@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Microsoft.Office.Interop.Outlook
 {
-    public enum OlDefaultFolders { olFolderInbox = 6 }
+    public enum OlDefaultFolders { olFolderSentMail = 5, olFolderInbox = 6, olFolderContacts = 10 }
 
     [ComImport, Guid("00063001-0000-0000-C000-000000000046"), CoClass(typeof(ApplicationClass))]
     public partial interface Application
@@ -38,7 +38,7 @@ namespace Microsoft.Office.Interop.Outlook
 
     public partial class ApplicationClass
     {
-        private static readonly Dictionary<OlDefaultFolders, string> s_defaultFolders = new Dictionary<OlDefaultFolders, string> { { OlDefaultFolders.olFolderInbox, "Inbox" } };
+        private static readonly Dictionary<OlDefaultFolders, string> s_defaultFolders = new Dictionary<OlDefaultFolders, string> { { OlDefaultFolders.olFolderInbox, "Inbox" }, { OlDefaultFolders.olFolderSentMail, "Sent Items" }, { OlDefaultFolders.olFolderContacts, "Contacts" } };
         private List<MAPIFolderClass> m_folders;
         private ExplorerClass m_explorer;
 
@@ -47,7 +47,7 @@ namespace Microsoft.Office.Interop.Outlook
             get
             {
                 if (m_folders == null)
-                    m_folders = new[] { "Inbox", "Drafts", "Sent Items", "Deleted Items", "Outbox" }.Select(n => new MAPIFolderClass(@"\\Mailbox\" + n)).ToList();
+                    m_folders = new[] { "Inbox", "Drafts", "Sent Items", "Deleted Items", "Outbox", "Contacts" }.Select(n => new MAPIFolderClass(@"\\Mailbox\" + n)).ToList();
                 return m_folders;
             }
         }
@@ -90,7 +90,7 @@ namespace Microsoft.Office.Interop.Outlook
             }
         }
 
-        class MAPIFolderClass : MAPIFolder
+        partial class MAPIFolderClass : MAPIFolder
         {
             public MAPIFolderClass(string path)
             {
@@ -111,7 +111,7 @@ namespace Microsoft.Office.Interop.Outlook
             }
         }
 
-        class ExplorerClass : Explorer
+        partial class ExplorerClass : Explorer
         {
             public MAPIFolder CurrentFolder { get; set; }
         }
