@@ -89,7 +89,7 @@ namespace Ralberel.Zalsalor.WordAutomation
         {
             return Await(id =>
             {
-                EditMergeTemplate(id, mergeDataSourceFilename, caption, saveFormat);
+                return EditMergeTemplate(id, mergeDataSourceFilename, caption, saveFormat);
             });
         }
         /// <summary>
@@ -108,10 +108,10 @@ namespace Ralberel.Zalsalor.WordAutomation
         /// <summary>
         /// Runs cmd with a newly generated document id, then blocks until OnDocumentBeforeClose
         /// raises DocumentBeforeClose with a DocInfo carrying that id. The result is that DocInfo,
-        /// or null if the wait ends some other way. The AutomationResult returned by cmd itself is
-        /// not inspected.
+        /// or null if the wait ends some other way. A failed cmd opens no document, so its error is
+        /// the result and nothing is awaited.
         /// </summary>
-        private AutomationResult Await(Action<string> cmd)
+        private AutomationResult Await(Func<string, AutomationResult> cmd)
         {
             return Safe(wrdApp =>
             {
@@ -140,7 +140,9 @@ namespace Ralberel.Zalsalor.WordAutomation
                     DocumentBeforeClose += ev;
                     try
                     {
-                        cmd(id);
+                        var result = cmd(id);
+                        if (!result.Success)
+                            throw new InvalidOperationException(result.ErrorMessage);
                         // No timeout: the call returns only after the matching close is reported.
                         closed.WaitOne();
                     }
@@ -233,7 +235,7 @@ namespace Ralberel.Zalsalor.WordAutomation
         /// </summary>
         public AutomationResult AwaitMergeAndEditDocument(string templateFilename, string mergeDataSourceFilename, string caption, string clientNo, string matterNo, int saveFormat)
         {
-            return Await(id => { MergeAndEditDocument(id, templateFilename, mergeDataSourceFilename, caption, clientNo, matterNo, saveFormat); });
+            return Await(id => { return MergeAndEditDocument(id, templateFilename, mergeDataSourceFilename, caption, clientNo, matterNo, saveFormat); });
         }
 
         /// <summary>
@@ -260,7 +262,7 @@ namespace Ralberel.Zalsalor.WordAutomation
         public AutomationResult AwaitEditDocument(string documentFilename, string mergeDataSourceFilename,
             string caption)
         {
-            return Await(id => { EditDocument(id, documentFilename, false, mergeDataSourceFilename, caption); });
+            return Await(id => { return EditDocument(id, documentFilename, false, mergeDataSourceFilename, caption); });
         }
 
         /// <summary>
@@ -309,7 +311,7 @@ namespace Ralberel.Zalsalor.WordAutomation
         public AutomationResult AwaitEditDocumentWorkflow(string documentFilename, string mergeDataSourceFilename,
             string caption)
         {
-            return Await(id => { EditDocumentWorkflow (id, documentFilename, false, mergeDataSourceFilename, caption); });
+            return Await(id => { return EditDocumentWorkflow (id, documentFilename, false, mergeDataSourceFilename, caption); });
         }
         /// <summary>
         /// Same flow as EditDocument, except nothing is saved after the id is set, and the
@@ -369,7 +371,7 @@ namespace Ralberel.Zalsalor.WordAutomation
         public AutomationResult AwaitEditTemporaryDocument(string documentFilename, string mergeDataSourceFilename,
             string caption)
         {
-            return Await(id => { EditTemporaryDocument(id, documentFilename, false, mergeDataSourceFilename, caption); });
+            return Await(id => { return EditTemporaryDocument(id, documentFilename, false, mergeDataSourceFilename, caption); });
         }
         /// <summary>
         /// Runs EditDocument and, only when it succeeds, registers the document file itself for
@@ -724,7 +726,7 @@ namespace Ralberel.Zalsalor.WordAutomation
         /// </summary>
         public AutomationResult AwaitMergeAndEditTemporaryDocument(string templateFilename, string mergeDataSourceFilename, string caption, int saveFormat)
         {
-            return Await(id => { MergeAndEditTemporaryDocument (id, templateFilename, mergeDataSourceFilename, caption, saveFormat); });
+            return Await(id => { return MergeAndEditTemporaryDocument (id, templateFilename, mergeDataSourceFilename, caption, saveFormat); });
         }
         /// <summary>
         /// Merges template and data source, then saves the result under a new temporary name in
@@ -1118,7 +1120,7 @@ namespace Ralberel.Zalsalor.WordAutomation
                     FileName = doc.FullName,
                     OverwritePrompt = true,
                     Filter = Resources.SaveFilter,
-                    FilterIndex = isTemplate ? 1 : 0,
+                    FilterIndex = isTemplate ? 2 : 1,
                 })
                 {
                     var result = DialogResult.None;

@@ -10,6 +10,8 @@ namespace Microsoft.Office.Core
         msoFalse = 0
     }
 
+    public enum MsoDocProperties { msoPropertyTypeBoolean = 2, msoPropertyTypeString = 4 }
+    public enum MsoZOrderCmd { msoSendBehindText = 5 }
 
     public enum MsoAppLanguageID { msoLanguageIDUI = 2 }
     public enum MsoControlType { msoControlButton = 1 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
@@ -10,6 +11,22 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
     [System.CLSCompliant(false)]
     public static class IWin32WindowExtensions
     {
+        [DllImport("user32.dll")]
+        private static extern IntPtr GetForegroundWindow();
+
+        [DllImport("user32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool SetForegroundWindow(IntPtr hWnd);
+
+        /// <summary>
+        /// Makes the window the foreground window, so that the dialogs it owns open in front of Word.
+        /// </summary>
+        public static void ForceForegroundWindow(this IWin32Window window)
+        {
+            if (GetForegroundWindow() != window.Handle)
+                SetForegroundWindow(window.Handle);
+        }
+
         internal static void RemoveMergeFields(this Microsoft.Office.Interop.Word.Document wrdDoc)
         {
             OnErrorResume(delegate
@@ -109,9 +126,9 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
                     // application's active document. That document is returned instead of the
                     // template.
                     var destDoc = wrdDoc.Application.ActiveDocument;
-                    destDoc.Application.Visible = true;
                     if (destDoc == null)
                         throw new InvalidOperationException();
+                    destDoc.Application.Visible = true;
                     return destDoc;
                 }
             }
