@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace Ralberel.Zalsalor.Repository.SendTo.Core
 {
@@ -16,6 +17,20 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core
 
 		public string FileName { get; private set; }
 		public string Description { get; private set; }
+		/// <summary>The repository id the document already carries, if any.</summary>
+		public Guid? DocumentId { get; private set; }
+
+		/// <summary>
+		/// An open document, named by its title with extension; characters that would cut the
+		/// title as a path ("Aftale 1/2.docx") become '_'. Its id (DocInfo.ID) is kept when it is a Guid.
+		/// </summary>
+		public static FileData FromDocInfo(string title, string id)
+		{
+			foreach (var c in System.IO.Path.GetInvalidFileNameChars().Concat(new[] { '/', '\\', ':' }))
+				title = title.Replace(c, '_');
+			Guid documentId;
+			return new FileData(title, System.IO.Path.GetFileNameWithoutExtension(title)) { DocumentId = Guid.TryParse(id, out documentId) ? documentId : (Guid?)null };
+		}
 	}
 
 	/// <summary>

@@ -23,6 +23,17 @@ namespace Microsoft.Office.Core
         int get_LanguageID(MsoAppLanguageID Id);
     }
 
+    // A document's properties, by name or built-in index (Word's BuiltInDocumentProperties).
+    public interface DocumentProperties
+    {
+        DocumentProperty this[object Index] { get; }
+    }
+
+    public interface DocumentProperty
+    {
+        object Value { get; set; }
+    }
+
     // Office 2007's command bars (menus, toolbars, context menus); the Office of this stand-in
     // shows ribbons, so it makes none.
     public interface CommandBars : IEnumerable

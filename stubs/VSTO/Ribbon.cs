@@ -35,6 +35,11 @@ namespace Microsoft.Office.Tools.Ribbon
         {
             return new RibbonPosition(officeId, true);
         }
+
+        public static RibbonPosition AfterOfficeId(string officeId)
+        {
+            return new RibbonPosition(officeId, false);
+        }
     }
 
     public class RibbonControlEventArgs : EventArgs
@@ -113,6 +118,7 @@ namespace Microsoft.Office.Tools.Ribbon
         public event EventHandler<RibbonControlEventArgs> Click;
 
         public RibbonControlSize ControlSize { get; set; }
+        public RibbonPosition Position { get; set; }
         public bool ShowImage { get; set; }
         public string Description { get; set; }
         public string ScreenTip { get; set; }
@@ -207,12 +213,33 @@ namespace Microsoft.Office.Tools.Ribbon
         public RibbonControlId ControlId { get; private set; }
         public IList<RibbonGroup> Groups { get; private set; }
         public string Label { get; set; }
+        public RibbonPosition Position { get; set; }
 
         internal override void Attach(OfficeRibbon ribbon)
         {
             base.Attach(ribbon);
             foreach (var group in Groups)
                 group.Attach(ribbon);
+        }
+    }
+
+    /// <summary>
+    /// The Office button's menu: a column of buttons.
+    /// </summary>
+    public sealed class RibbonOfficeMenu : RibbonComponent
+    {
+        public RibbonOfficeMenu() : base(new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.TopDown })
+        {
+            Items = new RibbonComponentList<RibbonControl>(c => Control.Controls.Add(c.Control));
+        }
+
+        public IList<RibbonControl> Items { get; private set; }
+
+        internal override void Attach(OfficeRibbon ribbon)
+        {
+            base.Attach(ribbon);
+            foreach (var item in Items)
+                item.Attach(ribbon);
         }
     }
 
@@ -244,7 +271,11 @@ namespace Microsoft.Office.Tools.Ribbon
         public OfficeRibbon()
         {
             Tabs = new RibbonComponentList<RibbonTab>(t => { });
+            OfficeMenu = new RibbonOfficeMenu();
         }
+
+        /// <summary>The menu of the Office button (Office 2007).</summary>
+        public RibbonOfficeMenu OfficeMenu { get; private set; }
 
         public string Name { get; set; }
         public string RibbonType { get; set; }
@@ -260,6 +291,7 @@ namespace Microsoft.Office.Tools.Ribbon
         {
             foreach (var tab in Tabs)
                 tab.Attach(this);
+            OfficeMenu.Attach(this);
             Load?.Invoke(this, new RibbonUIEventArgs());
         }
     }
