@@ -4,10 +4,11 @@
 // footers, different first page, mail merge settings); Save writes RTF that Word reads too, or plain
 // text (wdFormatText), SaveAs wdFormatPDF a PDF (Pdf.cs). MailMerge.Execute fills the fields from the
 // data file's first record (a text file: a header line, then records; tab, ';' or ',' between values).
-// A visible document shows in a window of its own with Save, Print and Close. PrintOut writes what it
-// prints (printer, trays, copies, pages) to ~/prints; the printer is the default printer that printui
-// (stubs/printui) records in ~/.default-printer. Save, SaveAs, Close and PrintOut raise the
-// application's Before* events and honour Cancel. COM interfaces, so callers may leave out arguments.
+// A visible document shows in a window of its own with Save, Save As, Print and Close. PrintOut writes
+// what it prints (printer, trays, copies, text) to ~/prints; the printer is the default printer that
+// printui (stubs/printui) records in ~/.default-printer. Save, SaveAs, Close and PrintOut raise the
+// application's Before* events (not again while their handlers run) and honour Cancel. COM
+// interfaces, so callers may leave out arguments.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,6 +56,8 @@ namespace Microsoft.Office.Interop.Word
         bool Visible { get; set; }
         string Version { get; }
         string ActivePrinter { get; }
+        string DefaultSaveFormat { get; }
+        LanguageSettings LanguageSettings { get; }
         void Activate();
         void Quit([Optional] ref object SaveChanges);
     }
@@ -263,7 +266,7 @@ namespace Microsoft.Office.Interop.Word
             [Optional] ref object PasswordTemplate, [Optional] ref object Revert, [Optional] ref object WritePasswordDocument, [Optional] ref object WritePasswordTemplate);
     }
 
-    public class ApplicationClass : Application, Documents
+    public class ApplicationClass : Application, Documents, LanguageSettings
     {
         /// <summary> Where PrintOut puts what it prints, and the file that printui's stand-in writes the default printer to. </summary>
         public static readonly string PrintFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "prints");
@@ -272,6 +275,7 @@ namespace Microsoft.Office.Interop.Word
         internal readonly List<DocumentClass> m_documents = new List<DocumentClass>();
         internal DocumentClass m_active;
         internal object m_clipboard;
+        internal int m_letters;
         int m_count;
         bool m_visible;
         WinForms.Control m_ui;
@@ -285,7 +289,13 @@ namespace Microsoft.Office.Interop.Word
         public Documents Documents { get { return this; } }
         public Document ActiveDocument { get { return m_active; } }
         public Selection Selection { get { return m_active == null ? null : m_active.m_selection; } }
-        public string Version { get { return "16.0"; } }
+        public string Version { get; set; } = "16.0";
+        /// <summary> The format of Save As: "" for a Word document (.docx), else the format's name, "Doc" for Word 97-2003. </summary>
+        public string DefaultSaveFormat { get; set; } = "";
+        /// <summary> The language of Word's user interface. </summary>
+        public int LanguageID { get; set; } = 1033;
+        public LanguageSettings LanguageSettings { get { return this; } }
+        public int get_LanguageID(MsoAppLanguageID Id) { return LanguageID; }
         public string ActivePrinter { get { return File.Exists(DefaultPrinterFile) ? File.ReadAllText(DefaultPrinterFile).Trim() : ""; } }
 
         public bool Visible
@@ -313,25 +323,33 @@ namespace Microsoft.Office.Interop.Word
         public event ApplicationEvents4_DocumentBeforeCloseEventHandler DocumentBeforeClose;
         public event ApplicationEvents4_DocumentBeforePrintEventHandler DocumentBeforePrint;
 
+        readonly HashSet<string> m_raising = new HashSet<string>();
+
+        /// <summary> Raises an event unless its handlers are running: a save or close that they do goes ahead without it. </summary>
+        bool Raise(string name, Func<bool> raise)
+        {
+            if (!m_raising.Add(name))
+                return true;
+            try { return raise(); }
+            finally { m_raising.Remove(name); }
+        }
+
         internal bool BeforeSave(Document doc, bool saveAsUI)
         {
             var cancel = false;
-            DocumentBeforeSave?.Invoke(doc, ref saveAsUI, ref cancel);
-            return !cancel;
+            return Raise("Save", () => { DocumentBeforeSave?.Invoke(doc, ref saveAsUI, ref cancel); return !cancel; });
         }
 
         internal bool BeforeClose(Document doc)
         {
             var cancel = false;
-            DocumentBeforeClose?.Invoke(doc, ref cancel);
-            return !cancel;
+            return Raise("Close", () => { DocumentBeforeClose?.Invoke(doc, ref cancel); return !cancel; });
         }
 
         internal bool BeforePrint(Document doc)
         {
             var cancel = false;
-            DocumentBeforePrint?.Invoke(doc, ref cancel);
-            return !cancel;
+            return Raise("Print", () => { DocumentBeforePrint?.Invoke(doc, ref cancel); return !cancel; });
         }
 
         public Document Add(ref object Template, ref object NewTemplate, ref object DocumentType, ref object Visible)
@@ -635,7 +653,7 @@ namespace Microsoft.Office.Interop.Word
     }
 
     /// <summary> A document property, reached by name through Item, Value, Delete and Add as Office's DocumentProperties are. </summary>
-    public class DocumentPropertiesClass
+    public class DocumentPropertiesClass : DocumentProperties
     {
         readonly Dictionary<object, DocumentPropertyClass> m_items = new Dictionary<object, DocumentPropertyClass>();
         readonly DocumentClass m_doc;
@@ -644,7 +662,7 @@ namespace Microsoft.Office.Interop.Word
         {
             m_doc = doc;
             foreach (var name in builtIn)
-                m_items[name] = new DocumentPropertyClass(this, name, "");
+                m_items[name] = m_items[name.ToString().Replace("wdProperty", "")] = new DocumentPropertyClass(this, name, "");
         }
 
         public DocumentPropertyClass this[object Index]
@@ -670,7 +688,9 @@ namespace Microsoft.Office.Interop.Word
             m_doc.Changed();
         }
 
-        public class DocumentPropertyClass
+        DocumentProperty DocumentProperties.this[object Index] { get { return this[Index]; } }
+
+        public class DocumentPropertyClass : DocumentProperty
         {
             readonly DocumentPropertiesClass m_owner;
             readonly object m_name;
@@ -748,9 +768,12 @@ namespace Microsoft.Office.Interop.Word
                 m_app.OnUi(() => m_window.ShowText());
         }
 
+        /// <summary> Makes it the active document and brings Word and the document's window, shown, to the front. </summary>
         public void Activate()
         {
             m_app.Activate(this);
+            m_visible = true;
+            m_app.Visible = true;
             if (m_window != null)
                 m_app.OnUi(() => m_window.Activate());
         }
@@ -860,7 +883,7 @@ namespace Microsoft.Office.Interop.Word
             var record = Record();
             if (m_mainType == WdMailMergeMainDocType.wdNotAMergeDocument || record == null)
                 throw new COMException("This method or property is not available because the document is not a mail merge main document with a data source.");
-            var letters = new DocumentClass(m_app, null, "Letters" + (m_app.m_documents.Count(d => d.m_name.StartsWith("Letters")) + 1), true) { m_loading = true };
+            var letters = new DocumentClass(m_app, null, "Letters" + ++m_app.m_letters, true) { m_loading = true };
             foreach (var pair in Stories.Zip(letters.Stories, Tuple.Create))
             {
                 pair.Item2.m_text = Story.FieldCode.Replace(pair.Item1.m_text, m =>
@@ -943,13 +966,18 @@ namespace Microsoft.Office.Interop.Word
                 File.WriteAllText(path, Rtf.Write(this, DifferentFirstPageHeaderFooter != 0, m_mainType != WdMailMergeMainDocType.wdNotAMergeDocument, m_dataSource), Encoding.ASCII);
         }
 
-        /// <summary> Saves to the document's file; a new document asks for one first, as Word's Save As does. </summary>
         public void Save()
         {
-            if (!m_app.BeforeSave(this, m_path == null))
+            Save(m_path == null);
+        }
+
+        /// <summary> Saves to the document's file; Save As, and Save of a new document, ask for one first. </summary>
+        internal void Save(bool saveAsUI)
+        {
+            if (!m_app.BeforeSave(this, saveAsUI))
                 return;
             var path = m_path;
-            if (path == null)
+            if (saveAsUI)
                 using (var dialog = new WinForms.SaveFileDialog { FileName = m_name, Filter = "Word Document|*.rtf;*.doc;*.docx|Plain Text|*.txt" })
                 {
                     if (dialog.ShowDialog() != WinForms.DialogResult.OK)
@@ -1097,7 +1125,7 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    /// <summary> The window of a visible document: its text, which the user may edit, and Save, Print and Close. </summary>
+    /// <summary> The window of a visible document: its text, which the user may edit, and Save, Save As, Print and Close. </summary>
     class DocumentWindow : WinForms.Form
     {
         readonly DocumentClass m_doc;
@@ -1111,6 +1139,7 @@ namespace Microsoft.Office.Interop.Word
             Size = new Size(640, 480);
             var tools = new WinForms.ToolStrip { Dock = WinForms.DockStyle.Top };
             tools.Items.Add("Save", null, (s, e) => m_doc.Save());
+            tools.Items.Add("Save As", null, (s, e) => m_doc.Save(true));
             tools.Items.Add("Print", null, (s, e) => ((_Document)m_doc).PrintOut());
             tools.Items.Add("Close", null, (s, e) => Close());
             m_text.TextChanged += (s, e) => { if (!m_showing) m_doc.MainText = m_text.Text.Replace("\r\n", "\r").Replace('\n', '\r'); };
