@@ -388,6 +388,7 @@ namespace Microsoft.Office.Interop.Outlook
         private const string PR_SENDER_EMAIL_ADDRESS = "http://schemas.microsoft.com/mapi/proptag/0x0C1F001E";
         private const string PR_DISPLAY_TO = "http://schemas.microsoft.com/mapi/proptag/0x0E04001E";
         private const string PR_INTERNET_MESSAGE_ID = "http://schemas.microsoft.com/mapi/proptag/0x1035001E";
+        private const string PR_PRIMARY_SEND_ACCT = "http://schemas.microsoft.com/mapi/proptag/0x0E28001E";
 
         private readonly ApplicationClass m_application;
         private readonly string m_fileName;
@@ -474,13 +475,17 @@ namespace Microsoft.Office.Interop.Outlook
                 return;
             m_application.Open(this, false);
             SenderEmailAddress = m_application.CurrentUser.Address;
-            SentOn = DateTime.Now;
+            ReceivedTime = SentOn = DateTime.Now;
             m_properties.SetProperty(PR_INTERNET_MESSAGE_ID, "<" + Guid.NewGuid().ToString("N") + "@" + SenderEmailAddress.Split('@').Last() + ">");
             Move(m_application.GetDefaultFolder(OlDefaultFolders.olFolderSentMail));
         }
 
+        /// <summary>Files the mail in a folder; a mail that came through no account yet is the first account's.</summary>
         public object Move(MAPIFolder DestFldr)
         {
+            var account = m_application.Accounts.Cast<Account>().FirstOrDefault();
+            if (Get(PR_PRIMARY_SEND_ACCT) == null && account != null)
+                m_properties.SetProperty(PR_PRIMARY_SEND_ACCT, "0\u0001" + account.DisplayName);
             if (m_folder != null)
                 m_folder.Remove(this);
             m_folder = (ItemsClass)DestFldr.Items;

@@ -146,7 +146,7 @@ namespace Microsoft.Office.Tools.Ribbon
 
     public sealed class RibbonDialogLauncher : RibbonComponent
     {
-        public RibbonDialogLauncher() : base(new Button { Text = "\u2198", Size = new Size(22, 22), Anchor = AnchorStyles.Bottom | AnchorStyles.Right }) { }
+        public RibbonDialogLauncher() : base(new Button { Text = "\u2198", Size = new Size(22, 22) }) { }
 
         public string ScreenTip { get; set; }
     }
@@ -154,16 +154,21 @@ namespace Microsoft.Office.Tools.Ribbon
     public sealed class RibbonGroup : RibbonControl
     {
         private readonly GroupBox m_box;
-        private readonly FlowLayoutPanel m_items = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, WrapContents = false };
+        private readonly FlowLayoutPanel m_items = new FlowLayoutPanel { Location = new Point(4, 16), AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, WrapContents = false };
         private RibbonDialogLauncher m_launcher;
 
-        public RibbonGroup() : this(new GroupBox { AutoSize = true, MinimumSize = new Size(120, 110), Padding = new Padding(4, 4, 4, 24) }) { }
+        public RibbonGroup() : this(new GroupBox { AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink }) { }
 
         private RibbonGroup(GroupBox box) : base(box)
         {
             m_box = box;
             m_box.Controls.Add(m_items);
-            Items = new RibbonComponentList<RibbonControl>(c => m_items.Controls.Add(c.Control));
+            Items = new RibbonComponentList<RibbonControl>(c =>
+            {
+                m_items.Controls.Add(c.Control);
+                if (m_launcher != null)
+                    m_launcher.Control.SendToBack();
+            });
         }
 
         public event EventHandler<RibbonControlEventArgs> DialogLauncherClick;
@@ -185,10 +190,8 @@ namespace Microsoft.Office.Tools.Ribbon
                 m_launcher = value;
                 var button = value.Control;
                 button.Name = Name + "Launcher";
-                button.Location = new Point(m_box.Width - button.Width - 2, m_box.Height - button.Height - 2);
                 button.Click += (sender, e) => DialogLauncherClick?.Invoke(this, new RibbonControlEventArgs(this));
-                m_box.Controls.Add(button);
-                button.BringToFront();
+                m_items.Controls.Add(button);
             }
         }
 
@@ -204,7 +207,7 @@ namespace Microsoft.Office.Tools.Ribbon
 
     public sealed class RibbonTab : RibbonComponent
     {
-        public RibbonTab() : base(new FlowLayoutPanel { AutoSize = true, Dock = DockStyle.Top, WrapContents = false })
+        public RibbonTab() : base(new FlowLayoutPanel { AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Dock = DockStyle.Top, WrapContents = false })
         {
             ControlId = new RibbonControlId();
             Groups = new RibbonComponentList<RibbonGroup>(g => Control.Controls.Add(g.Control));
@@ -311,7 +314,7 @@ namespace Microsoft.Office.Tools.Ribbon
             m_context = context;
         }
 
-        /// <summary>The ribbon of type T of this window, or without one the first made; null before any.</summary>
+        /// <summary>The ribbon of type T of this window, or without one the first made (the main window's); null before any.</summary>
         protected T GetRibbon<T>() where T : OfficeRibbon
         {
             return m_ribbons.OfType<T>().FirstOrDefault(r => m_context == null || r.Context == m_context);

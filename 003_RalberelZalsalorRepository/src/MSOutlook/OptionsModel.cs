@@ -39,7 +39,7 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
         /// </summary>
         private static readonly Regex m_nameMatcher = new Regex(@"[^\x01]+$", RegexOptions.ExplicitCapture | RegexOptions.Compiled | RegexOptions.CultureInvariant);
 
-        private static readonly string OutlookSettingsFilePath = Path.Combine(SendTo.Models.AppData.Directory, Properties.Settings.Default.OutlookSettingsFileName);
+        private static readonly string OutlookSettingsFilePath = Path.Combine(SendTo.Core.Models.AppData.Directory, Properties.Settings.Default.OutlookSettingsFileName);
 
         /// <summary>
         /// Display names of switched-off accounts. It starts empty, so every account counts as

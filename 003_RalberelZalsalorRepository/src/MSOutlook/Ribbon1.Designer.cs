@@ -104,7 +104,7 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
             import1.Description = import1.SuperTip = import1.ScreenTip = Properties.Resources.UpdateToZalsalorTip;
             UpdateKeyTip(import1);
             import1.Enabled = HasAttachments();
-            Globals.ThisAddIn.IsConnectedChanged += (sender, e) => import1.Enabled &= (saveToMatter1.Enabled = Globals.ThisAddIn.IsConnected);
+            Globals.ThisAddIn.IsConnectedChanged += (sender, e) => import1.Enabled = HasAttachments() & (saveToMatter1.Enabled = Globals.ThisAddIn.IsConnected);
         }
 
         private bool HasAttachments()

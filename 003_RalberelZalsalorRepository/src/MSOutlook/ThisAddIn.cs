@@ -18,6 +18,7 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
     using System.ComponentModel;
     using System.Runtime.InteropServices;
     using Diagnostics;
+    using Ralberel.Zalsalor.Repository.Diagnostics;
 
     [Microsoft.VisualStudio.Tools.Applications.Runtime.StartupObjectAttribute(0)]
     [System.CLSCompliant(false)]

@@ -13,7 +13,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
 	/// </summary>
 	class CheckInUploadController : BaseUploadController
 	{
-		public const string RefCounterName = "CheckInControllerRef";
+		public const string RefCounterName = UploadController<object>.RefCounterName;
 
 		public ContainerForm CreateForm(IList<FileData2> files, SaveFile saveFile)
 		{
@@ -24,6 +24,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
 				};
 			form.Load += (sender, e) => new Thread(() => form.Safe(() =>
 				{
+					// Held while the files are checked in, so the host's SaveFile keeps its window.
+					RefCounter.AddReference(RefCounterName);
 					try
 					{
 						var completed = ProcessItems(files,
@@ -34,6 +36,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
 					}
 					finally
 					{
+						RefCounter.RemoveReference(RefCounterName);
 						form.SafeInvoke(() => form.Close());
 					}
 				})) { Name = "CheckInFiles" }.Start();

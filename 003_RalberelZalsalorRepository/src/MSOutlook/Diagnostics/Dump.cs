@@ -93,13 +93,12 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook.Diagnostics {
 				s += AddToReportIfNotBlank("PR_MDB_PROVIDER", () => pa.BinaryToString(pa.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x34140102")));
 				s += AddToReportIfNotBlank("PR_INTERNET_CPID", () => pa.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3FDE0003"));
 
-				// These four user-property lines do not add their output to s, so their text never
-				// reaches the report.
 				var up = mi.UserProperties;
-				AddToReportIfNotBlank(up, Resources.ClientNo);
-				AddToReportIfNotBlank(up, Resources.MatterNo);
-				AddToReportIfNotBlank(up, Resources.ArchiveDate);
-				AddToReportIfNotBlank(up, Resources.ArchivedBy);
+				s += AddToReportIfNotBlank(up, Resources.ClientNo);
+				s += AddToReportIfNotBlank(up, Resources.MatterNo);
+				s += AddToReportIfNotBlank(up, Resources.ArchiveDate);
+				s += AddToReportIfNotBlank(up, Resources.ArchivedBy);
+				MessageBox.Show(s, Resources.DumpCaption);
 			}
 		}
 
