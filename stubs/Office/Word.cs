@@ -366,12 +366,24 @@ namespace Microsoft.Office.Interop.Word
             ref object WritePasswordTemplate, ref object Format, ref object Encoding, ref object Visible,
             ref object OpenAndRepair, ref object DocumentDirection, ref object NoEncodingDialog, ref object XMLTransform)
         {
-            var path = Path.GetFullPath((string)FileName);
-            var doc = new DocumentClass(this, path, Path.GetFileName(path), !(Visible is bool) || (bool)Visible);
+            // A document on a web server is read from a copy fetched first, and keeps its address.
+            var name = (string)FileName;
+            var url = name.StartsWith("http://") || name.StartsWith("https://") ? new Uri(name) : null;
+            var path = url == null ? Path.GetFullPath(name) : Fetch(url);
+            var doc = new DocumentClass(this, url == null ? path : name, Path.GetFileName(path), !(Visible is bool) || (bool)Visible);
             doc.Load(path);
             doc.m_readOnly = ReadOnly is bool && (bool)ReadOnly;
             doc.Saved = true;
             return Activate(doc);
+        }
+
+        static string Fetch(Uri url)
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), Uri.UnescapeDataString(url.Segments.Last()));
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            using (var client = new System.Net.WebClient { UseDefaultCredentials = true })
+                client.DownloadFile(url, path);
+            return path;
         }
 
         internal DocumentClass Activate(DocumentClass doc)

@@ -5,6 +5,7 @@
 // CreateRibbons makes the add-in's ribbons for one window of the host.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Office.Tools.Ribbon;
 
 namespace Microsoft.VisualStudio.Tools.Applications.Runtime
@@ -102,9 +103,14 @@ namespace Microsoft.Office.Tools
         protected virtual void InitializeDataBindings() { }
         protected virtual void FinishInitialization() { }
 
+        /// <summary>
+        /// The ribbons of a window: as VSTO 3.0 does without a factory, one of each ribbon class of
+        /// the add-in's assembly.
+        /// </summary>
         protected virtual OfficeRibbon[] CreateRibbonObjects()
         {
-            return new OfficeRibbon[0];
+            return GetType().Assembly.GetTypes().Where(t => typeof(OfficeRibbon).IsAssignableFrom(t) && !t.IsAbstract)
+                .Select(t => (OfficeRibbon)Activator.CreateInstance(t)).ToArray();
         }
 
         protected virtual void OnStartup()
