@@ -6,6 +6,9 @@ using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
+// Mono's drawing libraries are hurt by windows that two tests open on their threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WordAutomation.Tests
 {
     /// <summary>
@@ -48,6 +51,12 @@ namespace WordAutomation.Tests
 
         public static T Sta<T>(Func<T> job)
         {
+            return Begin(job)();
+        }
+
+        /// <summary> Starts the job; the function returned waits for its result. </summary>
+        public static Func<T> Begin<T>(Func<T> job)
+        {
             var result = default(T);
             Exception error = null;
             var thread = new Thread(() =>
@@ -57,10 +66,19 @@ namespace WordAutomation.Tests
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromMinutes(1)), "the job did not end");
-            if (error != null)
-                throw new Exception("the job failed", error);
-            return result;
+            return () =>
+            {
+                Assert.True(thread.Join(TimeSpan.FromMinutes(1)), "the job did not end");
+                if (error != null)
+                    throw new Exception("the job failed", error);
+                return result;
+            };
+        }
+
+        /// <summary> The user types the text into a document's window. </summary>
+        public static void Type(Form window, string text)
+        {
+            window.Invoke(new Action(() => Find<TextBox>(window).Text = text));
         }
 
         /// <summary> The visible window with this caption, once it shows. </summary>
