@@ -5,7 +5,9 @@ using System.Linq;
 using System.Net;
 using System.Windows.Forms;
 using Ralberel.Zalsalor.Repository.SendTo.Core.Controllers;
+using Ralberel.Zalsalor.Repository.SendTo.Core.Extensions;
 using Ralberel.Zalsalor.Repository.SendTo.Core.Models;
+using Ralberel.Zalsalor.Repository.SendTo.Core.Services;
 using Ralberel.Zalsalor.Repository.SendTo.Core.Views;
 using Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.SearchMatter;
 
@@ -94,6 +96,16 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core
 			{
 				if (form == null)
 					return DialogResult.Cancel;
+				// The search bar asks for the company: the user picks one, and its matters are shown.
+				view.OnCompanyChanged += (sender, e) => view.SafeInvoke(() =>
+				{
+					var company = ChooseCompany(form);
+					if (company == null)
+						return;
+					CompanyService.ChangeCompany(company);
+					form.Text = Properties.Resources.SelectCaption + "  " + company.CompanyName;
+					controller.ReloadControls(sender, e);
+				});
 				var result = form.ShowDialog(owner);
 				if (result == DialogResult.OK)
 				{
@@ -102,6 +114,16 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core
 				}
 				return result;
 			}
+		}
+
+		/// <summary>
+		/// The companies of NAV, the active one marked; null when the user cancels.
+		/// </summary>
+		private static DynamicsCompany ChooseCompany(IWin32Window owner)
+		{
+			using (var view = new CompanyView { Companies = CompanyService.GetCompanyList() })
+			using (var form = new ContainerForm(view) { Text = "Regnskab", Width = 260, Height = 320, StartPosition = FormStartPosition.CenterParent })
+				return form.ShowDialog(owner) == DialogResult.OK ? view.Companies.FirstOrDefault(x => x.IsActive) : null;
 		}
 
 		/// <summary>

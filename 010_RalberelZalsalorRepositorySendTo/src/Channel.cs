@@ -10,15 +10,35 @@ using Ralberel.UserSettings;
 namespace Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient
 {
     /// <summary>
-    /// The Dynamics NAV address of the current company, first read from the user settings
-    /// (empty when missing), and the switch to another company.
+    /// The Dynamics NAV address of the current company, read from the user settings (empty when
+    /// missing), and the switch to another company.
     /// </summary>
     public static class Channel
     {
-        public static string m_NavBaseAddress = UserSetting.Get(UserSetting.NavBaseAddress) ?? string.Empty;
+        private static string s_navBaseAddress;
         public static string m_NavSpn = UserSetting.Get(UserSetting.NavSpn) ?? string.Empty;
         public static bool m_Ntlm = UserSetting.Get(UserSetting.Ntlm) != "0";
         public static string m_MatterMask = UserSetting.Get(UserSetting.MatterMask) ?? string.Empty;
+
+        /// <summary>
+        /// While it is empty, the address is read again with the settings that go with it: the
+        /// settings form may have saved them since.
+        /// </summary>
+        public static string m_NavBaseAddress
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(s_navBaseAddress))
+                {
+                    s_navBaseAddress = UserSetting.Get(UserSetting.NavBaseAddress) ?? string.Empty;
+                    m_NavSpn = UserSetting.Get(UserSetting.NavSpn) ?? string.Empty;
+                    m_Ntlm = UserSetting.Get(UserSetting.Ntlm) != "0";
+                    m_MatterMask = UserSetting.Get(UserSetting.MatterMask) ?? string.Empty;
+                }
+                return s_navBaseAddress;
+            }
+            set { s_navBaseAddress = value; }
+        }
 
         /// <summary>
         /// Switches NAV at once and keeps the choice for the next start; the repository's address

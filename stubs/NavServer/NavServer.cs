@@ -1,6 +1,6 @@
 // Stand-in for the Dynamics NAV server of the law office: its SOAP web services (every port of
 // 010's NAVSvcClient, one endpoint per company in the data file) and the file store that
-// SavingFile's URL points at (HTTP PUT of the file's bytes).
+// SavingFile's URL points at (HTTP PUT of the file's bytes, GET of the stored file).
 using System;
 using System.IO;
 using System.Linq;
@@ -97,7 +97,7 @@ namespace NavServer
             }
         }
 
-        /// <summary>PUT upload/...: the body becomes the file uploads/... of outDir.</summary>
+        /// <summary>PUT upload/...: the body becomes the file uploads/... of outDir; GET gives it back.</summary>
         private void Serve()
         {
             while (m_uploads.IsListening)
@@ -109,8 +109,17 @@ namespace NavServer
                 try
                 {
                     var path = Service.UploadPath(context.Request.Url.AbsoluteUri);
-                    if (context.Request.HttpMethod != "PUT" || path == null)
-                        response.StatusCode = context.Request.HttpMethod != "PUT" ? 405 : 404;
+                    var method = context.Request.HttpMethod;
+                    if (method != "PUT" && method != "GET")
+                        response.StatusCode = 405;
+                    else if (path == null || method == "GET" && !File.Exists(path))
+                        response.StatusCode = 404;
+                    else if (method == "GET")
+                    {
+                        var bytes = File.ReadAllBytes(path);
+                        response.ContentLength64 = bytes.Length;
+                        response.OutputStream.Write(bytes, 0, bytes.Length);
+                    }
                     else
                     {
                         Directory.CreateDirectory(Path.GetDirectoryName(path));

@@ -72,6 +72,16 @@ namespace NavServer
             m_contacts = data.Elements("Contact").Select(Map<MailContactData>).ToList();
             m_documents = data.Elements("Document").Select(e => new KeyValuePair<string, DocumentDocument>((string)e.Attribute("MatterNo"), Map<DocumentDocument>(e))).ToList();
             m_documents.ForEach(d => d.Value.Link = Absolute(d.Value.Link));
+            // A document's Content is its stored file, written once to the file store.
+            foreach (var e in data.Elements("Document").Where(e => e.Attribute("Content") != null))
+            {
+                var path = UploadPath(Absolute((string)e.Attribute("Link")));
+                if (!File.Exists(path))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
+                    File.WriteAllText(path, (string)e.Attribute("Content"));
+                }
+            }
             m_checkedOut = data.Elements("CheckedOut").Select(Map<Document>).ToList();
             m_checkedOut.ForEach(d => d.FileURL = Absolute(d.FileURL));
         }
@@ -140,11 +150,13 @@ namespace NavServer
         // SearchMatter: matters (or clients) whose number, subject or client match the query.
         public Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.SearchMatter.SearchRequest_Result SearchRequest(Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.SearchMatter.SearchRequest request)
         {
-            var matters = m_matters.Where(m => new[] { m.MatterNo, m.MatterSubject, m.ClientNo, m.ClientName }.Any(v => Like(v, request.query)));
+            // As the search codeunit, a query finds the text anywhere in a field.
+            var query = "*" + request.query + "*";
+            var matters = m_matters.Where(m => new[] { m.MatterNo, m.MatterSubject, m.ClientNo, m.ClientName }.Any(v => Like(v, query)));
             if (request._SearchType == SearchMine)
                 matters = matters.Where(m => new[] { m.ResponsibleLawyer, m.MatterWorker, m.Secretary }.Contains(m_user));
             if (request._SearchType == SearchClients)
-                matters = m_matters.Where(m => Like(m.ClientNo, request.query) || Like(m.ClientName, request.query))
+                matters = m_matters.Where(m => Like(m.ClientNo, query) || Like(m.ClientName, query))
                     .GroupBy(m => m.ClientNo).Select(g => new SearchResult { ClientNo = g.Key, ClientName = g.First().ClientName, MatterNo = "" });
             return new Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.SearchMatter.SearchRequest_Result(new SearchResults { SearchResult = Page(matters, request.pageSize).ToArray() });
         }

@@ -178,7 +178,19 @@ public class NavClientTests : IClassFixture<NavFixture>
     [Fact]
     public void MissingBaseAddress_EndsInEndpointNotFound()
     {
-        Channel.m_NavBaseAddress = string.Empty;
-        Assert.Throws<EndpointNotFoundException>(() => Channel<Mc.MailContacts_Port>.Use(c => c.SearchRequest(new Mc.SearchRequest { matterNo = "1000-001" })));
+        var saved = UserSetting.Get(UserSetting.NavBaseAddress);
+        UserSetting.Set(UserSetting.NavBaseAddress, string.Empty);
+        try
+        {
+            Channel.m_NavBaseAddress = string.Empty;
+            Assert.Throws<EndpointNotFoundException>(() => Channel<Mc.MailContacts_Port>.Use(c => c.SearchRequest(new Mc.SearchRequest { matterNo = "1000-001" })));
+            // Saved since, as by the settings form, the address is read again.
+            UserSetting.Set(UserSetting.NavBaseAddress, m_nav.Server.Service.Companies[0].NavBaseAddress[0]);
+            Assert.Equal(2, Channel<Mc.MailContacts_Port>.Use(c => c.SearchRequest(new Mc.SearchRequest { matterNo = "1000-001" })).mailContactsWS.MailContactData.Length);
+        }
+        finally
+        {
+            UserSetting.Set(UserSetting.NavBaseAddress, saved);
+        }
     }
 }

@@ -167,7 +167,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("ZalsalorMailView.bin")]
+        [global::System.Configuration.DefaultSettingValueAttribute("SelectMatter.bin")]
         public string ZalsalorMailViewFile {
             get {
                 return ((string)(this["ZalsalorMailViewFile"]));

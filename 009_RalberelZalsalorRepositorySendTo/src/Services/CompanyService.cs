@@ -37,7 +37,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Services
                     comp.MatterMask = retval.companyListXMLPort.TempCompany[i].MatterMask[0];
                     comp.NTLM = (retval.companyListXMLPort.TempCompany[i].NTLM[0].ToString() == @"1");
                     comp.Spn = retval.companyListXMLPort.TempCompany[i].Spn[0];
-                    comp.IsActive = retval.companyListXMLPort.TempCompany[i].Name == GetSelectedCompany();
+                    comp.IsActive = retval.companyListXMLPort.TempCompany[i].Name == Uri.UnescapeDataString(GetSelectedCompany());
                     result.Add(comp);
                 }
             }

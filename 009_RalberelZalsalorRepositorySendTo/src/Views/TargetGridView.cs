@@ -30,9 +30,10 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 		{
 			foreach (var name in m_columns)
 				m_grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = name, Width = 90, SortMode = DataGridViewColumnSortMode.NotSortable });
+			// Disposing, the grid clears its selection: that is no choice of the user's.
 			m_grid.SelectionChanged += (sender, e) =>
 			{
-				if (!m_filling)
+				if (!m_filling && !Disposing)
 					SelectedItemChanged.Raise(this);
 			};
 			m_grid.CellDoubleClick += (sender, e) => Select.Raise(this);
