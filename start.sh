@@ -5,8 +5,9 @@ set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 run=$here/run
 mkdir -p "$run/appdata" "$run/public" "$run/home"
-# HOME holds Mono's emulated registry; Mono expands %public% only from "public".
-export HOME=$run/home APPDATA=$run/appdata PUBLIC=$run/public public=$run/public MONO_IOMAP=all
+# HOME holds Mono's emulated registry; Mono expands %public% only from "public". The program
+# runs in a Danish office: dates are typed and read as da-DK.
+export HOME=$run/home APPDATA=$run/appdata PUBLIC=$run/public public=$run/public MONO_IOMAP=all LANG=da_DK.UTF-8
 mono "$here/bin/NavServer.exe" 7047 "$run/nav" --register > "$run/nav.log" 2>&1 &
 nav=$!
 trap 'kill $nav' EXIT
@@ -15,4 +16,5 @@ until grep -q "Ctrl+C ends" "$run/nav.log"; do
   sleep 0.5
 done
 set +e
-xvfb-run -a mono "$here/bin/Ralberel.Zalsalor.Repository.SendTo.exe" "$@"
+# program=winword.exe starts the Word add-in example instead.
+xvfb-run -a mono "$here/bin/${program:-Ralberel.Zalsalor.Repository.SendTo.exe}" "$@"

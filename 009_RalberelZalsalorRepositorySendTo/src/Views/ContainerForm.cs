@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
@@ -10,6 +11,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 	{
 		private readonly Control m_content;
 		private readonly FlowLayoutPanel m_buttons;
+		private bool m_validatingAll;
 
 		public ContainerForm(Control content)
 		{
@@ -19,8 +21,10 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 			var cancel = new Button { Text = "Annuller", Name = "Cancel", DialogResult = DialogResult.Cancel };
 			ok.Click += (sender, e) =>
 			{
+				m_validatingAll = true;
 				if (ValidateChildren())
 					DialogResult = ResultFromDialog = DialogResult.OK;
+				m_validatingAll = false;
 			};
 			m_buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
 			m_buttons.Controls.Add(cancel);
@@ -29,9 +33,26 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 			Controls.Add(m_buttons);
 			AcceptButton = ok;
 			CancelButton = cancel;
+			// As a form made in the designer: scaled by its font from 6x13, and focus may leave a box
+			// that does not validate yet; OK validates them all.
+			AutoScaleDimensions = new SizeF(6F, 13F);
+			AutoScaleMode = AutoScaleMode.Font;
+			AutoValidate = AutoValidate.EnableAllowFocusChange;
+			AllowFocusChange(m_content);
 			MinimizeBox = MaximizeBox = false;
 			ShowIcon = false;
 			ResultFromDialog = DialogResult.Cancel;
+		}
+
+		/// <summary>
+		/// Mono keeps focus in a box whose Validating cancels, whatever AutoValidate says: after the
+		/// view's own handlers, a box left by the user is let go; OK still refuses an invalid one.
+		/// </summary>
+		private void AllowFocusChange(Control control)
+		{
+			control.Validating += (sender, e) => e.Cancel &= m_validatingAll;
+			foreach (Control child in control.Controls)
+				AllowFocusChange(child);
 		}
 
 		public bool ShowOK

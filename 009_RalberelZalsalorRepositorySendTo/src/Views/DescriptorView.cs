@@ -17,6 +17,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 				AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
 			};
 		private ItemDescription[] m_items = new ItemDescription[0];
+		private bool m_filling;
 
 		public DescriptorView()
 		{
@@ -24,7 +25,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 			m_grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = Resources.Description, FillWeight = 60, MaxInputLength = Settings.Default.MaxDescriptionLength });
 			m_grid.CellValueChanged += (sender, e) =>
 			{
-				if (e.RowIndex >= 0 && e.ColumnIndex == 1)
+				if (!m_filling && e.RowIndex >= 0 && e.ColumnIndex == 1)
 				{
 					m_items[e.RowIndex].Description = (string)m_grid.Rows[e.RowIndex].Cells[1].Value ?? string.Empty;
 					ValidateDescriptions();
@@ -39,9 +40,12 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 			set
 			{
 				m_items = value.ToArray();
+				// The rows are filled first, so that a value change validates only rows that are there.
+				m_filling = true;
 				m_grid.Rows.Clear();
 				foreach (var item in m_items)
 					m_grid.Rows.Add(item.Name + Path.GetExtension(item.FileName), item.Description);
+				m_filling = false;
 			}
 		}
 
@@ -51,6 +55,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 		public bool ValidateDescriptions()
 		{
 			var valid = true;
+			m_filling = true;
 			for (int i = 0; i < m_items.Length; i++)
 			{
 				var item = m_items[i];
@@ -62,6 +67,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 				m_grid.Rows[i].ErrorText = error;
 				valid &= error.Length == 0;
 			}
+			m_filling = false;
 			return valid;
 		}
 	}

@@ -28,7 +28,14 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 			more.Controls.Add(m_appointment);
 			more.Controls.Add(m_timeTracking);
 			var expando = new ExpandoButton { Text = Resources.More, Dock = DockStyle.Bottom, Height = 22, Name = "More" };
-			expando.Click += (sender, e) => more.Visible = !more.Visible;
+			expando.Click += (sender, e) =>
+			{
+				// The dialog makes room for the panels, so the matter list keeps its height.
+				more.Visible = !more.Visible;
+				var form = FindForm();
+				if (form != null)
+					form.Height += more.Visible ? more.Height : -more.Height;
+			};
 			Controls.Add(m_targetGrid);
 			Controls.Add(details);
 			Controls.Add(expando);

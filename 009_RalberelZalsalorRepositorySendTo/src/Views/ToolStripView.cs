@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Ralberel.Zalsalor.Repository.SendTo.Core.Extensions;
@@ -20,9 +21,9 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 			{ Scope.Matters, Resources.ScopeMatters }, { Scope.AllMatters, Resources.ScopeAllMatters }
 		};
 		private List<Scope> m_scopes = new List<Scope>();
-		private readonly ToolStripComboBox m_scope = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Name = "Scope" };
-		private readonly ToolStripTextBox m_query = new ToolStripTextBox { Name = "Query", AutoSize = false, Width = 180 };
-		private readonly ToolStripButton m_help = new ToolStripButton(Resources.Help) { Name = "Help", Alignment = ToolStripItemAlignment.Right };
+		private readonly ComboBox m_scope = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Name = "Scope", Dock = DockStyle.Left, Width = 120 };
+		private readonly TextBox m_query = new TextBox { Name = "Query", Dock = DockStyle.Fill };
+		private readonly LinkLabel m_help = new LinkLabel { Text = Resources.Help, Name = "Help", Dock = DockStyle.Right, AutoSize = true, Padding = new Padding(4, 4, 4, 0) };
 		private readonly Timer m_lazyTyping = new Timer { Interval = Math.Max(1, (int)Settings.Default.LazyTyping.TotalMilliseconds) };
 		private bool m_viewStateChanged;
 
@@ -34,9 +35,13 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 		public ToolStripView()
 		{
 			ShowClientButton = true;
-			var strip = new ToolStrip(m_scope, new ToolStripLabel(Resources.Search), m_query, m_help) { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Fill };
-			Controls.Add(strip);
-			Height = strip.Height;
+			// Plain controls in a row, as CheckInView's search bar: under Mono a ToolStrip left the
+			// query box 1 pixel wide and grew to the scope list's height.
+			Controls.Add(m_query);
+			Controls.Add(new Label { Text = Resources.Search, Dock = DockStyle.Left, AutoSize = true, TextAlign = ContentAlignment.MiddleLeft, Padding = new Padding(4, 4, 0, 0) });
+			Controls.Add(m_scope);
+			Controls.Add(m_help);
+			Height = m_query.PreferredHeight + 2;
 			m_scope.SelectedIndexChanged += (sender, e) =>
 			{
 				m_viewStateChanged = true;
