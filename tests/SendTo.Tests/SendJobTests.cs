@@ -36,9 +36,9 @@ namespace SendTo.Tests
 
         /// <summary>
         /// The user's steps in the select-target dialog: search for one matter, pick its row,
-        /// describe the file, choose a document type, OK.
+        /// describe each file, choose a document type, then the extra steps, or OK.
         /// </summary>
-        private static Func<Form[], bool>[] ChooseMatter(string query, string matterNo, string description)
+        private static Func<Form[], bool>[] ChooseMatter(string query, string matterNo, string description, params Func<SelectTargetView, Form[], bool>[] more)
         {
             SelectTargetView view = null;
             return new Func<Form[], bool>[]
@@ -66,29 +66,91 @@ namespace SendTo.Tests
                     if (!view.Metadata.Items.Any())
                         return false;
                     view.Metadata.Items.First(x => x.Name == "Dokumenttype").Value = "Notat";
-                    Ui.Find<DataGridView>(view, "Descriptions").Rows[0].Cells[1].Value = description;
-                    return Ui.Click(forms, "OK");
+                    foreach (DataGridViewRow row in Ui.Find<DataGridView>(view, "Descriptions").Rows)
+                        row.Cells[1].Value = description + " " + row.Index;
+                    return more.Length > 0 || Ui.Click(forms, "OK");
                 }
-            };
+            }.Concat(more.Select(step => (Func<Form[], bool>)(forms => step(view, forms)))).ToArray();
         }
 
         [Fact]
         public void SendsFilesToTheChosenMatter()
         {
             var dir = Ui.TempFolder();
-            var file = Path.Combine(dir, "Brev.txt");
-            File.WriteAllText(file, "Kære Hansen, vedlagt lejekontrakten.");
+            File.WriteAllText(Path.Combine(dir, "Brev.txt"), "Kære Hansen, vedlagt lejekontrakten.");
+            File.WriteAllText(Path.Combine(dir, "Bilag.txt"), "Lejekontrakt, side 1.");
             string clientId = null, matterId = null;
 
-            Ui.Run(() => Process.Save(null, GetFiles(file), ProgramSaveFile, ref clientId, ref matterId), ChooseMatter("Lejekontrakt", "1000-001", "Brev om husleje"));
+            // A folder of two files, as Send To hands it on.
+            Ui.Run(() => Process.Save(null, GetFiles(dir), ProgramSaveFile, ref clientId, ref matterId), ChooseMatter("Lejekontrakt", "1000-001", "Brev om husleje"));
 
             Assert.Equal("1000", clientId);
             Assert.Equal("1000-001", matterId);
             var journal = m_nav.Journal;
-            Assert.Contains("SavingFile: client 1000, matter 1000-001, file Brev.txt", journal);
-            Assert.Contains("Beskrivelse = Brev om husleje; Dokumenttype = Notat", journal);
-            var uploaded = Directory.GetFiles(Path.Combine(m_nav.OutDir, "uploads", "1000", "1000-001"), "Brev.txt", SearchOption.AllDirectories).Single();
-            Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(uploaded));
+            foreach (var name in new[] { "Brev.txt", "Bilag.txt" })
+            {
+                Assert.Contains("SavingFile: client 1000, matter 1000-001, file " + name, journal);
+                var uploaded = Directory.GetFiles(Path.Combine(m_nav.OutDir, "uploads", "1000", "1000-001"), name, SearchOption.AllDirectories).Single();
+                Assert.Equal(File.ReadAllBytes(Path.Combine(dir, name)), File.ReadAllBytes(uploaded));
+            }
+            Assert.Contains("Beskrivelse = Brev om husleje 0; Dokumenttype = Notat", journal);
+            Assert.Contains("Beskrivelse = Brev om husleje 1; Dokumenttype = Notat", journal);
+        }
+
+        [Fact]
+        public void FollowUpIsRefusedUntilCompleteThenSaved()
+        {
+            var dir = Ui.TempFolder();
+            var file = Path.Combine(dir, "Referat.txt");
+            File.WriteAllText(file, "referat");
+            string clientId = null, matterId = null;
+            Form help = null;
+
+            Ui.Run(() => Process.Save(null, GetFiles(file), ProgramSaveFile, ref clientId, ref matterId), ChooseMatter("1002-001", "1002-001", "Referat",
+                (view, forms) =>
+                {
+                    // Help opens at its design size, scaled by the form's font, and closes again.
+                    view.BeginInvoke((Action)((ToolStripView)view.ToolStrip).OnHelp);
+                    return true;
+                },
+                (view, forms) =>
+                {
+                    help = forms.FirstOrDefault(f => Ui.Find<AboutView>(f) != null);
+                    if (help == null)
+                        return false;
+                    help.Close();
+                    return true;
+                },
+                (view, forms) =>
+                {
+                    // More makes room: the matter list keeps its height.
+                    var listHeight = Ui.Find<TargetGridView>(view).Height;
+                    Ui.Find<ExpandoButton>(view, "More").PerformClick();
+                    view.FindForm().PerformLayout();
+                    Assert.Equal(listHeight, Ui.Find<TargetGridView>(view).Height);
+                    // Focus leaves the date while the follow-up is incomplete.
+                    var date = Ui.Find<TextBox>(view, "txtDate");
+                    date.Focus();
+                    date.Text = "7";
+                    Ui.Find<ComboBox>(view, "cbbEmployee").Focus();
+                    Assert.False(date.Focused);
+                    var employees = Ui.Find<ComboBox>(view, "cbbEmployee");
+                    employees.SelectedIndex = 0;
+                    // The note is missing: OK is refused, the note box marked.
+                    Ui.Click(forms, "OK");
+                    return true;
+                },
+                (view, forms) =>
+                {
+                    Assert.Contains(view.FindForm(), forms);
+                    Ui.Find<TextBox>(view, "txtNote").Text = "Ring til klienten";
+                    return Ui.Click(forms, "OK");
+                }));
+
+            Assert.InRange(help.Height, 200, 1000);
+            Assert.Equal("1002-001", matterId);
+            Assert.Contains("Appointment: matter 1002-001, " + DateTime.Today.AddDays(7).ToString("yyyy-MM-dd") + ", employee ", m_nav.Journal);
+            Assert.Contains(": Ring til klienten", m_nav.Journal);
         }
 
         [Fact]

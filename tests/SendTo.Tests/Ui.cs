@@ -39,6 +39,8 @@ namespace SendTo.Tests
                 timer.Stop();
             });
             thread.SetApartmentState(ApartmentState.STA);
+            // The program runs in a Danish office: dates are typed and read as da-DK.
+            thread.CurrentCulture = new System.Globalization.CultureInfo("da-DK");
             thread.Start();
             Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the job did not end; steps done: " + done + "; open: " +
                 string.Join(" | ", Application.OpenForms.Cast<Form>().Select(f => f.Text + ": " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)))));
