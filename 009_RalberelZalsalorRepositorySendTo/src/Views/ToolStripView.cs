@@ -58,6 +58,14 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 			};
 		}
 
+		/// <summary>
+		/// The mail dialog sizes the bar automatically: it is as high as its query box.
+		/// </summary>
+		public override Size GetPreferredSize(Size proposedSize)
+		{
+			return new Size(base.GetPreferredSize(proposedSize).Width, m_query.PreferredHeight + 2);
+		}
+
 		public Scope ViewState
 		{
 			get { return m_scopes[Math.Max(0, m_scope.SelectedIndex)]; }
