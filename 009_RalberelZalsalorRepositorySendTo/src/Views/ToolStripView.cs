@@ -51,6 +51,10 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 			m_help.Click += (sender, e) => OnHelp();
 			m_lazyTyping.Tick += (sender, e) =>
 			{
+				// A change made before the bar is on a form waits for it: a search has no window to
+				// report to before (the settings form may be shown first).
+				if (FindForm() == null)
+					return;
 				m_lazyTyping.Stop();
 				var viewStateChanged = m_viewStateChanged;
 				m_viewStateChanged = false;
