@@ -476,16 +476,17 @@ namespace Microsoft.Office.Interop.Outlook
             m_application.Open(this, false);
             SenderEmailAddress = m_application.CurrentUser.Address;
             ReceivedTime = SentOn = DateTime.Now;
-            m_properties.SetProperty(PR_INTERNET_MESSAGE_ID, "<" + Guid.NewGuid().ToString("N") + "@" + SenderEmailAddress.Split('@').Last() + ">");
             Move(m_application.GetDefaultFolder(OlDefaultFolders.olFolderSentMail));
         }
 
-        /// <summary>Files the mail in a folder; a mail that came through no account yet is the first account's.</summary>
+        /// <summary>Files the mail in a folder; a mail that came through no account yet is the first account's, with a message id.</summary>
         public object Move(MAPIFolder DestFldr)
         {
             var account = m_application.Accounts.Cast<Account>().FirstOrDefault();
             if (Get(PR_PRIMARY_SEND_ACCT) == null && account != null)
                 m_properties.SetProperty(PR_PRIMARY_SEND_ACCT, "0\u0001" + account.DisplayName);
+            if (Get(PR_INTERNET_MESSAGE_ID) == null)
+                m_properties.SetProperty(PR_INTERNET_MESSAGE_ID, "<" + Guid.NewGuid().ToString("N") + "@example.dk>");
             if (m_folder != null)
                 m_folder.Remove(this);
             m_folder = (ItemsClass)DestFldr.Items;
