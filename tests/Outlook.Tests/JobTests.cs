@@ -187,6 +187,47 @@ namespace Outlook.Tests
         }
 
         [Fact]
+        public void ShiftWithTheDialogLauncherShowsTheMailsProperties()
+        {
+            var host = new Host();
+            var mail = host.NewMail("Dump", "hansen@example.dk");
+            mail.Move(host.Inbox);
+            mail.UserProperties.Add("Klientnr", OlUserPropertyType.olText).Value = "1000";
+            mail.Display();
+            string report = null;
+
+            host.Run(() =>
+            {
+                // The user holds Shift in the mail's window and clicks the group's launcher.
+                var window = new Form { Text = host.Outlook.ActiveInspector().Caption };
+                window.Controls.Add(host.InspectorRibbon.tab1.Control);
+                window.Show();
+                window.Activate();
+                var end = DateTime.Now.AddSeconds(10);
+                System.Diagnostics.Process.Start("xdotool", "search --name \"" + window.Text + "\" windowfocus --sync keydown shift").WaitForExit();
+                while ((Control.ModifierKeys & Keys.Shift) == 0 && DateTime.Now < end)
+                    System.Windows.Forms.Application.DoEvents();
+                Host.Press(host.InspectorRibbon.group1.DialogLauncher);
+                System.Diagnostics.Process.Start("xdotool", "keyup shift").WaitForExit();
+                window.Close();
+            },
+            forms =>
+            {
+                var box = forms.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (box == null)
+                    return false;
+                report = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(box);
+                box.Close();
+                return true;
+            },
+            forms => Ui.Click(forms, "Cancel"));
+
+            Assert.Contains("PR_SUBJECT:\tDump", report);
+            Assert.Contains("PR_SENDER_EMAIL_ADDRESS:\thansen@example.dk", report);
+            Assert.Contains("Klientnr:\t1000", report);
+        }
+
+        [Fact]
         public void TimerTickConnectsAndMarksMailsFiledByOthers()
         {
             var host = new Host();
