@@ -37,17 +37,12 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 			{
 				// A mail's files carry its sender, recipients and time to the matter's metadata.
 				var mail = group.Key as Microsoft.Office.Interop.Outlook.MailItem;
-				// A mail's files carry its sender, recipients and time to the matter's metadata.
-				var mail = group.Key as Microsoft.Office.Interop.Outlook.MailItem;
 				var items = group.Select(f => new ItemDescription
 					{
 						DocumentId = f.DocumentId ?? Guid.NewGuid(),
 						Name = Path.GetFileNameWithoutExtension(f.FileName),
 						Description = f.Description,
 						FileName = f.FileName,
-						MailFrom = mail == null ? null : mail.SenderEmailAddress,
-						MailTo = mail == null ? null : mail.To,
-						MailReceived = mail == null ? (DateTime?)null : mail.ReceivedTime,
 						MailFrom = mail == null ? null : mail.SenderEmailAddress,
 						MailTo = mail == null ? null : mail.To,
 						MailReceived = mail == null ? (DateTime?)null : mail.ReceivedTime,
