@@ -35,7 +35,7 @@ static class Program
         entryPoint.FinishInitialization();
         var ribbon = ((IOfficeEntryPoint)addIn).CreateRibbons(word.ActiveDocument).Single();
 
-        var window = new Form { Text = word.ActiveDocument.Name + " - Word", Width = 640, Height = 420 };
+        var window = new Form { Text = word.ActiveWindow.Caption, Width = 640, Height = 420 };
         var text = new TextBox { Multiline = true, Dock = DockStyle.Fill, ReadOnly = true, Text = File.ReadAllText(file) };
         window.Controls.Add(text);
         foreach (var tab in ribbon.Tabs.Reverse())

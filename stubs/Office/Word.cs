@@ -52,6 +52,7 @@ namespace Microsoft.Office.Interop.Word
     {
         Documents Documents { get; }
         Document ActiveDocument { get; }
+        Window ActiveWindow { get; }
         Selection Selection { get; }
         bool Visible { get; set; }
         string Version { get; }
@@ -288,6 +289,7 @@ namespace Microsoft.Office.Interop.Word
 
         public Documents Documents { get { return this; } }
         public Document ActiveDocument { get { return m_active; } }
+        public Window ActiveWindow { get { return m_active == null ? null : m_active.ActiveWindow; } }
         public Selection Selection { get { return m_active == null ? null : m_active.m_selection; } }
         public string Version { get; set; } = "16.0";
         /// <summary> The format of Save As: "" for a Word document (.docx), else the format's name, "Doc" for Word 97-2003. </summary>

@@ -70,6 +70,14 @@ void *FindWindow(const char *className, const char *windowName)
     if (display == NULL)
         return NULL;
     XID window = find(display, XDefaultRootWindow_(display), windowName);
+    /* Mono draws a form in a child of its titled window (the client window), whose id is the
+       form's Handle: that one is the window Windows Forms knows. */
+    XID root, parent, *children = NULL;
+    unsigned int count = 0;
+    if (window != 0 && XQueryTree_(display, window, &root, &parent, &children, &count) && count > 0)
+        window = children[0];
+    if (children != NULL)
+        XFree_(children);
     XCloseDisplay_(display);
     return (void *)window;
 }

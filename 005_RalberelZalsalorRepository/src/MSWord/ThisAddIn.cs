@@ -15,6 +15,7 @@ namespace Ralberel.Zalsalor.Repository.MSWord
     [System.CLSCompliant(false)]
     public sealed partial class ThisAddIn : Microsoft.Office.Tools.AddIn
     {
+        private const string className = "OpusApp";
         private readonly Model m_model = new Model();
 
         internal Word.Application Application;
@@ -45,11 +46,11 @@ namespace Ralberel.Zalsalor.Repository.MSWord
         }
 
         /// <summary>
-        /// Word's window: the main window of the process Word runs in.
+        /// Word's window that shows the active document, found by its caption.
         /// </summary>
         internal static IWin32Window GetActiveWindow()
         {
-            return new Win32Window(System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle);
+            return Win32Window.From(className, Globals.ThisAddIn.Application.ActiveWindow.Caption);
         }
 
         /// <summary>

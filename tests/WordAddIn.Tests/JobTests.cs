@@ -1,0 +1,224 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Word;
+using Microsoft.VisualStudio.Tools.Applications.Runtime;
+using Microsoft.VisualStudio.Tools.Office;
+using Ralberel.Zalsalor.Repository.MSWord;
+using Ralberel.Zalsalor.Repository.SendTo.Core;
+using Ralberel.Zalsalor.Repository.SendTo.Core.Models;
+using Ralberel.Zalsalor.Repository.SendTo.Core.Views;
+using Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.SearchMatter;
+using SendTo.Tests;
+using Xunit;
+using Resources = Ralberel.Zalsalor.Repository.MSWord.Properties.Resources;
+using Settings = Ralberel.Zalsalor.Repository.MSWord.Properties.Settings;
+
+namespace SendTo.Tests
+{
+    // NavFixture.cs, shared with the Send To tests, takes its port from here.
+    internal static class ProgramTests
+    {
+        internal static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+}
+
+namespace WordAddIn.Tests
+{
+    /// <summary>
+    /// Plays Word: a document opened from a file, the add-in loaded and its ribbon made for the
+    /// document's window, as Word does.
+    /// </summary>
+    internal sealed class Word : IServiceProvider
+    {
+        public readonly ApplicationClass App;
+        public readonly ThisAddIn AddIn = new ThisAddIn();
+        public readonly Ribbon1 Ribbon;
+        public readonly Document Document;
+
+        public Word(string version, string fileName, string text)
+        {
+            App = new ApplicationClass { Version = version };
+            var file = Path.Combine(Ui.TempFolder(), fileName);
+            File.WriteAllText(file, text);
+            Document = App.Documents.Open(file);
+            IEntryPoint entryPoint = AddIn;
+            entryPoint.Initialize(this);
+            entryPoint.InitializeDataBindings();
+            entryPoint.FinishInitialization();
+            Ribbon = (Ribbon1)((IOfficeEntryPoint)AddIn).CreateRibbons(Document).Single();
+        }
+
+        /// <summary>Shows Word's window of the document and presses a ribbon button in it.</summary>
+        public void Press(Microsoft.Office.Tools.Ribbon.RibbonButton button)
+        {
+            using (var window = new Form { Text = App.ActiveWindow.Caption })
+            {
+                window.Show();
+                System.Windows.Forms.Application.DoEvents();
+                ((Button)button.Control).PerformClick();
+            }
+        }
+
+        public DocumentPropertiesClass Custom { get { return (DocumentPropertiesClass)Document.CustomDocumentProperties; } }
+
+        public object GetService(Type serviceType)
+        {
+            return serviceType.IsInstanceOfType(App) ? App : null;
+        }
+    }
+
+    [Collection("NAV")]
+    public class JobTests
+    {
+        private readonly NavFixture m_nav;
+
+        public JobTests(NavFixture nav)
+        {
+            m_nav = nav;
+        }
+
+        /// <summary>
+        /// The user's steps in Send To's dialog: find the matter, pick it, describe the document,
+        /// choose a document type, OK.
+        /// </summary>
+        private static Func<Form[], bool>[] ChooseMatter(string matterNo)
+        {
+            SelectTargetView view = null;
+            return new Func<Form[], bool>[]
+            {
+                forms =>
+                {
+                    view = forms.Select(f => Ui.Find<SelectTargetView>(f)).FirstOrDefault(v => v != null);
+                    if (view == null || !view.TargetGrid.Items.Any())
+                        return false;
+                    view.ToolStrip.ViewState = Scope.AllMatters;
+                    view.ToolStrip.QueryText = matterNo;
+                    return true;
+                },
+                forms =>
+                {
+                    var rows = view.TargetGrid.Items.Cast<ITarget<SearchResult>>().ToArray();
+                    if (rows.Length != 1 || rows[0].Item.MatterNo != matterNo)
+                        return false;
+                    view.TargetGrid.SelectedRowIndex = 0;
+                    return true;
+                },
+                forms =>
+                {
+                    if (!view.Metadata.Items.Any())
+                        return false;
+                    view.Metadata.Items.First(x => x.Name == "Dokumenttype").Value = "Notat";
+                    Ui.Find<DataGridView>(view, "Descriptions").Rows[0].Cells[1].Value = "Aftale med Hansen";
+                    return Ui.Click(forms, "OK");
+                }
+            };
+        }
+
+        /// <summary>The file the stand-in stored for a SavingFile of this name, and its URL.</summary>
+        private string Uploaded(string fileName, out string url)
+        {
+            var line = m_nav.Journal.Split('\n').Last(l => l.Contains("SavingFile: client 1000, matter 1000-001, file " + fileName + " -> "));
+            var address = url = line.Substring(line.IndexOf(" -> ") + 4).Trim();
+            return Directory.GetFiles(Path.Combine(m_nav.OutDir, "uploads", "1000", "1000-001"), fileName, SearchOption.AllDirectories).Single(f => address.Contains(Path.GetFileName(Path.GetDirectoryName(f))));
+        }
+
+        private static string TempCopy(Word word)
+        {
+            var model = typeof(ThisAddIn).GetField("m_model", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(word.AddIn);
+            return (string)model.GetType().GetField("m_fullName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(model);
+        }
+
+        [Fact]
+        public void RibbonTakesLabelTipsAndKeyTipFromResourcesAndTheModernIconOnWord15()
+        {
+            foreach (var version in new[] { "15.0", "16.0" })
+            {
+                var ribbon = new Word(version, "a.txt", "a").Ribbon;
+                foreach (var button in new[] { ribbon.saveToMatter1, ribbon.saveToMatter2, ribbon.saveToMatter3 })
+                {
+                    Assert.Equal("Sa&ve to Zalsalor...", button.Label);
+                    Assert.Equal(Resources.SaveToZalsalorTip, button.ScreenTip);
+                    Assert.Equal(Resources.SaveToZalsalorTip, button.SuperTip);
+                    Assert.Equal("v", button.KeyTip);
+                    var icon = version == "15.0" ? Resources.ZalsalorModern32 : Resources.zalsalor32;
+                    Assert.Equal(icon.GetPixel(16, 4), ((Bitmap)button.Image).GetPixel(16, 4));
+                }
+            }
+        }
+
+        [Fact]
+        public void SavesTheDocumentUnderItsIdAndTitleAndReopensItFromTheMatter()
+        {
+            var word = new Word("16.0", "Lejekontrakt.txt", "Hermed lejekontrakten for Noerregade 12.");
+            var id = Guid.NewGuid();
+            ((DocumentPropertiesClass)word.Document.BuiltInDocumentProperties)["Title"].Value = "Aftale 1/2";
+            word.Custom.Add("DocumentId", false, MsoDocProperties.msoPropertyTypeString, id.ToString());
+            word.Custom.Add("UseSendTo", false, MsoDocProperties.msoPropertyTypeBoolean, true);
+
+            Ui.Run(() => word.Press(word.Ribbon.saveToMatter2), ChooseMatter("1000-001"));
+
+            string url;
+            var uploaded = Uploaded("Aftale 1_2.txt", out url);
+            Assert.Contains(id.ToString(), url);
+            Assert.Contains("Hermed lejekontrakten for Noerregade 12.", File.ReadAllText(uploaded));
+            Assert.DoesNotContain("UseSendTo", File.ReadAllText(uploaded));
+            Assert.False(File.Exists(TempCopy(word)));
+            Assert.False(word.AddIn.NoSaveAs);
+            Assert.Equal(new Uri(url), new Uri(word.App.ActiveDocument.FullName));
+        }
+
+        [Fact]
+        public void SavesTheMergedLetterAndClosesBoth()
+        {
+            var word = new Word("16.0", "Brev.txt", "Kaere { MERGEFIELD Navn }, vi har modtaget depositum.");
+            var data = Path.Combine(Ui.TempFolder(), "data.txt");
+            File.WriteAllText(data, "Navn;By\r\nHansen;Aarhus\r\n");
+            word.Document.MailMerge.OpenDataSource(data);
+            word.Custom.Add("MergeToDoc", false, MsoDocProperties.msoPropertyTypeBoolean, true);
+            Settings.Default.OpenAfterSave = false;
+            try
+            {
+                Ui.Run(() => word.Press(word.Ribbon.saveToMatter1), ChooseMatter("1000-001"));
+            }
+            finally
+            {
+                Settings.Default.OpenAfterSave = true;
+            }
+
+            string url;
+            var text = File.ReadAllText(Uploaded("Brev.txt", out url));
+            Assert.Contains("Kaere Hansen, vi har modtaget depositum.", text);
+            Assert.DoesNotContain("MERGEFIELD", text);
+            Assert.Null(word.App.ActiveDocument);
+        }
+
+        [Fact]
+        public void StoredDocumentNotMarkedForSendToOnlyGetsTheNotice()
+        {
+            var word = new Word("16.0", "Stored.txt", "Gemt i Zalsalor.");
+            word.Custom.Add("DocumentId", false, MsoDocProperties.msoPropertyTypeString, Guid.NewGuid().ToString());
+
+            Ui.Run(() => word.Press(word.Ribbon.saveToMatter3), forms =>
+            {
+                var notice = forms.FirstOrDefault(f => f.Text == "Zalsalor");
+                notice?.Close();
+                return notice != null;
+            });
+
+            Assert.DoesNotContain("Stored.txt", m_nav.Journal);
+            Assert.Same(word.Document, word.App.ActiveDocument);
+        }
+    }
+}
