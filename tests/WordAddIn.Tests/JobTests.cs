@@ -117,6 +117,10 @@ namespace WordAddIn.Tests
                 },
                 forms =>
                 {
+                    // The rows of the last dialog show first; a search that ends after the pick
+                    // replaces them and drops the choice: pick again.
+                    if (view.TargetGrid.SelectedItem == null)
+                        view.TargetGrid.SelectedRowIndex = 0;
                     if (!view.Metadata.Items.Any())
                         return false;
                     view.Metadata.Items.First(x => x.Name == "Dokumenttype").Value = "Notat";
