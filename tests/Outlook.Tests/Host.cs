@@ -80,6 +80,8 @@ namespace Outlook.Tests
                 Thread.Sleep(100);
             }
             Assert.True(AddIn.IsConnected, "the add-in did not connect");
+            // The refresh thread that connected still sets the buttons.
+            Thread.Sleep(500);
             System.Windows.Forms.Application.DoEvents();
         }
 
@@ -177,11 +179,17 @@ namespace Outlook.Tests
             Channel.ChangeBaseAddress(first, "", "", "", false, "");
             // The repository stand-in, for the archive feed, where the add-in finds it.
             var repository = "http://127.0.0.1:" + FreePort() + "/RepositoryDev/";
-            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Ralberel\Zalsalor\Repository").SetValue("BaseAddress", repository);
+            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(RepositoryKey))
+            {
+                m_previous = key.GetValue("BaseAddress");
+                key.SetValue("BaseAddress", repository);
+            }
             Repository = Ralberel.Zalsalor.Stubs.RepositoryServer.Start(repository);
         }
 
         public readonly System.ServiceModel.ServiceHost Repository;
+        private const string RepositoryKey = @"Software\Ralberel\Zalsalor\Repository";
+        private readonly object m_previous;
 
         private static int FreePort()
         {
@@ -204,6 +212,8 @@ namespace Outlook.Tests
         public void Dispose()
         {
             Repository.Close();
+            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(RepositoryKey))
+                key.SetValue("BaseAddress", m_previous ?? "");
             m_server.Kill();
         }
     }
