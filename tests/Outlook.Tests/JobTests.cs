@@ -52,6 +52,9 @@ namespace Outlook.Tests
                 },
                 forms =>
                 {
+                    // A search that ends after the pick replaces the rows and drops the choice: pick again.
+                    if (view.TargetGrid.SelectedItem == null)
+                        view.TargetGrid.SelectedRowIndex = 0;
                     if (!view.Metadata.Items.Any())
                         return false;
                     view.Metadata.Items.First(x => x.Name == "Dokumenttype").Value = "Korrespondance";
