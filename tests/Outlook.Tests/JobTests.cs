@@ -25,46 +25,12 @@ namespace Outlook.Tests
         }
 
         /// <summary>
-        /// The user's steps in Send To's dialog: find the matter, pick it, describe the files,
-        /// choose a document type, OK; then the error that Mono's feed client gives is closed.
+        /// Send To's dialog as the user fills it for mails; then the error that Mono's feed client
+        /// gives is closed: it can't send the feed's two-part request (NotImplementedException).
         /// </summary>
         internal static Func<Form[], bool>[] ChooseMatter(string query, string matterNo)
         {
-            SelectTargetView view = null;
-            return new Func<Form[], bool>[]
-            {
-                forms =>
-                {
-                    view = forms.Select(f => Ui.Find<SelectTargetView>(f)).FirstOrDefault(v => v != null);
-                    if (view == null || !view.TargetGrid.Items.Any())
-                        return false;
-                    view.ToolStrip.ViewState = Scope.AllMatters;
-                    view.ToolStrip.QueryText = query;
-                    return true;
-                },
-                forms =>
-                {
-                    var rows = view.TargetGrid.Items.Cast<ITarget<SearchResult>>().ToArray();
-                    if (rows.Length != 1 || rows[0].Item.MatterNo != matterNo)
-                        return false;
-                    view.TargetGrid.SelectedRowIndex = 0;
-                    return true;
-                },
-                forms =>
-                {
-                    // A search that ends after the pick replaces the rows and drops the choice: pick again.
-                    if (view.TargetGrid.SelectedItem == null)
-                        view.TargetGrid.SelectedRowIndex = 0;
-                    if (!view.Metadata.Items.Any())
-                        return false;
-                    view.Metadata.Items.First(x => x.Name == "Dokumenttype").Value = "Korrespondance";
-                    foreach (DataGridViewRow row in Ui.Find<DataGridView>(view, "Descriptions").Rows)
-                        row.Cells[1].Value = "Mail " + row.Index;
-                    return Ui.Click(forms, "OK");
-                },
-                // Mono's client can't send the feed's two-part request (NotImplementedException).
-                forms => Ui.Click(forms, "Close")
-            };
+            return Ui.ChooseMatter(query, matterNo, "Korrespondance", i => "Mail " + i, (view, forms) => Ui.Click(forms, "OK"), (view, forms) => Ui.Click(forms, "Close"));
         }
 
         [Fact]

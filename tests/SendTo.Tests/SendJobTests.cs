@@ -34,45 +34,6 @@ namespace SendTo.Tests
             get { return (SaveFile)Delegate.CreateDelegate(typeof(SaveFile), m_program.GetMethod("SaveFile", BindingFlags.NonPublic | BindingFlags.Static)); }
         }
 
-        /// <summary>
-        /// The user's steps in the select-target dialog: search for one matter, pick its row,
-        /// describe each file, choose a document type, then the extra steps, or OK.
-        /// </summary>
-        private static Func<Form[], bool>[] ChooseMatter(string query, string matterNo, string description, params Func<SelectTargetView, Form[], bool>[] more)
-        {
-            SelectTargetView view = null;
-            return new Func<Form[], bool>[]
-            {
-                forms =>
-                {
-                    // The first search, of the empty query, is let end first.
-                    view = forms.Select(f => Ui.Find<SelectTargetView>(f)).FirstOrDefault(v => v != null);
-                    if (view == null || !view.TargetGrid.Items.Any())
-                        return false;
-                    view.ToolStrip.ViewState = Scope.AllMatters;
-                    view.ToolStrip.QueryText = query;
-                    return true;
-                },
-                forms =>
-                {
-                    var rows = view.TargetGrid.Items.Cast<ITarget<SearchResult>>().ToArray();
-                    if (rows.Length != 1 || rows[0].Item.MatterNo != matterNo)
-                        return false;
-                    view.TargetGrid.SelectedRowIndex = 0;
-                    return true;
-                },
-                forms =>
-                {
-                    if (!view.Metadata.Items.Any())
-                        return false;
-                    view.Metadata.Items.First(x => x.Name == "Dokumenttype").Value = "Notat";
-                    foreach (DataGridViewRow row in Ui.Find<DataGridView>(view, "Descriptions").Rows)
-                        row.Cells[1].Value = description + " " + row.Index;
-                    return more.Length > 0 || Ui.Click(forms, "OK");
-                }
-            }.Concat(more.Select(step => (Func<Form[], bool>)(forms => step(view, forms)))).ToArray();
-        }
-
         [Fact]
         public void SendsFilesToTheChosenMatter()
         {
@@ -82,7 +43,7 @@ namespace SendTo.Tests
             string clientId = null, matterId = null;
 
             // A folder of two files, as Send To hands it on.
-            Ui.Run(() => Process.Save(null, GetFiles(dir), ProgramSaveFile, ref clientId, ref matterId), ChooseMatter("Lejekontrakt", "1000-001", "Brev om husleje"));
+            Ui.Run(() => Process.Save(null, GetFiles(dir), ProgramSaveFile, ref clientId, ref matterId), Ui.ChooseMatter("Lejekontrakt", "1000-001", "Notat", i => "Brev om husleje " + i));
 
             Assert.Equal("1000", clientId);
             Assert.Equal("1000-001", matterId);
@@ -106,7 +67,7 @@ namespace SendTo.Tests
             string clientId = null, matterId = null;
             Form help = null;
 
-            Ui.Run(() => Process.Save(null, GetFiles(file), ProgramSaveFile, ref clientId, ref matterId), ChooseMatter("1002-001", "1002-001", "Referat",
+            Ui.Run(() => Process.Save(null, GetFiles(file), ProgramSaveFile, ref clientId, ref matterId), Ui.ChooseMatter("1002-001", "1002-001", "Notat", i => "Referat " + i,
                 (view, forms) =>
                 {
                     // Help opens at its design size, scaled by the form's font, and closes again.
@@ -182,7 +143,7 @@ namespace SendTo.Tests
             string clientId = null, matterId = null;
 
             Ui.Run(() => Process.Save(null, GetFiles(file), failingOnce, ref clientId, ref matterId),
-                ChooseMatter("1001", "1001-001", "Notat").Concat(new Func<Form[], bool>[] { forms => Ui.Click(forms, "Retry") }).ToArray());
+                Ui.ChooseMatter("1001", "1001-001", "Notat", i => "Notat " + i).Concat(new Func<Form[], bool>[] { forms => Ui.Click(forms, "Retry") }).ToArray());
 
             Assert.Equal(2, calls);
             Assert.Equal("1001-001", matterId);

@@ -4,6 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Ralberel.Zalsalor.Repository.SendTo.Core;
+using Ralberel.Zalsalor.Repository.SendTo.Core.Models;
+using Ralberel.Zalsalor.Repository.SendTo.Core.Views;
+using Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.SearchMatter;
 using Xunit;
 
 namespace SendTo.Tests
@@ -47,6 +51,49 @@ namespace SendTo.Tests
             if (error != null)
                 throw new Exception("the job failed", error);
             Assert.Equal(steps.Length, done);
+        }
+
+        /// <summary>
+        /// The user's steps in Send To's dialog: search for one matter, pick its row, choose the
+        /// document type, describe each file by its row, then the extra steps, or OK.
+        /// </summary>
+        public static Func<Form[], bool>[] ChooseMatter(string query, string matterNo, string documentType, Func<int, string> describe, params Func<SelectTargetView, Form[], bool>[] more)
+        {
+            SelectTargetView view = null;
+            return new Func<Form[], bool>[]
+            {
+                forms =>
+                {
+                    // The first search, of the empty query, is let end first.
+                    view = forms.Select(f => Find<SelectTargetView>(f)).FirstOrDefault(v => v != null);
+                    if (view == null || !view.TargetGrid.Items.Any())
+                        return false;
+                    view.ToolStrip.ViewState = Scope.AllMatters;
+                    view.ToolStrip.QueryText = query;
+                    return true;
+                },
+                forms =>
+                {
+                    var rows = view.TargetGrid.Items.Cast<ITarget<SearchResult>>().ToArray();
+                    if (rows.Length != 1 || rows[0].Item.MatterNo != matterNo)
+                        return false;
+                    view.TargetGrid.SelectedRowIndex = 0;
+                    return true;
+                },
+                forms =>
+                {
+                    // The rows of the last dialog show first; a search that ends after the pick
+                    // replaces them and drops the choice: pick again.
+                    if (view.TargetGrid.SelectedItem == null)
+                        view.TargetGrid.SelectedRowIndex = 0;
+                    if (!view.Metadata.Items.Any())
+                        return false;
+                    view.Metadata.Items.First(x => x.Name == "Dokumenttype").Value = documentType;
+                    foreach (DataGridViewRow row in Find<DataGridView>(view, "Descriptions").Rows)
+                        row.Cells[1].Value = describe(row.Index);
+                    return more.Length > 0 || Click(forms, "OK");
+                }
+            }.Concat(more.Select(step => (Func<Form[], bool>)(forms => step(view, forms)))).ToArray();
         }
 
         public static T Find<T>(Control parent, string name = null) where T : Control

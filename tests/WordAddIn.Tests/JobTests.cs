@@ -89,47 +89,6 @@ namespace WordAddIn.Tests
             m_nav = nav;
         }
 
-        /// <summary>
-        /// The user's steps in Send To's dialog: find the matter, pick it, describe the document,
-        /// choose a document type, OK.
-        /// </summary>
-        private static Func<Form[], bool>[] ChooseMatter(string matterNo)
-        {
-            SelectTargetView view = null;
-            return new Func<Form[], bool>[]
-            {
-                forms =>
-                {
-                    view = forms.Select(f => Ui.Find<SelectTargetView>(f)).FirstOrDefault(v => v != null);
-                    if (view == null || !view.TargetGrid.Items.Any())
-                        return false;
-                    view.ToolStrip.ViewState = Scope.AllMatters;
-                    view.ToolStrip.QueryText = matterNo;
-                    return true;
-                },
-                forms =>
-                {
-                    var rows = view.TargetGrid.Items.Cast<ITarget<SearchResult>>().ToArray();
-                    if (rows.Length != 1 || rows[0].Item.MatterNo != matterNo)
-                        return false;
-                    view.TargetGrid.SelectedRowIndex = 0;
-                    return true;
-                },
-                forms =>
-                {
-                    // The rows of the last dialog show first; a search that ends after the pick
-                    // replaces them and drops the choice: pick again.
-                    if (view.TargetGrid.SelectedItem == null)
-                        view.TargetGrid.SelectedRowIndex = 0;
-                    if (!view.Metadata.Items.Any())
-                        return false;
-                    view.Metadata.Items.First(x => x.Name == "Dokumenttype").Value = "Notat";
-                    Ui.Find<DataGridView>(view, "Descriptions").Rows[0].Cells[1].Value = "Aftale med Hansen";
-                    return Ui.Click(forms, "OK");
-                }
-            };
-        }
-
         /// <summary>The file the stand-in stored for a SavingFile of this name, and its URL.</summary>
         private string Uploaded(string fileName, out string url)
         {
@@ -171,7 +130,7 @@ namespace WordAddIn.Tests
             word.Custom.Add("DocumentId", false, MsoDocProperties.msoPropertyTypeString, id.ToString());
             word.Custom.Add("UseSendTo", false, MsoDocProperties.msoPropertyTypeBoolean, true);
 
-            Ui.Run(() => word.Press(word.Ribbon.saveToMatter2), ChooseMatter("1000-001"));
+            Ui.Run(() => word.Press(word.Ribbon.saveToMatter2), Ui.ChooseMatter("1000-001", "1000-001", "Notat", i => "Aftale med Hansen"));
 
             string url;
             var uploaded = Uploaded("Aftale 1_2.txt", out url);
@@ -194,7 +153,7 @@ namespace WordAddIn.Tests
             Settings.Default.OpenAfterSave = false;
             try
             {
-                Ui.Run(() => word.Press(word.Ribbon.saveToMatter1), ChooseMatter("1000-001"));
+                Ui.Run(() => word.Press(word.Ribbon.saveToMatter1), Ui.ChooseMatter("1000-001", "1000-001", "Notat", i => "Aftale med Hansen"));
             }
             finally
             {
