@@ -115,6 +115,117 @@ namespace SendTo.Tests
         }
 
         [Fact]
+        public void RefusedOkShowsWhy()
+        {
+            var file = Path.Combine(Ui.TempFolder(), "Udkast.txt");
+            File.WriteAllText(file, "udkast");
+            string clientId = null, matterId = null;
+            SelectTargetView dialog = null;
+            Control icon = null;
+            bool iconShown = false, iconCleared = false, refused = false;
+            string descriptionError = null;
+
+            Ui.Run(() => Process.Save(null, GetFiles(file), ProgramSaveFile, ref clientId, ref matterId), new Func<Form[], bool>[]
+                {
+                    forms =>
+                    {
+                        dialog = forms.Select(f => Ui.Find<SelectTargetView>(f)).FirstOrDefault(v => v != null);
+                        if (dialog == null || !dialog.TargetGrid.Items.Any())
+                            return false;
+                        dialog.ToolStrip.QueryText = "Ingen sag";
+                        return true;
+                    },
+                    forms =>
+                    {
+                        // OK when the search found nothing: the grid's mark stands inside the dialog, in front.
+                        if (dialog.TargetGrid.Items.Any() || !Ui.Click(forms, "OK"))
+                            return false;
+                        icon = dialog.Controls.Cast<Control>().Single(c => c.Dock == DockStyle.None);
+                        iconShown = icon.Visible && dialog.ClientRectangle.Contains(icon.Bounds) && dialog.Controls.IndexOf(icon) == 0;
+                        dialog.ToolStrip.QueryText = string.Empty;
+                        return true;
+                    }
+                }.Concat(Ui.ChooseMatter("1001-001", "1001-001", "Notat", i => string.Empty,
+                (view, forms) =>
+                {
+                    // New rows clear the mark; OK without a description marks its cell.
+                    iconCleared = !icon.Visible;
+                    Ui.Click(forms, "OK");
+                    refused = forms.Contains(view.FindForm());
+                    var cell = Ui.Find<DataGridView>(view, "Descriptions").Rows[0].Cells[1];
+                    descriptionError = cell.ErrorText;
+                    cell.Value = "Udkast";
+                    return Ui.Click(forms, "OK");
+                })).ToArray());
+
+            Assert.True(iconShown);
+            Assert.True(iconCleared);
+            Assert.True(refused);
+            Assert.Equal(Ralberel.Zalsalor.Repository.SendTo.Core.Properties.Resources.DescriptionMissing, descriptionError);
+            Assert.Equal("1001-001", matterId);
+        }
+
+        [Fact]
+        public void FollowUpIsSavedAfterAnotherPickAndTheSizeWithoutThePanels()
+        {
+            var file = Path.Combine(Ui.TempFolder(), "Rykker.txt");
+            File.WriteAllText(file, "rykker");
+            string clientId = null, matterId = null;
+            int height = 0, reopened = 0;
+            var refused = false;
+            ComboBox employees = null;
+
+            Ui.Run(() => Process.Save(null, GetFiles(file), ProgramSaveFile, ref clientId, ref matterId), Ui.ChooseMatter("1000-002", "1000-002", "Notat", i => "Rykker " + i,
+                (view, forms) =>
+                {
+                    // As in ChooseMatter: a late search may have dropped the pick.
+                    if (view.TargetGrid.SelectedItem == null)
+                        view.TargetGrid.SelectedRowIndex = 0;
+                    employees = Ui.Find<ComboBox>(view, "cbbEmployee");
+                    if (employees.Items.Count == 0)
+                        return false;
+                    height = view.FindForm().Height;
+                    Ui.Find<ExpandoButton>(view, "More").PerformClick();
+                    Ui.Find<TextBox>(view, "txtDate").Text = "10-03-2027";
+                    Ui.Find<TextBox>(view, "txtNote").Text = "Ring til klient";
+                    // An employee the list does not hold can't be saved: OK is refused.
+                    employees.Text = "Ukendt";
+                    Ui.Click(forms, "OK");
+                    refused = forms.Contains(view.FindForm());
+                    employees.SelectedItem = employees.Items.Cast<ComboBoxRow>().Single(r => r.Name == "Anne Bech");
+                    view.ToolStrip.QueryText = "1000-001";
+                    return true;
+                },
+                (view, forms) =>
+                {
+                    var rows = view.TargetGrid.Items.Cast<ITarget<SearchResult>>().ToArray();
+                    if (rows.Length != 1 || rows[0].Item.MatterNo != "1000-001")
+                        return false;
+                    view.TargetGrid.SelectedRowIndex = 0;
+                    return true;
+                },
+                (view, forms) =>
+                {
+                    // The pick fills the employee list again; the box still names the employee.
+                    if (employees.SelectedItem != null || employees.Items.Count == 0)
+                        return false;
+                    // Outside Send To and Outlook the pick puts the matter's description in place: it is given again.
+                    Ui.Find<DataGridView>(view, "Descriptions").Rows[0].Cells[1].Value = "Rykker";
+                    return Ui.Click(forms, "OK");
+                }));
+            Ui.Run(() => Process.Save(null, GetFiles(file), ProgramSaveFile, ref clientId, ref matterId), forms =>
+                {
+                    var form = forms.FirstOrDefault(f => Ui.Find<SelectTargetView>(f) != null);
+                    reopened = form == null ? 0 : form.Height;
+                    return Ui.Click(forms, "Cancel");
+                });
+
+            Assert.True(refused);
+            Assert.Contains("Appointment: matter 1000-001, 2027-03-10, employee AB: Ring til klient", m_nav.Journal);
+            Assert.Equal(height, reopened);
+        }
+
+        [Fact]
         public void CancelGivesNoTarget()
         {
             var dir = Ui.TempFolder();

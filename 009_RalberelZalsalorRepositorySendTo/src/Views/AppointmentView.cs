@@ -65,8 +65,9 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
         {
             get
             {
-                var t = cbbEmployee.SelectedItem as ComboBoxRow;
-                // Null when no row is selected, including when the typed text matches no row.
+                // The selected row, else the row the box names (Mono keeps the text when the list is
+                // filled again); null when the box names no row.
+                var t = cbbEmployee.SelectedItem as ComboBoxRow ?? cbbEmployee.Items.OfType<ComboBoxRow>().FirstOrDefault(r => r.Name == cbbEmployee.Text);
                 return t == null ? null : t.ToEmployee().Initialer;
             }
         }
@@ -220,11 +221,11 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 var noteMissing = string.IsNullOrEmpty(note);
                 var controlEmployee = cbbEmployee.SelectedItem as ComboBoxRow;
                 var employeeInvalid = string.IsNullOrEmpty(employee);
-                // A selected row's Name replaces the typed text, so the employee counts as invalid
-                // only when the text is empty and no row is selected.
+                // A selected row's Name replaces the typed text; the employee counts as invalid
+                // unless the box names a row, the one the follow-up is saved for.
                 if (controlEmployee != null)
                     employee = controlEmployee.Name;
-                employeeInvalid = string.IsNullOrEmpty(employee);
+                employeeInvalid = SelectedEmployee == null;
                 ok &= !employeeInvalid;
                 // A blank entry is accepted: Cancel stays false and existing error icons are not
                 // cleared.

@@ -50,7 +50,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 		}
 
 		/// <summary>
-		/// Marks each description that is required and empty, or too long; true when none is.
+		/// Marks, in its cell, each description that is required and empty, or too long; true when none is.
 		/// </summary>
 		public bool ValidateDescriptions()
 		{
@@ -64,7 +64,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 					item.DescriptionRequired && string.IsNullOrEmpty(item.Description) ? Resources.DescriptionMissing :
 					(item.Description ?? string.Empty).Length > Settings.Default.MaxDescriptionLength ? Resources.DescriptionTooLong :
 					string.Empty;
-				m_grid.Rows[i].ErrorText = error;
+				m_grid.Rows[i].Cells[1].ErrorText = error;
 				valid &= error.Length == 0;
 			}
 			m_filling = false;

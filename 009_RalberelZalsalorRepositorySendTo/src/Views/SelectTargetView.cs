@@ -1,4 +1,6 @@
+using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using Ralberel.Zalsalor.Repository.SendTo.Core.Properties;
 
@@ -28,7 +30,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 			more.Controls.Add(m_appointment);
 			more.Controls.Add(m_timeTracking);
 			var expando = new ExpandoButton { Text = Resources.More, Dock = DockStyle.Bottom, Height = 22, Name = "More" };
-			expando.Click += (sender, e) =>
+			EventHandler toggle = (sender, e) =>
 			{
 				// The dialog makes room for the panels, so the matter list keeps its height.
 				more.Visible = !more.Visible;
@@ -36,6 +38,19 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 				if (form != null)
 					form.Height += more.Visible ? more.Height : -more.Height;
 			};
+			expando.Click += toggle;
+			// The dialog saves its bounds on closing and opens with the panels closed: they close first.
+			ParentChanged += (sender, e) =>
+			{
+				var form = FindForm();
+				if (form != null)
+					form.FormClosing += (s, a) => { if (more.Visible) toggle(s, a); };
+			};
+			// The grid fills the view's width: its error icon stands inside its right edge.
+			m_error.SetIconAlignment(m_targetGrid, ErrorIconAlignment.TopRight);
+			m_error.SetIconPadding(m_targetGrid, -20);
+			// A pick clears the mark at once: OK may stop at another control before the view validates.
+			m_targetGrid.SelectedItemChanged += (sender, e) => m_error.SetError(m_targetGrid, string.Empty);
 			Controls.Add(m_targetGrid);
 			Controls.Add(details);
 			Controls.Add(expando);
@@ -92,6 +107,10 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 		{
 			var hasTarget = m_targetGrid.SelectedItem != null;
 			m_error.SetError(m_targetGrid, hasTarget ? string.Empty : Resources.NoTarget);
+			// Mono adds the icon behind the grid; it is the view's only child that is not docked.
+			var icon = Controls.Cast<Control>().FirstOrDefault(c => c.Dock == DockStyle.None);
+			if (icon != null)
+				icon.BringToFront();
 			e.Cancel = !(hasTarget & m_descriptor.ValidateDescriptions() & m_metadata.ValidateRequired());
 			base.OnValidating(e);
 		}
