@@ -173,6 +173,7 @@ namespace SendTo.Tests
             string clientId = null, matterId = null;
             int height = 0, reopened = 0;
             var refused = false;
+            string employeeError = null;
             ComboBox employees = null;
 
             Ui.Run(() => Process.Save(null, GetFiles(file), ProgramSaveFile, ref clientId, ref matterId), Ui.ChooseMatter("1000-002", "1000-002", "Notat", i => "Rykker " + i,
@@ -188,10 +189,11 @@ namespace SendTo.Tests
                     Ui.Find<ExpandoButton>(view, "More").PerformClick();
                     Ui.Find<TextBox>(view, "txtDate").Text = "10-03-2027";
                     Ui.Find<TextBox>(view, "txtNote").Text = "Ring til klient";
-                    // An employee the list does not hold can't be saved: OK is refused.
+                    // An employee the list does not hold can't be saved: OK is refused, the box marked.
                     employees.Text = "Ukendt";
                     Ui.Click(forms, "OK");
                     refused = forms.Contains(view.FindForm());
+                    employeeError = ((ErrorProvider)typeof(AppointmentView).GetField("errorProvider1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view.Appointment)).GetError(employees);
                     employees.SelectedItem = employees.Items.Cast<ComboBoxRow>().Single(r => r.Name == "Anne Bech");
                     view.ToolStrip.QueryText = "1000-001";
                     return true;
@@ -221,6 +223,7 @@ namespace SendTo.Tests
                 });
 
             Assert.True(refused);
+            Assert.Equal(Ralberel.Zalsalor.Repository.SendTo.Core.Properties.Resources.NotAnEmployee, employeeError);
             Assert.Contains("Appointment: matter 1000-001, 2027-03-10, employee AB: Ring til klient", m_nav.Journal);
             Assert.Equal(height, reopened);
         }

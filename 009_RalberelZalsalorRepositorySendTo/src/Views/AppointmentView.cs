@@ -226,7 +226,6 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 if (controlEmployee != null)
                     employee = controlEmployee.Name;
                 employeeInvalid = SelectedEmployee == null;
-                ok &= !employeeInvalid;
                 // A blank entry is accepted: Cancel stays false and existing error icons are not
                 // cleared.
                 if(dataMissing && noteMissing) // Check if user has left date and note empty
