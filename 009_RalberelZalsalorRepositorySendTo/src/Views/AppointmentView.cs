@@ -214,18 +214,13 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 var errorMsg = string.Empty;
                 var date = txtDate.Text;
                 var note = txtNote.Text;
-                var employee = cbbEmployee.Text;
                 var ok = true;
                 Control errorControl = txtDate;
                 var dataMissing = string.IsNullOrEmpty(date);
                 var noteMissing = string.IsNullOrEmpty(note);
-                var controlEmployee = cbbEmployee.SelectedItem as ComboBoxRow;
-                var employeeInvalid = string.IsNullOrEmpty(employee);
-                // A selected row's Name replaces the typed text; the employee counts as invalid
-                // unless the box names a row, the one the follow-up is saved for.
-                if (controlEmployee != null)
-                    employee = controlEmployee.Name;
-                employeeInvalid = SelectedEmployee == null;
+                // The employee counts as invalid unless the box names a row, the one the follow-up
+                // is saved for.
+                var employeeInvalid = SelectedEmployee == null;
                 // A blank entry is accepted: Cancel stays false and existing error icons are not
                 // cleared.
                 if(dataMissing && noteMissing) // Check if user has left date and note empty

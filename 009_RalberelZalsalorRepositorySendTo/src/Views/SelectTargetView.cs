@@ -56,6 +56,10 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 			Controls.Add(expando);
 			Controls.Add(more);
 			Controls.Add(m_toolStrip);
+			// Mono adds the grid's error icon behind the grid; it is the view's only child that is not docked.
+			var icon = Controls.Cast<Control>().FirstOrDefault(c => c.Dock == DockStyle.None);
+			if (icon != null)
+				icon.BringToFront();
 			Width = 600;
 			Height = 400;
 		}
@@ -107,10 +111,6 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 		{
 			var hasTarget = m_targetGrid.SelectedItem != null;
 			m_error.SetError(m_targetGrid, hasTarget ? string.Empty : Resources.NoTarget);
-			// Mono adds the icon behind the grid; it is the view's only child that is not docked.
-			var icon = Controls.Cast<Control>().FirstOrDefault(c => c.Dock == DockStyle.None);
-			if (icon != null)
-				icon.BringToFront();
 			e.Cancel = !(hasTarget & m_descriptor.ValidateDescriptions() & m_metadata.ValidateRequired());
 			base.OnValidating(e);
 		}
