@@ -21,13 +21,22 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core
 		public Guid? DocumentId { get; private set; }
 
 		/// <summary>
+		/// The name with the characters a file name can't hold, on Windows too, as '_'.
+		/// </summary>
+		public static string ToFileName(string name)
+		{
+			foreach (var c in System.IO.Path.GetInvalidFileNameChars().Concat(new[] { '/', '\\', ':', '*', '?', '"', '<', '>', '|' }))
+				name = name.Replace(c, '_');
+			return name;
+		}
+
+		/// <summary>
 		/// An open document, named by its title with extension; characters that would cut the
 		/// title as a path ("Aftale 1/2.docx") become '_'. Its id (DocInfo.ID) is kept when it is a Guid.
 		/// </summary>
 		public static FileData FromDocInfo(string title, string id)
 		{
-			foreach (var c in System.IO.Path.GetInvalidFileNameChars().Concat(new[] { '/', '\\', ':' }))
-				title = title.Replace(c, '_');
+			title = ToFileName(title);
 			Guid documentId;
 			return new FileData(title, System.IO.Path.GetFileNameWithoutExtension(title)) { DocumentId = Guid.TryParse(id, out documentId) ? documentId : (Guid?)null };
 		}

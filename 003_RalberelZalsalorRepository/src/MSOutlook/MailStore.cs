@@ -91,9 +91,7 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
         public static string GetMailFileName(MailItem mailItem)
         {
             var name = string.IsNullOrWhiteSpace(mailItem.Subject) ? "Mail" : mailItem.Subject.Trim();
-            foreach (var c in Path.GetInvalidFileNameChars().Concat(new[] { '/', '\\', ':', '*', '?', '"', '<', '>', '|' }))
-                name = name.Replace(c, '_');
-            return name + ".msg";
+            return FileData.ToFileName(name) + ".msg";
         }
 
         /// <summary>
