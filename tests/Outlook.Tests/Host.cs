@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Concurrent;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Outlook;
@@ -12,12 +9,8 @@ using Microsoft.Office.Tools.Ribbon;
 using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using Microsoft.VisualStudio.Tools.Office;
 using Ralberel.Zalsalor.Repository.MSOutlook;
-using Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient;
 using SendTo.Tests;
 using Xunit;
-
-// The tests share the open forms of the process, so they run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Outlook.Tests
 {
@@ -159,26 +152,18 @@ namespace Outlook.Tests
     }
 
     /// <summary>
-    /// The NAV stand-in in a process of its own, with the NAV clients pointed at its first company.
+    /// The Send To tests' NAV stand-in, and the repository stand-in for the archive feed, where the
+    /// add-in finds it.
     /// </summary>
-    public class NavFixture : IDisposable
+    public class NavFixture : SendTo.Tests.NavFixture
     {
-        private readonly System.Diagnostics.Process m_server;
-        public readonly string OutDir = Ui.TempFolder();
+        public readonly System.ServiceModel.ServiceHost Repository;
+        private const string RepositoryKey = @"Software\Ralberel\Zalsalor\Repository";
+        private readonly object m_previous;
 
         public NavFixture()
         {
-            m_server = System.Diagnostics.Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NavServer.exe") + "\" " + FreePort() + " \"" + OutDir + "\"")
-                {
-                    UseShellExecute = false, RedirectStandardOutput = true
-                });
-            string line, first = null;
-            while (!(line = m_server.StandardOutput.ReadLine()).EndsWith("Ctrl+C ends."))
-                if (first == null && line.StartsWith("NAV company "))
-                    first = line.Substring(line.IndexOf(": ") + 2);
-            Channel.ChangeBaseAddress(first, "", "", "", false, "");
-            // The repository stand-in, for the archive feed, where the add-in finds it.
-            var repository = "http://127.0.0.1:" + FreePort() + "/RepositoryDev/";
+            var repository = "http://127.0.0.1:" + Ui.FreePort() + "/RepositoryDev/";
             using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(RepositoryKey))
             {
                 m_previous = key.GetValue("BaseAddress");
@@ -187,39 +172,17 @@ namespace Outlook.Tests
             Repository = Ralberel.Zalsalor.Stubs.RepositoryServer.Start(repository);
         }
 
-        public readonly System.ServiceModel.ServiceHost Repository;
-        private const string RepositoryKey = @"Software\Ralberel\Zalsalor\Repository";
-        private readonly object m_previous;
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        public string Journal
-        {
-            get
-            {
-                var path = Path.Combine(OutDir, "journal.txt");
-                return File.Exists(path) ? File.ReadAllText(path) : string.Empty;
-            }
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             Repository.Close();
             using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(RepositoryKey))
                 key.SetValue("BaseAddress", m_previous ?? "");
-            m_server.Kill();
+            base.Dispose();
         }
     }
 
-    [CollectionDefinition("NAV")]
-    public class NavCollection : ICollectionFixture<NavFixture>
+    [CollectionDefinition("Outlook")]
+    public class OutlookCollection : ICollectionFixture<NavFixture>
     {
     }
 }

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Outlook.Tests
 {
-    [Collection("NAV")]
+    [Collection("Outlook")]
     public class JobTests
     {
         private readonly NavFixture m_nav;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Outlook.Tests
 {
-    [Collection("NAV")]
+    [Collection("Outlook")]
     public class RulesTests
     {
         private readonly NavFixture m_nav;

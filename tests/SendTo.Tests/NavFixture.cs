@@ -20,7 +20,7 @@ namespace SendTo.Tests
 
         public NavFixture()
         {
-            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NavServer.exe") + "\" " + ProgramTests.FreePort() + " \"" + OutDir + "\"")
+            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NavServer.exe") + "\" " + Ui.FreePort() + " \"" + OutDir + "\"")
                 {
                     UseShellExecute = false, RedirectStandardOutput = true
                 };
@@ -42,7 +42,7 @@ namespace SendTo.Tests
             }
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             m_server.Kill();
         }

@@ -51,7 +51,7 @@ namespace SendTo.Tests
             var file = Path.GetTempFileName();
             var bytes = Enumerable.Range(0, 300000).Select(i => (byte)i).ToArray();
             File.WriteAllBytes(file, bytes);
-            var port = FreePort();
+            var port = Ui.FreePort();
             using (var listener = new HttpListener())
             {
                 listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -79,15 +79,6 @@ namespace SendTo.Tests
                 Assert.Equal(100, progress.Last());
                 Assert.Equal(progress.OrderBy(x => x), progress);
             }
-        }
-
-        internal static int FreePort()
-        {
-            var l = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            var port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
     }
 }

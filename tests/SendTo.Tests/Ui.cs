@@ -118,6 +118,15 @@ namespace SendTo.Tests
             return found != null;
         }
 
+        public static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
         public static string TempFolder()
         {
             var dir = Path.Combine(Path.GetTempPath(), "sendto-" + Guid.NewGuid().ToString("N"));

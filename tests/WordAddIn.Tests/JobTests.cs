@@ -18,22 +18,6 @@ using Xunit;
 using Resources = Ralberel.Zalsalor.Repository.MSWord.Properties.Resources;
 using Settings = Ralberel.Zalsalor.Repository.MSWord.Properties.Settings;
 
-namespace SendTo.Tests
-{
-    // NavFixture.cs, shared with the Send To tests, takes its port from here.
-    internal static class ProgramTests
-    {
-        internal static int FreePort()
-        {
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-    }
-}
-
 namespace WordAddIn.Tests
 {
     /// <summary>
