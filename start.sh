@@ -16,5 +16,5 @@ until grep -q "Ctrl+C ends" "$run/nav.log"; do
   sleep 0.5
 done
 set +e
-# program=winword.exe starts the Word add-in example instead.
+# program=winword.exe starts the Word add-in example instead (outlook.sh the Outlook one).
 xvfb-run -a mono "$here/bin/${program:-Ralberel.Zalsalor.Repository.SendTo.exe}" "$@"
