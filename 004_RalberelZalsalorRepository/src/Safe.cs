@@ -61,10 +61,10 @@ namespace Ralberel.Zalsalor.Repository
                 }
                 catch (InvalidOperationException)
                 {
-                    // After the fourth failure the method returns default(T) rather than throwing.
+                    // After the fourth failure the last error goes to the caller.
                     if (retryCount == retryAttempts)
                     {
-                        return result;
+                        throw;
                     }
 
                     // Do exponential waiting with some randomness in it's interval to avoid occasional peaks in usage

@@ -50,12 +50,10 @@ namespace Ralberel.Zalsalor.Repository
                 }
                 catch (InvalidOperationException)
                 {
-                    // Give up and return the default result if the retry attempt reached the limit.
+                    // Give up and hand the last error to the caller if the retry attempt reached the limit.
                     if (attempts == RetryCount)
                     {
-                        // After the fourth failure this returns default(T), not an exception, so
-                        // callers must handle a null or zero result.
-                        return r;
+                        throw;
                     }
 
                     // Waits the interval plus a random 50-99% of it, so the waits are 1500-1999,

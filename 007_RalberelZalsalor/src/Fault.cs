@@ -40,15 +40,17 @@ namespace Ralberel.Zalsalor
         /// bracket.
         /// </summary>
         private static readonly Regex _faultExtractor =
-            new Regex(@"(?'StatusCode'\d+)\)?\s(?'Reason'.+)?\s(\[(?'Code'[^\]]+))?",
+            new Regex(@"(?'StatusCode'\d+)\)?\s(?'Reason'.+?)?(\s\[(?'Code'[^\]]+)|\.?$)",
                       RegexOptions.Compiled | RegexOptions.ExplicitCapture | RegexOptions.CultureInvariant);
 
         /// <summary>
-        /// If the message has no digits the match fails and int.Parse throws on the empty value.
+        /// A message without a status number is kept whole as the reason.
         /// </summary>
         private static Fault FromProtocolException(ProtocolException error)
         {
             Match match = _faultExtractor.Match(error.Message);
+            if (!match.Success)
+                return new Fault { Reason = error.Message, Code = "Protocol" };
             var fault = new Fault
                             {
                                 StatusCode = int.Parse(match.Groups["StatusCode"].Value),

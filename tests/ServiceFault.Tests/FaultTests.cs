@@ -50,6 +50,10 @@ namespace ServiceFault.Tests
             Assert.Equal("Not found here", fault.Reason);
             Assert.Equal("NotFound", fault.Code);
 
+            fault = Fault.FromException(new ProtocolException("The service is not there."));
+            Assert.Equal("The service is not there.", fault.Reason);
+            Assert.Equal("Protocol", fault.Code);
+
             fault = Fault.FromException(new InvalidOperationException("bad state"));
             Assert.Equal("bad state", fault.Reason);
             Assert.Equal("InvalidOperation", fault.Code);
