@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
@@ -114,7 +115,19 @@ namespace WordAddIn.Tests
             word.Custom.Add("DocumentId", false, MsoDocProperties.msoPropertyTypeString, id.ToString());
             word.Custom.Add("UseSendTo", false, MsoDocProperties.msoPropertyTypeBoolean, true);
 
+            // Another save holds the saving mutex for a while: this save waits for it.
+            var other = new Thread(() =>
+            {
+                using (var mutex = new Mutex(true, "savingSendTo"))
+                {
+                    Thread.Sleep(3000);
+                    mutex.ReleaseMutex();
+                }
+            });
+            other.Start();
+            Thread.Sleep(500);
             Ui.Run(() => word.Press(word.Ribbon.saveToMatter2), Ui.ChooseMatter("1000-001", "1000-001", "Notat", i => "Aftale med Hansen"));
+            other.Join();
 
             string url;
             var uploaded = Uploaded("Aftale 1_2.txt", out url);

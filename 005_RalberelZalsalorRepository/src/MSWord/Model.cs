@@ -148,8 +148,10 @@ namespace Ralberel.Zalsalor.Repository.MSWord
                 Globals.ThisAddIn.NoSaveAs = true;
                 try
                 {
-                    using (var mutex = new Mutex(true, "savingSendTo"))
+                    using (var mutex = new Mutex(false, "savingSendTo"))
                     {
+                        // Another save that holds the mutex is waited for.
+                        mutex.WaitOne();
                         try
                         {
                             Log.Info("Saving temp document begin " + fileName2);

@@ -49,11 +49,11 @@ namespace Ralberel.Zalsalor.Repository.MSWord
             = saveToMatter3.ScreenTip
             = Properties.Resources.SaveToZalsalorTip;
 
-            // The key tip is the character just after '&' in the label. It is set only when at
-            // least two characters follow the '&'. For example, with "Sa&ve to Zalsalor" ampIndex is
+            // The key tip is the character just after '&' in the label. It is set when a character
+            // follows the '&'. For example, with "Sa&ve to Zalsalor" ampIndex is
             // 2, and the key tip becomes "v". With no '&', the designer's key tip stays.
             int ampIndex = Properties.Resources.SaveToZalsalor.IndexOf('&');
-            if ((ampIndex >= 0) && (ampIndex < Properties.Resources.SaveToZalsalor.Length - 2))
+            if ((ampIndex >= 0) && (ampIndex < Properties.Resources.SaveToZalsalor.Length - 1))
             {
                 saveToMatter1.KeyTip
                 = saveToMatter2.KeyTip
