@@ -138,7 +138,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo
             if (!Directory.Exists (path))
               return new FileData[] { };
 
-            return GetFiles (path).Select (file => new FileData (file, Path.GetFileNameWithoutExtension (path)));
+            return GetFiles (path).Select (file => new FileData (file, Path.GetFileName (path.TrimEnd (Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar))));
             }
           return new[] { new FileData (path, Path.GetFileNameWithoutExtension (path)) };
           });

@@ -100,24 +100,25 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Install
       }
 
     /// <summary>
-    /// Errors are logged but not rethrown, so a failed delete does not stop uninstall or rollback.
+    /// Errors are logged but not rethrown, so a failed delete stops neither uninstall or rollback
+    /// nor the other shortcut's delete.
     /// </summary>
     private void RemoveShortcut (IDictionary savedState)
       {
-      try
-        {
-        foreach (var key in new[] { ShortcutPathKey, ShortcutPathKey2 })
+      foreach (var key in new[] { ShortcutPathKey, ShortcutPathKey2 })
+        try
+          {
           if (savedState.Contains (key))
             {
             String shortcutPath = (String)savedState[key];
             if (shortcutPath != null)
               System.IO.File.Delete (shortcutPath);
             }
-        }
-      catch (Exception ex)
-        {
-        Context.LogMessage (ex.ToString ());
-        }
+          }
+        catch (Exception ex)
+          {
+          Context.LogMessage (ex.ToString ());
+          }
       }
     }
   }
