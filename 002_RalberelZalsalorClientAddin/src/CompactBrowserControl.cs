@@ -146,6 +146,14 @@ namespace Ralberel.Zalsalor.ClientAddin
                 // Invoke.
                 Invoke(new Action(() => SetContents(html)));
                 m_oldContents = null;
+
+                // A reload asked for during the download runs now that the client is free.
+                Action pending = m_pendingReload;
+                m_pendingReload = null;
+                if (pending != null)
+                {
+                    Invoke(pending);
+                }
             }
             catch { }
         }
@@ -217,15 +225,18 @@ namespace Ralberel.Zalsalor.ClientAddin
             Action reload = () =>
             {
                 m_oldContents = m_webBrowser.DocumentText;
-                SetContents(Properties.Resources.Loading);
+                if (displaySplash)
+                {
+                    SetContents(Properties.Resources.Loading);
+                }
                 m_wc.DownloadDataAsync(m_location);
             };
 
-            // While a download is still running, the reload is posted to run later, because
+            // While a download is still running, the reload waits until it has completed, because
             // WebClient allows only one request at a time.
             if (m_wc.IsBusy)
             {
-                BeginInvoke(reload);
+                m_pendingReload = reload;
             }
             else
             {
@@ -383,6 +394,7 @@ namespace Ralberel.Zalsalor.ClientAddin
         private readonly WebClient m_wc = new DecompressingWebClient();
         private System.Threading.Timer m_timer;
         private volatile string m_oldContents;
+        private Action m_pendingReload;
         private bool m_refreshing;
         private Uri m_location = m_blank;
         int m_reloadEverySeconds = Properties.Settings.Default.ReloadEverySeconds;

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Threading;
 using Ralberel.Zalsalor.ClientAddin;
 using Xunit;
 using WebBrowser = Ralberel.Zalsalor.ClientAddin.WebBrowser;
@@ -65,10 +66,29 @@ namespace ClientAddin.Tests
                     var html = page.DocumentText;
 
                     feed.Answer = r => r.StatusCode = 500;
-                    control.Reload();
+                    control.Url = feed.Url + "?again";
                     Assert.Contains("Loading", page.DocumentText);
                     Assert.True(Host.Pump(() => !page.DocumentText.Contains("Loading")));
                     Assert.Equal(html, page.DocumentText);
+                });
+            }
+        }
+
+        [Fact]
+        public void ReloadDuringASlowDownloadLoadsTheFeedOnceMore()
+        {
+            using (var feed = new FeedServer())
+            {
+                var requests = 0;
+                var answer = FeedServer.Send("text/xml; charset=utf-8", Encoding.UTF8.GetBytes(JobTests.Rss("Ny dom", "http://127.0.0.1/1", "Tekst.")));
+                feed.Answer = r => { requests++; Thread.Sleep(1000); answer(r); };
+                Host.Run(host =>
+                {
+                    var addIn = host.Create("Ralberel.ZalsalorPremium.Browser");
+                    Host.SetValue(addIn, feed.Url);
+                    ((CompactBrowserControl)addIn.Control).Reload();
+                    var page = Host.Find<WebBrowser>(addIn.Control);
+                    Assert.True(Host.Pump(() => requests == 2 && page.DocumentText.Contains("<a ")));
                 });
             }
         }
