@@ -106,6 +106,7 @@ namespace Ralberel.Zalsalor.ClientAddin
         {
             if (disposing)
             {
+                m_timer.Dispose();
                 m_wc.Dispose();
             }
             base.Dispose(disposing);
