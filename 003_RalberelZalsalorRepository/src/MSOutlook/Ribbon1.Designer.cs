@@ -139,7 +139,7 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
         private static void UpdateKeyTip(RibbonButton button)
         {
             int position = button.Label.IndexOf('&');
-            if (position >= 0 && position < button.Label.Length - 2)
+            if (position >= 0 && position < button.Label.Length - 1)
             {
                 button.KeyTip = button.Label.Substring(position + 1, 1);
             }

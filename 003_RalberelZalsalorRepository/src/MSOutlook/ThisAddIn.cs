@@ -308,7 +308,7 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
             result.TooltipText = result.DescriptionText = description;
             result.Enabled = IsConnected;
             int amperCharPos = caption.IndexOf('&');
-            if (amperCharPos >= 0 && amperCharPos < caption.Length - 2)
+            if (amperCharPos >= 0 && amperCharPos < caption.Length - 1)
                 result.ShortcutText = caption.Substring(amperCharPos + 1, 1);
 
             result.Picture = (stdole.IPictureDisp)IPictureDispHost.GetIPictureDispFromPicture(icon);
