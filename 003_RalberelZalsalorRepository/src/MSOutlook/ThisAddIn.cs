@@ -35,6 +35,10 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
                           
         private CommandBarButton m_settingsButton;
         private CommandBarButton m_sendToButton;
+        /// <summary>
+        /// The button of the context menu shown last, held so that its Click handler stays alive.
+        /// </summary>
+        private CommandBarButton m_contextMenuButton;
         internal bool InspectorActive { get; private set; }
         private MailStore m_mailStore;
         private RefreshTimer m_refreshTimer;
@@ -181,7 +185,7 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
                 var activeMailItems = selection.Cast<object>().OfType<MailItem>().Where(Globals.ThisAddIn.IsActive);
                 if (activeMailItems.Any())
                 {
-                    CommandBarButton button = CreateButton(commandBar, PageSetupId, Properties.Resources.Save, Properties.Resources.SaveTip, Properties.Resources.zalsalor16);
+                    CommandBarButton button = m_contextMenuButton = CreateButton(commandBar, PageSetupId, Properties.Resources.Save, Properties.Resources.SaveTip, Properties.Resources.zalsalor16);
                     button.Click += delegate(CommandBarButton b, ref bool cancel)
                     {
                         Save(activeMailItems);
@@ -197,7 +201,7 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
                 var attachments = selection.ToEnumerable().ToArray();
                 if (attachments.Any())
                 {
-                    CommandBarButton button = CreateButton(commandBar, PageSetupId, Properties.Resources.UpdateEMail, Properties.Resources.UpdateEMailTip, Properties.Resources.zalsalor16);
+                    CommandBarButton button = m_contextMenuButton = CreateButton(commandBar, PageSetupId, Properties.Resources.UpdateEMail, Properties.Resources.UpdateEMailTip, Properties.Resources.zalsalor16);
                     button.Click += delegate(CommandBarButton b, ref bool cancel)
                     {
                         Update(attachments);
