@@ -88,10 +88,10 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
                             // state is left as it was.
                             if (m_hasExplorer.Invoke())
                             {
+                                m_mailStore.RefreshArchivedMails();
+
                                 m_isConnected = true;
                                 m_isExchangeConnected.Invoke();
-
-                                m_mailStore.RefreshArchivedMails();
                             }
                         }
                         catch (CommunicationException)
@@ -134,7 +134,14 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
             {
                 EnsureThread();
 
-                m_evt.Set();
+                try
+                {
+                    m_evt.Set();
+                }
+                catch (ObjectDisposedException)
+                {
+                    // Dispose closed the event after this tick had passed the check above.
+                }
             }
         }
 
