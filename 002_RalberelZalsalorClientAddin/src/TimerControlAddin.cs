@@ -84,7 +84,11 @@ namespace Ralberel.Zalsalor.ClientAddin
 
             base.RaiseControlAddInEvent(count++, "");
 
-            timer.Start();
+            // A value of zero that the host set in its trigger keeps the timer stopped.
+            if (interval != 0)
+            {
+                timer.Start();
+            }
 
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Threading;
+using Microsoft.Dynamics.Framework.UI.Extensibility;
 using Ralberel.Zalsalor.ClientAddin;
 using Xunit;
 using WebBrowser = Ralberel.Zalsalor.ClientAddin.WebBrowser;
@@ -108,6 +109,19 @@ namespace ClientAddin.Tests
                 Host.SetValue(addIn, "0");
                 Host.Pump(() => false, 0.6);
                 Assert.Equal(3, host.Events.Count);
+            });
+        }
+
+        [Fact]
+        public void ZeroSetOnATickStopsTheTimer()
+        {
+            Host.Run(host =>
+            {
+                var addIn = host.Create("Ralberel.ZalsalorPremium.Timer");
+                ((IEventControlAddInDefinition)addIn).ControlAddIn += (index, data) => Host.SetValue(addIn, "0");
+                Host.SetValue(addIn, "1");
+                Host.Pump(() => false, 0.6);
+                Assert.Equal(new[] { "0 " }, host.Events);
             });
         }
     }
