@@ -1,5 +1,7 @@
 using System;
 using System.Text;
+using System.Threading;
+using Microsoft.Dynamics.Framework.UI.Extensibility;
 using Ralberel.Zalsalor.ClientAddin;
 using Xunit;
 using WebBrowser = Ralberel.Zalsalor.ClientAddin.WebBrowser;
@@ -65,10 +67,29 @@ namespace ClientAddin.Tests
                     var html = page.DocumentText;
 
                     feed.Answer = r => r.StatusCode = 500;
-                    control.Reload();
+                    control.Url = feed.Url + "?again";
                     Assert.Contains("Loading", page.DocumentText);
                     Assert.True(Host.Pump(() => !page.DocumentText.Contains("Loading")));
                     Assert.Equal(html, page.DocumentText);
+                });
+            }
+        }
+
+        [Fact]
+        public void ReloadDuringASlowDownloadLoadsTheFeedOnceMore()
+        {
+            using (var feed = new FeedServer())
+            {
+                var requests = 0;
+                var answer = FeedServer.Send("text/xml; charset=utf-8", Encoding.UTF8.GetBytes(JobTests.Rss("Ny dom", "http://127.0.0.1/1", "Tekst.")));
+                feed.Answer = r => { requests++; Thread.Sleep(1000); answer(r); };
+                Host.Run(host =>
+                {
+                    var addIn = host.Create("Ralberel.ZalsalorPremium.Browser");
+                    Host.SetValue(addIn, feed.Url);
+                    ((CompactBrowserControl)addIn.Control).Reload();
+                    var page = Host.Find<WebBrowser>(addIn.Control);
+                    Assert.True(Host.Pump(() => requests == 2 && page.DocumentText.Contains("<a ")));
                 });
             }
         }
@@ -88,6 +109,19 @@ namespace ClientAddin.Tests
                 Host.SetValue(addIn, "0");
                 Host.Pump(() => false, 0.6);
                 Assert.Equal(3, host.Events.Count);
+            });
+        }
+
+        [Fact]
+        public void ZeroSetOnATickStopsTheTimer()
+        {
+            Host.Run(host =>
+            {
+                var addIn = host.Create("Ralberel.ZalsalorPremium.Timer");
+                ((IEventControlAddInDefinition)addIn).ControlAddIn += (index, data) => Host.SetValue(addIn, "0");
+                Host.SetValue(addIn, "1");
+                Host.Pump(() => false, 0.6);
+                Assert.Equal(new[] { "0 " }, host.Events);
             });
         }
     }
