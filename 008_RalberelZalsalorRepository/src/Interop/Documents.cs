@@ -466,11 +466,11 @@ namespace Ralberel.Zalsalor.Repository.Interop
             // The document is added checked out so its content and properties can be written
             // before it is checked in. Add also sets newDoc.Link through the ref parameter.
             Add(ref newDoc, true);
-            // Re-reads the document from the service so that its PropertyValues collection can be
-            // filled below.
-            newDoc = GetById(newDocumentId);
             try
             {
+                // Re-reads the document from the service so that its PropertyValues collection can be
+                // filled below.
+                newDoc = GetById(newDocumentId);
                 using (var stream = new MemoryStream(fileContents))
                     UploadStream(newDoc, stream);
 

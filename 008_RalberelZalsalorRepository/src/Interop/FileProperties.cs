@@ -27,6 +27,12 @@ namespace Ralberel.Zalsalor.Repository.Interop
         /// </summary>
         readonly IPropertyStrategy m_strategy;
 
+        /// <summary>
+        /// Held while Items is read, changed and written, so an async add and another change
+        /// don't lose one another.
+        /// </summary>
+        readonly object m_itemsLock = new object();
+
         FileProperties(ComBase context, IPropertyStrategy strategy, System.Collections.Generic.IEnumerable<FileProperty> items)
             : base(context)
         {            
@@ -108,7 +114,8 @@ namespace Ralberel.Zalsalor.Repository.Interop
             // The local list is only changed after the service call returns, so a failed call
             // leaves Items unchanged. Union compares by reference unless FileProperty overrides
             // equality, so a second Add of an equal but distinct object gives two entries.
-            Items = Items.Union(new[] { fileProperty }).ToArray();
+            lock (m_itemsLock)
+                Items = Items.Union(new[] { fileProperty }).ToArray();
         }
 
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods",
@@ -123,7 +130,8 @@ namespace Ralberel.Zalsalor.Repository.Interop
                     // Here Items is replaced on the async worker, inside the channel call, so it
                     // only changes once the service call succeeds. A reader on another thread may
                     // see the old or the new array, never a half-built one.
-                    Items = Items.Union(new[] { fileProperty }).ToArray();
+                    lock (m_itemsLock)
+                        Items = Items.Union(new[] { fileProperty }).ToArray();
                     return null;
                 }));
         }
@@ -188,7 +196,8 @@ namespace Ralberel.Zalsalor.Repository.Interop
             });
             // Properties are matched by their Id string, so an update whose Id is not in Items
             // changes the server only and leaves the local list as it was.
-            Items = Items.Select(x => (x.Id == fileProperty.Id) ? fileProperty : x).ToArray();
+            lock (m_itemsLock)
+                Items = Items.Select(x => (x.Id == fileProperty.Id) ? fileProperty : x).ToArray();
         }
 
         /// <summary>
@@ -204,7 +213,8 @@ namespace Ralberel.Zalsalor.Repository.Interop
             });
             // Only the Id is sent to the service for removal, and every local entry with that Id
             // is dropped.
-            Items = Items.Where(x => x.Id != fileProperty.Id).ToArray();
+            lock (m_itemsLock)
+                Items = Items.Where(x => x.Id != fileProperty.Id).ToArray();
         }
 
         
