@@ -1176,8 +1176,16 @@ namespace Ralberel.Zalsalor.WordAutomation
             else
             {
                 // Plain Save in place, also used for SendTo documents and when no Save As was
-                // requested.
-                doc.Save();
+                // requested. The save is the code's own, so m_inhibitSave lets it through.
+                m_inhibitSave = true;
+                try
+                {
+                    doc.Save();
+                }
+                finally
+                {
+                    m_inhibitSave = false;
+                }
                 hasSaved = true;
             }
 

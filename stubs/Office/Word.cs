@@ -7,8 +7,9 @@
 // A visible document shows in a window of its own with Save, Save As, Print and Close. PrintOut writes
 // what it prints (printer, trays, copies, text) to ~/prints; the printer is the default printer that
 // printui (stubs/printui) records in ~/.default-printer. Save, SaveAs, Close and PrintOut raise the
-// application's Before* events (not again while their handlers run) and honour Cancel. COM
-// interfaces, so callers may leave out arguments.
+// application's Before* events (Close and PrintOut not again while their handlers run; a save that
+// the handlers do raises it again, as in Word) and honour Cancel. COM interfaces, so callers may
+// leave out arguments.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -327,7 +328,7 @@ namespace Microsoft.Office.Interop.Word
 
         readonly HashSet<string> m_raising = new HashSet<string>();
 
-        /// <summary> Raises an event unless its handlers are running: a save or close that they do goes ahead without it. </summary>
+        /// <summary> Raises an event unless its handlers are running: a close or print that they do goes ahead without it. </summary>
         bool Raise(string name, Func<bool> raise)
         {
             if (!m_raising.Add(name))
@@ -339,7 +340,8 @@ namespace Microsoft.Office.Interop.Word
         internal bool BeforeSave(Document doc, bool saveAsUI)
         {
             var cancel = false;
-            return Raise("Save", () => { DocumentBeforeSave?.Invoke(doc, ref saveAsUI, ref cancel); return !cancel; });
+            DocumentBeforeSave?.Invoke(doc, ref saveAsUI, ref cancel);
+            return !cancel;
         }
 
         internal bool BeforeClose(Document doc)
