@@ -360,7 +360,17 @@ namespace Ralberel.Zalsalor.WordAutomation
                 if (!openReadOnly)
                 {
                     doc.RemoveMergeFile();
-                    doc.Save();
+                    // The save is the code's own, so m_inhibitSave keeps OnDocumentBeforeSave from
+                    // taking it over.
+                    m_inhibitSave = true;
+                    try
+                    {
+                        doc.Save();
+                    }
+                    finally
+                    {
+                        m_inhibitSave = false;
+                    }
                 }
                 return doc.GetDocInfo();
             });

@@ -92,6 +92,20 @@ namespace WordAutomation.Tests
         }
 
         [Fact]
+        public void RemovesTheMergeDataSourceInPlaceAsItsOwnSave()
+        {
+            var file = Ui.Write(m_dir, "Main.rtf", @"{\rtf1{\*\mailmerge\mmmaintypeletters{\*\mmdatasource " + Ui.Data(m_dir) + @"}}Dear {\field{\*\fldinst { MERGEFIELD Name }}}}");
+            using (var word = new WordApplication())
+            {
+                var saved = 0;
+                word.DocumentSaved += d => saved++;
+                Assert.Equal(file, Doc(Ui.Sta(() => word.RemoveDocumentMergeDataSource(file, false))).FullName);
+                Assert.Equal(0, saved);
+            }
+            Assert.DoesNotContain("mailmerge", File.ReadAllText(file));
+        }
+
+        [Fact]
         public void SavesMergedDocumentsToFiles()
         {
             var merged = Path.Combine(m_dir, "Merged.rtf");
