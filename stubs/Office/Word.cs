@@ -511,7 +511,19 @@ namespace Microsoft.Office.Interop.Word
 
         public string Text { get { return m_story.m_text.Substring(m_start, m_end - m_start); } }
         public WdStoryType StoryType { get { return m_story.m_type; } }
-        public Fields Fields { get { return new ComList(m_story.Fields().Where(f => f.m_range.m_start >= m_start && f.m_range.m_end <= m_end)); } }
+        public Fields Fields { get { return new ComList(LiveFields()); } }
+
+        /// <summary> As Word's collection is walked: by index over the fields there are now, so a field deleted or unlinked moves the next one into its place. </summary>
+        IEnumerable<FieldClass> LiveFields()
+        {
+            for (var i = 0; ; i++)
+            {
+                var fields = m_story.Fields().Where(f => f.m_range.m_start >= m_start && f.m_range.m_end <= m_end).ToList();
+                if (i >= fields.Count)
+                    yield break;
+                yield return fields[i];
+            }
+        }
 
         public void Select()
         {

@@ -42,9 +42,10 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
 
                 // Each story (main text, headers, footers and so on) keeps its own Fields
                 // collection, so fields outside the body are only reached through StoryRanges.
+                // The fields are listed first, as deleting or unlinking one shrinks the collection.
                 foreach (Range storyRange in ((_Document)wrdDoc).StoryRanges)
                 {
-                    foreach (Field field in storyRange.Fields)
+                    foreach (Field field in storyRange.Fields.Cast<Field>().ToList())
                     {
                         switch (field.Type)
                         {
