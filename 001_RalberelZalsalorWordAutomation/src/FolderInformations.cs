@@ -103,12 +103,13 @@ namespace Ralberel.Zalsalor.WordAutomation
                 // Runs follow the breadth-first order, and siblings arrive together. The first
                 // folder under each new parent becomes the group for the siblings after it. For
                 // example, with a\x and a\y, a\x has no group and a\y is grouped under a\x.
+                // A root has no parent; it is taken as a parent without a name.
                 var newDir = Directory.GetParent(dirLoop);
-                if (newDir.FullName != dir)
+                if (newDir?.FullName != dir)
                 {
                     // When we move to a new parent directory, we start a new group
                     group = null;
-                    dir = newDir.FullName;
+                    dir = newDir?.FullName;
                 }
 
                 // Create a new folder information from each directory

@@ -242,6 +242,8 @@ namespace WordAutomation.Tests
             var firstSub = all.Keys.First(k => k.StartsWith("a/"));
             Assert.Null(all[firstSub]);
             Assert.Equal(Path.GetFileName(firstSub), all.Keys.Where(k => k.StartsWith("a/")).Select(k => all[k]).Last());
+            // A drive's root has no parent.
+            Assert.Null(folders.GetAllFiles(Path.GetPathRoot(m_dir), false).Single().Group);
 
             var file = Ui.Write(m_dir, "Old.txt", "");
             Assert.True(folders.DeleteFile(file).Success);
