@@ -529,9 +529,9 @@ namespace Ralberel.Zalsalor.WordAutomation
                 {
                     wrdDoc.SetWatermark(firstBGImagePagePath, nextBGImagePagePath);
 
-                    // The value passed by reference as PrintOut's Background argument is true,
-                    // despite the local's name.
-                    Object objFalse = true;
+                    // PrintOut's Background argument is false, so it returns only once the
+                    // document is printed, before the document is closed.
+                    Object objFalse = false;
                     object objPrintAllDocumentPages = objFalse;
                     Application wordApp = wrdDoc.Application;
                     string prevPrinter = null;
