@@ -1361,7 +1361,7 @@ namespace Ralberel.Zalsalor.WordAutomation
             {
                 // Only the existence of the named mutex matters; when it exists, the Save As
                 // dialog is suppressed and no further checks run.
-                Mutex.OpenExisting("savingSendTo");
+                Mutex.OpenExisting("savingSendTo").Dispose();
                 SaveAsUI = false;
                 return;
             }
