@@ -360,7 +360,17 @@ namespace Ralberel.Zalsalor.WordAutomation
                 if (!openReadOnly)
                 {
                     doc.RemoveMergeFile();
-                    doc.Save();
+                    // The save is the code's own, so m_inhibitSave keeps OnDocumentBeforeSave from
+                    // taking it over.
+                    m_inhibitSave = true;
+                    try
+                    {
+                        doc.Save();
+                    }
+                    finally
+                    {
+                        m_inhibitSave = false;
+                    }
                 }
                 return doc.GetDocInfo();
             });
@@ -519,9 +529,9 @@ namespace Ralberel.Zalsalor.WordAutomation
                 {
                     wrdDoc.SetWatermark(firstBGImagePagePath, nextBGImagePagePath);
 
-                    // The value passed by reference as PrintOut's Background argument is true,
-                    // despite the local's name.
-                    Object objFalse = true;
+                    // PrintOut's Background argument is false, so it returns only once the
+                    // document is printed, before the document is closed.
+                    Object objFalse = false;
                     object objPrintAllDocumentPages = objFalse;
                     Application wordApp = wrdDoc.Application;
                     string prevPrinter = null;
@@ -1176,8 +1186,16 @@ namespace Ralberel.Zalsalor.WordAutomation
             else
             {
                 // Plain Save in place, also used for SendTo documents and when no Save As was
-                // requested.
-                doc.Save();
+                // requested. The save is the code's own, so m_inhibitSave lets it through.
+                m_inhibitSave = true;
+                try
+                {
+                    doc.Save();
+                }
+                finally
+                {
+                    m_inhibitSave = false;
+                }
                 hasSaved = true;
             }
 
@@ -1343,7 +1361,7 @@ namespace Ralberel.Zalsalor.WordAutomation
             {
                 // Only the existence of the named mutex matters; when it exists, the Save As
                 // dialog is suppressed and no further checks run.
-                Mutex.OpenExisting("savingSendTo");
+                Mutex.OpenExisting("savingSendTo").Dispose();
                 SaveAsUI = false;
                 return;
             }
