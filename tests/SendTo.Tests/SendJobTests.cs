@@ -66,6 +66,7 @@ namespace SendTo.Tests
             File.WriteAllText(file, "referat");
             string clientId = null, matterId = null;
             Form help = null;
+            string dateError = null;
 
             Ui.Run(() => Process.Save(null, GetFiles(file), ProgramSaveFile, ref clientId, ref matterId), Ui.ChooseMatter("1002-001", "1002-001", "Notat", i => "Referat " + i,
                 (view, forms) =>
@@ -92,6 +93,10 @@ namespace SendTo.Tests
                     // Focus leaves the date while the follow-up is incomplete.
                     var date = Ui.Find<TextBox>(view, "txtDate");
                     date.Focus();
+                    // A day that doesn't exist is marked as no date.
+                    date.Text = "3213";
+                    Ui.Find<ComboBox>(view, "cbbEmployee").Focus();
+                    dateError = ((ErrorProvider)typeof(AppointmentView).GetField("errorProvider1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view.Appointment)).GetError(date);
                     date.Text = "7";
                     Ui.Find<ComboBox>(view, "cbbEmployee").Focus();
                     Assert.False(date.Focused);
@@ -109,6 +114,7 @@ namespace SendTo.Tests
                 }));
 
             Assert.InRange(help.Height, 200, 1000);
+            Assert.Equal(Ralberel.Zalsalor.Repository.SendTo.Core.Properties.Resources.NotADate, dateError);
             Assert.Equal("1002-001", matterId);
             Assert.Contains("Appointment: matter 1002-001, " + DateTime.Today.AddDays(7).ToString("yyyy-MM-dd") + ", employee ", m_nav.Journal);
             Assert.Contains(": Ring til klienten", m_nav.Journal);

@@ -144,34 +144,42 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 {
                     int dateInt;
                     valid = int.TryParse(txt, out dateInt);
-                    // One or two digits are an offset in days from now and keep the current time
-                    // of day, so 7 gives the date a week from today.
-                    if (txt.Length <= 2)
-                        time = DateTime.Now.AddDays(dateInt);
-                    else if (txt.Length == 4)
+                    try
                     {
-                        // 2503 splits into day 25 and month 3, in the current year.
-                        var day = dateInt / 100;
-                        var month = dateInt % 100;
-                        time = new DateTime(DateTime.Now.Year, month, day);
+                        // One or two digits are an offset in days from now and keep the current time
+                        // of day, so 7 gives the date a week from today.
+                        if (txt.Length <= 2)
+                            time = DateTime.Now.AddDays(dateInt);
+                        else if (txt.Length == 4)
+                        {
+                            // 2503 splits into day 25 and month 3, in the current year.
+                            var day = dateInt / 100;
+                            var month = dateInt % 100;
+                            time = new DateTime(DateTime.Now.Year, month, day);
 
-                    }
-                    else if (txt.Length == 6)
-                    {
-                        // 250324 gives day 25, month 3 and year 24 + 2000 = 2024.
-                        var day = dateInt / 10000;
-                        var month = dateInt / 100 % 100;
-                        var year = dateInt % 100 + 2000;
-                        time = new DateTime(year, month, day);
+                        }
+                        else if (txt.Length == 6)
+                        {
+                            // 250324 gives day 25, month 3 and year 24 + 2000 = 2024.
+                            var day = dateInt / 10000;
+                            var month = dateInt / 100 % 100;
+                            var year = dateInt % 100 + 2000;
+                            time = new DateTime(year, month, day);
 
+                        }
+                        else if (txt.Length == 8)
+                        {
+                            // 25032024 gives day 25, month 3 and year 2024.
+                            var day = dateInt / 1000000;
+                            var month = dateInt / 10000 % 100;
+                            var year = dateInt % 10000;
+                            time = new DateTime(year, month, day);
+                        }
                     }
-                    else if (txt.Length == 8)
+                    catch (ArgumentOutOfRangeException)
                     {
-                        // 25032024 gives day 25, month 3 and year 2024.
-                        var day = dateInt / 1000000;
-                        var month = dateInt / 10000 % 100;
-                        var year = dateInt % 10000;
-                        time = new DateTime(year, month, day);
+                        // No such day or month, e.g. 3213: not a date.
+                        valid = false;
                     }
                 }
             }
