@@ -384,7 +384,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                     {
                         var mailatt = _currentmailitem.Attachments.Find(pp => pp.FileNameUri == currentAttachment.FileNameUri);
                         string targetFile = Path.Combine(Path.GetDirectoryName(currentAttachment.FileNameUri), item.Caption) + Path.GetExtension(currentAttachment.FileNameUri);
-                        if (File.Exists(targetFile))
+                        // Where only the case changes, Windows names the file itself: it is kept.
+                        if (File.Exists(targetFile) && !string.Equals(targetFile, currentAttachment.FileNameUri, StringComparison.OrdinalIgnoreCase))
                             File.Delete(targetFile);
                         File.Move(currentAttachment.FileNameUri, targetFile);
 
