@@ -130,14 +130,16 @@ namespace SendTo.Tests
         }
 
         /// <summary>
-        /// With no recipient the subject comes from the picked matter, and the dialog's bounds are
-        /// kept for the next time; Cancel gives back no matter.
+        /// A mail's recipient comes back once, and no empty ones; with no recipient picked the subject
+        /// comes from the picked matter, and the dialog's bounds are kept for the next time; Cancel
+        /// gives back no matter.
         /// </summary>
         [Fact]
         public void PickedMatterNamesTheSubject_BoundsComeBack_CancelGivesNoMatter()
         {
             string matterNo = null;
             var mail = new RalberelEmailItemProxy();
+            mail.RecipientsTo.Add("post@hansenbyg.example");
             var bounds = new System.Drawing.Rectangle(12, 14, 420, 400);
             Ui.Run(() => FindMatter(ref matterNo, ref mail), PickMatter("Inkasso*", "1000-002").Concat(new Func<Form[], bool>[]
             {
@@ -149,6 +151,8 @@ namespace SendTo.Tests
             }).ToArray());
             Assert.Equal("1000-002", matterNo);
             Assert.Equal("1000-002 - Inkasso faktura 4711", mail.EmailSubject);
+            Assert.Equal(new[] { "post@hansenbyg.example" }, mail.RecipientsTo);
+            Assert.Empty(mail.RecipientsCC);
 
             string cancelled = null;
             var shown = System.Drawing.Rectangle.Empty;
@@ -167,7 +171,7 @@ namespace SendTo.Tests
 
         /// <summary>
         /// Asked for the company, the dialog lists NAV's companies with the active one marked; the
-        /// one picked becomes the company searched.
+        /// one picked becomes the company searched, and the attachments it clears leave the mail.
         /// </summary>
         [Fact]
         public void CompanyListMarksTheActiveCompany_PickedOneIsSearched()
@@ -175,6 +179,8 @@ namespace SendTo.Tests
             var address = Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.Channel.m_NavBaseAddress;
             string marked = null, matterNo = null, caption = null;
             var mail = new RalberelEmailItemProxy();
+            mail.Attachments.Add(new RalberelAttachment { Caption = "Bilag", FileNameUri = Path.Combine(Ui.TempFolder(), "Bilag.txt") });
+            var attached = -1;
             try
             {
                 Ui.Run(() => FindMatter(ref matterNo, ref mail), PickMatter("*", "1000-001").Take(1).Concat(new Func<Form[], bool>[]
@@ -199,10 +205,12 @@ namespace SendTo.Tests
                         if (forms.Any(f => Ui.Find<CompanyView>(f) != null))
                             return false;
                         caption = Dialog(forms).Text;
+                        attached = In<SelectMatterView>(forms).MailItem.Attachments.Count;
                         return Press(Dialog(forms), "Cancel");
                     }
                 }).ToArray());
                 Assert.Equal("Ralberel Advokater", marked);
+                Assert.Equal(0, attached);
                 Assert.EndsWith("Ralberel Test", caption);
                 Assert.EndsWith("/Ralberel%20Test/", Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.Channel.m_NavBaseAddress);
             }

@@ -103,9 +103,13 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
             if (e.Cancel)
                 return;
 
-            _currentmailitem.RecipientsTo.AddRange(txtTo.Text.Split(';').ToArray());
-            _currentmailitem.RecipientsCC.AddRange(txtCC.Text.Split(';').ToArray());
-            _currentmailitem.RecipientsBcc.AddRange(txtBcc.Text.Split(';').ToArray());
+            // The boxes hold the mail's recipients as loaded: they replace them, blanks left out.
+            _currentmailitem.RecipientsTo.Clear();
+            _currentmailitem.RecipientsCC.Clear();
+            _currentmailitem.RecipientsBcc.Clear();
+            _currentmailitem.RecipientsTo.AddRange(txtTo.Text.Split(';').Where(t => t.Trim() != string.Empty).ToArray());
+            _currentmailitem.RecipientsCC.AddRange(txtCC.Text.Split(';').Where(t => t.Trim() != string.Empty).ToArray());
+            _currentmailitem.RecipientsBcc.AddRange(txtBcc.Text.Split(';').Where(t => t.Trim() != string.Empty).ToArray());
         }
 
         [SecurityPermission(SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.UnmanagedCode)]
@@ -456,6 +460,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
         private void CompanyChange(object sender, EventArgs e)
         {
             flowLayoutPanelAttachments.Controls.Clear();
+            _currentmailitem.Attachments.Clear();
             txtBcc.Text = string.Empty;
             txtCC.Text = string.Empty;
             txtTo.Text = string.Empty;
