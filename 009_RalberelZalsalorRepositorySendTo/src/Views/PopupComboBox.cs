@@ -70,7 +70,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 if (DroppedDown) HideUserControl();
                 else ShowUserControl();
             }
-            else if (m.WParam.ToInt32() == VK_DOWN && (m.Msg == WM_SYSKEYDOWN && m.LParam.ToInt32() == 0x21500001 || m.Msg == WM_KEYDOWN && m.LParam.ToInt32() == 0x1500001))
+            else if (m.WParam.ToInt64() == VK_DOWN && (m.Msg == WM_SYSKEYDOWN && m.LParam.ToInt32() == 0x21500001 || m.Msg == WM_KEYDOWN && m.LParam.ToInt32() == 0x1500001))
             {
                 if (!DroppedDown) ShowUserControl();
             }
