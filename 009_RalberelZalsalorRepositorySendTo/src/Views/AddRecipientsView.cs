@@ -43,7 +43,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
         public string TO
         {
             get { return _to; }
-            set { _to = value; }
+            set { _to = value; txtTo.Text = value; }
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
         public string CC
         {
             get { return _cc; }
-            set { _cc = value; }
+            set { _cc = value; txtCC.Text = value; }
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
         public string BCC
         {
             get { return _bcc; }
-            set { _bcc = value; }
+            set { _bcc = value; txtBcc.Text = value; }
         }
 
         public string EmailSubject
