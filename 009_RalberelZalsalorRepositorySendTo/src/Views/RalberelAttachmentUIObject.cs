@@ -256,7 +256,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 
         private void lbText_MouseLeave(object sender, EventArgs e)
         {
-            if (this.useattachmentrename)
+            // One monitor at a time: a running one already ends the editor.
+            if (this.useattachmentrename && (EditorMonitor == null || !EditorMonitor.IsAlive))
             {
                 EditorMonitor = new Thread(MonitorEditor);
                 EditorMonitor.Start();
