@@ -54,9 +54,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                     ? time
                     : DateTime.MinValue;
             }
-            // Written in the culture's short date form; validation later rewrites it as
-            // dd-MM-yyyy.
-            set { this.SafeInvoke(() => txtDate.Text = value.ToShortDateString()); }
+            // Written as validation writes it, dd-MM-yyyy, which DatePattern accepts.
+            set { this.SafeInvoke(() => txtDate.Text = value.ToString(DateFormat)); }
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
