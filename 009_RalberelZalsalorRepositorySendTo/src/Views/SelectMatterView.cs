@@ -236,6 +236,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
             if (_matterno == string.Empty)
             {
                 MessageBox.Show("you must select matter first");
+                return;
             }
 
             DialogResult res = x.ShowDialog(_matterno, w);
@@ -252,7 +253,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 
                     foreach (var item in x.TO.Split(';'))
                     {
-                        if (!p.Contains(item.ToString()))
+                        if (!p.Contains(item.ToString()) && item.Trim() != string.Empty)
                         {
                             p.Add(item.ToString().Trim());
                         }
@@ -264,7 +265,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 else
                 {
                     if (x.TO.Contains(';'))
-                        txtTo.Text = string.Join("; ", x.TO.Split(';').ToList().Select(t => t.Trim()).Distinct().ToArray());
+                        txtTo.Text = string.Join("; ", x.TO.Split(';').ToList().Select(t => t.Trim()).Where(t => t != string.Empty).Distinct().ToArray());
                     else
                         txtTo.Text = x.TO;
                 }
@@ -280,7 +281,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 
                     foreach (var item in x.CC.Split(';'))
                     {
-                        if (!p.Contains(item.ToString()))
+                        if (!p.Contains(item.ToString()) && item.Trim() != string.Empty)
                         {
                             p.Add(item.ToString().Trim());
                         }
@@ -291,7 +292,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 else
                 {
                     if (x.CC.Contains(';'))
-                        txtCC.Text = string.Join("; ", x.CC.Split(';').ToList().Select(t => t.Trim()).Distinct().ToArray());
+                        txtCC.Text = string.Join("; ", x.CC.Split(';').ToList().Select(t => t.Trim()).Where(t => t != string.Empty).Distinct().ToArray());
                     else
                         txtCC.Text = x.CC;
                 }
@@ -307,7 +308,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 
                     foreach (var item in x.BCC.Split(';'))
                     {
-                        if (!p.Contains(item.ToString()))
+                        if (!p.Contains(item.ToString()) && item.Trim() != string.Empty)
                         {
                             p.Add(item.ToString().Trim());
                         }
@@ -318,7 +319,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 else
                 {
                     if (x.BCC.Contains(';'))
-                        txtBcc.Text = string.Join("; ", x.BCC.Split(';').ToList().Select(t => t.Trim()).Distinct().ToArray());
+                        txtBcc.Text = string.Join("; ", x.BCC.Split(';').ToList().Select(t => t.Trim()).Where(t => t != string.Empty).Distinct().ToArray());
                     else
                         txtBcc.Text = x.BCC;
                 }
