@@ -404,6 +404,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                     {
                         Log.Error("Exception when renaming attachment");
                         Log.Error(ex);
+                        // Not renamed: the name shown is the attachment's own again.
+                        item.Caption = string.IsNullOrEmpty(currentAttachment.Caption) ? currentAttachment.FileName : currentAttachment.Caption;
                     }
                 }
             }
