@@ -31,7 +31,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
             {
                 graphics.DrawImageUnscaled(Image, Point.Empty);
             }
-            graphics.DrawString(Text, Font, new SolidBrush(ForeColor), new PointF(22, 4));
+            using (var brush = new SolidBrush(ForeColor))
+                graphics.DrawString(Text, Font, brush, new PointF(22, 4));
 
             if (Focused)
             {
