@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Ralberel.Zalsalor.Repository.SendTo.Core;
 using Ralberel.Zalsalor.Repository.SendTo.Core.Models;
@@ -167,6 +168,29 @@ namespace SendTo.Tests
             }).ToArray());
             Assert.Null(cancelled);
             Assert.Equal(bounds, shown);
+        }
+
+        /// <summary>
+        /// Of two attachments with one name, the one whose remove icon is clicked leaves the mail.
+        /// </summary>
+        [Fact]
+        public void RemovedAttachmentIsTheOneClicked()
+        {
+            string matterNo = null;
+            var mail = new RalberelEmailItemProxy();
+            foreach (var dir in new[] { Ui.TempFolder(), Ui.TempFolder() })
+                mail.Attachments.Add(new RalberelAttachment { Caption = "Bilag", FileNameUri = Path.Combine(dir, "Bilag.txt") });
+            var kept = mail.Attachments[0];
+            Ui.Run(() => FindMatter(ref matterNo, ref mail), PickMatter("1000-001", "1000-001").Concat(new Func<Form[], bool>[]
+            {
+                forms =>
+                {
+                    var icon = Ui.Find<PictureBox>(mail.Attachments[1].UIObject);
+                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(icon, new object[] { EventArgs.Empty });
+                    return Press(Dialog(forms), "OK");
+                }
+            }).ToArray());
+            Assert.Same(kept, mail.Attachments.Single());
         }
 
         /// <summary>

@@ -413,12 +413,12 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 
         private void attach_OnItemRemoved(object sender, EventArgs e)
         {
-            var item = _currentmailitem.Attachments.Find(p => p.Caption == (sender as RalberelAttachmentUIObject).Caption);
+            var item = _currentmailitem.Attachments.Find(p => p.UIObject == sender);
             if (item != null)
             {
                 Log.Debug($"Remove {item.FileName}");
                 _currentmailitem.Attachments.Remove(item);
-                flowLayoutPanelAttachments.Controls.RemoveByKey(item.UIObject.Name);
+                flowLayoutPanelAttachments.Controls.Remove(item.UIObject);
             }
             else
                 Log.Debug("Cant find attachment");
