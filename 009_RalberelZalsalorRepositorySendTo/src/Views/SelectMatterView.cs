@@ -103,9 +103,13 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
             if (e.Cancel)
                 return;
 
-            _currentmailitem.RecipientsTo.AddRange(txtTo.Text.Split(';').ToArray());
-            _currentmailitem.RecipientsCC.AddRange(txtCC.Text.Split(';').ToArray());
-            _currentmailitem.RecipientsBcc.AddRange(txtBcc.Text.Split(';').ToArray());
+            // The boxes hold the mail's recipients as loaded: they replace them, blanks left out.
+            _currentmailitem.RecipientsTo.Clear();
+            _currentmailitem.RecipientsCC.Clear();
+            _currentmailitem.RecipientsBcc.Clear();
+            _currentmailitem.RecipientsTo.AddRange(txtTo.Text.Split(';').Where(t => t.Trim() != string.Empty).ToArray());
+            _currentmailitem.RecipientsCC.AddRange(txtCC.Text.Split(';').Where(t => t.Trim() != string.Empty).ToArray());
+            _currentmailitem.RecipientsBcc.AddRange(txtBcc.Text.Split(';').Where(t => t.Trim() != string.Empty).ToArray());
         }
 
         [SecurityPermission(SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.UnmanagedCode)]
@@ -232,6 +236,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
             if (_matterno == string.Empty)
             {
                 MessageBox.Show("you must select matter first");
+                return;
             }
 
             DialogResult res = x.ShowDialog(_matterno, w);
@@ -248,7 +253,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 
                     foreach (var item in x.TO.Split(';'))
                     {
-                        if (!p.Contains(item.ToString()))
+                        if (!p.Contains(item.ToString()) && item.Trim() != string.Empty)
                         {
                             p.Add(item.ToString().Trim());
                         }
@@ -260,7 +265,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 else
                 {
                     if (x.TO.Contains(';'))
-                        txtTo.Text = string.Join("; ", x.TO.Split(';').ToList().Select(t => t.Trim()).Distinct().ToArray());
+                        txtTo.Text = string.Join("; ", x.TO.Split(';').ToList().Select(t => t.Trim()).Where(t => t != string.Empty).Distinct().ToArray());
                     else
                         txtTo.Text = x.TO;
                 }
@@ -276,7 +281,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 
                     foreach (var item in x.CC.Split(';'))
                     {
-                        if (!p.Contains(item.ToString()))
+                        if (!p.Contains(item.ToString()) && item.Trim() != string.Empty)
                         {
                             p.Add(item.ToString().Trim());
                         }
@@ -287,7 +292,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 else
                 {
                     if (x.CC.Contains(';'))
-                        txtCC.Text = string.Join("; ", x.CC.Split(';').ToList().Select(t => t.Trim()).Distinct().ToArray());
+                        txtCC.Text = string.Join("; ", x.CC.Split(';').ToList().Select(t => t.Trim()).Where(t => t != string.Empty).Distinct().ToArray());
                     else
                         txtCC.Text = x.CC;
                 }
@@ -303,7 +308,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 
                     foreach (var item in x.BCC.Split(';'))
                     {
-                        if (!p.Contains(item.ToString()))
+                        if (!p.Contains(item.ToString()) && item.Trim() != string.Empty)
                         {
                             p.Add(item.ToString().Trim());
                         }
@@ -314,7 +319,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 else
                 {
                     if (x.BCC.Contains(';'))
-                        txtBcc.Text = string.Join("; ", x.BCC.Split(';').ToList().Select(t => t.Trim()).Distinct().ToArray());
+                        txtBcc.Text = string.Join("; ", x.BCC.Split(';').ToList().Select(t => t.Trim()).Where(t => t != string.Empty).Distinct().ToArray());
                     else
                         txtBcc.Text = x.BCC;
                 }
@@ -384,7 +389,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                     {
                         var mailatt = _currentmailitem.Attachments.Find(pp => pp.FileNameUri == currentAttachment.FileNameUri);
                         string targetFile = Path.Combine(Path.GetDirectoryName(currentAttachment.FileNameUri), item.Caption) + Path.GetExtension(currentAttachment.FileNameUri);
-                        if (File.Exists(targetFile))
+                        // Where only the case changes, Windows names the file itself: it is kept.
+                        if (File.Exists(targetFile) && !string.Equals(targetFile, currentAttachment.FileNameUri, StringComparison.OrdinalIgnoreCase))
                             File.Delete(targetFile);
                         File.Move(currentAttachment.FileNameUri, targetFile);
 
@@ -398,6 +404,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                     {
                         Log.Error("Exception when renaming attachment");
                         Log.Error(ex);
+                        // Not renamed: the name shown is the attachment's own again.
+                        item.Caption = string.IsNullOrEmpty(currentAttachment.Caption) ? currentAttachment.FileName : currentAttachment.Caption;
                     }
                 }
             }
@@ -405,12 +413,12 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 
         private void attach_OnItemRemoved(object sender, EventArgs e)
         {
-            var item = _currentmailitem.Attachments.Find(p => p.Caption == (sender as RalberelAttachmentUIObject).Caption);
+            var item = _currentmailitem.Attachments.Find(p => p.UIObject == sender);
             if (item != null)
             {
                 Log.Debug($"Remove {item.FileName}");
                 _currentmailitem.Attachments.Remove(item);
-                flowLayoutPanelAttachments.Controls.RemoveByKey(item.UIObject.Name);
+                flowLayoutPanelAttachments.Controls.Remove(item.UIObject);
             }
             else
                 Log.Debug("Cant find attachment");
@@ -455,6 +463,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
         private void CompanyChange(object sender, EventArgs e)
         {
             flowLayoutPanelAttachments.Controls.Clear();
+            _currentmailitem.Attachments.Clear();
             txtBcc.Text = string.Empty;
             txtCC.Text = string.Empty;
             txtTo.Text = string.Empty;
