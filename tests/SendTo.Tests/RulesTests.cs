@@ -71,6 +71,17 @@ namespace SendTo.Tests
         }
 
         [Fact]
+        public void AnItemListedTwiceRunsOnceAndCountsForBoth()
+        {
+            var tries = 0;
+            var run = System.Threading.Tasks.Task.Run(() => new Uploader().Run(new[] { "a", "a" }, (item, p) => tries++, failures => false, p => { }).Count());
+
+            Assert.True(run.Wait(TimeSpan.FromSeconds(10)), "the passes never end");
+            Assert.Equal(2, run.Result);
+            Assert.Equal(1, tries);
+        }
+
+        [Fact]
         public void ViewSettingsComeBackFromTheCacheAndForeignTypesAreRefused()
         {
             var matter = new SearchResult { MatterNo = "1000-001", ClientNo = "1000", MatterSubject = "Lejekontrakt" };

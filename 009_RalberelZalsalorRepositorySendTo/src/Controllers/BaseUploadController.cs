@@ -18,8 +18,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
         /// <summary>
         /// Runs every item once per pass and repeats passes over the items still not completed
         /// until all succeed or shallRetry declines. Items are tracked by equality in a HashSet, so
-        /// duplicates in the list count once and the loop can never reach count. Returns the
-        /// completed items, not the failures.
+        /// an item listed twice runs once. Returns the completed items as listed, not the failures.
         /// </summary>
         protected IEnumerable<T> ProcessItems<T>(IList<T> items, Action<T, Action<int>> processItem, Func<IEnumerable<KeyValuePair<T, Exception>>, bool> shallRetry, Action<int> progress)
         {
@@ -65,11 +64,11 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                     eject = !shallRetry(failures);
                 }
             }
-            while (completedItems.Count < count && !(bool)eject);
+            while (items.Any(x => !completedItems.Contains(x)) && !(bool)eject);
 
             Log.Debug($"ProcessItem status : Count : {count}, CompletedCount : {completedItems.Count}, eject : {eject}");
 
-            return completedItems;
+            return items.Where(completedItems.Contains);
         }
 
         /// <summary>
