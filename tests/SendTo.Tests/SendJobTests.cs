@@ -4,8 +4,10 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Ralberel.Zalsalor.Repository.SendTo.Core;
+using Ralberel.Zalsalor.Repository.SendTo.Core.Controllers;
 using Ralberel.Zalsalor.Repository.SendTo.Core.Models;
 using Ralberel.Zalsalor.Repository.SendTo.Core.Views;
+using Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.MatterMetaData;
 using Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.SearchMatter;
 using Xunit;
 
@@ -239,6 +241,38 @@ namespace SendTo.Tests
 
             Assert.Null(clientId);
             Assert.Null(matterId);
+        }
+
+        /// <summary>
+        /// A model whose NAV refuses to register a file.
+        /// </summary>
+        private class RefusingModel : Model<DirectoryInfo>, IModel<DirectoryInfo>
+        {
+            public new Uri SaveFile(Guid documentId, string clientNo, string matterNo, string file, Guid? masterDocumentId)
+            {
+                throw new IOException("NAV refused");
+            }
+        }
+
+        [Fact]
+        public void UploadReleasesItsReferenceWhenEjectedOrRefused()
+        {
+            var file = Path.Combine(Ui.TempFolder(), "Notat.txt");
+            File.WriteAllText(file, "notat");
+            var item = ItemDescription.FromFiles(GetFiles(file)).Single();
+            const string name = "UploadTest";
+            // Ejected before the file is registered, then after it.
+            foreach (var ejectAfter in new[] { 0, 1 })
+            {
+                var asked = 0;
+                RefCounter.AddReference(name);
+                var upload = System.Threading.Tasks.Task.Run(() => BaseUploadController.UploadFile(name, new Model<DirectoryInfo>(), ProgramSaveFile, "1000", "1000-001", p => { }, null, item, new MetaData[0], () => asked++ >= ejectAfter));
+                Assert.True(upload.Wait(TimeSpan.FromSeconds(20)), "the upload waits after an eject");
+                Assert.False(RefCounter.StillReferenced(name));
+            }
+            RefCounter.AddReference(name);
+            Assert.Throws<IOException>(() => BaseUploadController.UploadFile(name, new RefusingModel(), ProgramSaveFile, "1000", "1000-001", p => { }, null, item, new MetaData[0], () => false));
+            Assert.False(RefCounter.StillReferenced(name));
         }
 
         [Fact]

@@ -95,17 +95,21 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
         {
             lock (model)
             {
-                var fileEventReset = new ManualResetEvent(false);
+                using var fileEventReset = new ManualResetEvent(false);
                 Uri result = null;
                 
-                if (getEject()) return;
-
-                // Registers the file name as item.Name plus the extension of the source file, for
-                // example "Brief" and "a.docx" give "Brief.docx".
-                result = model.SaveFile(item.DocumentId, clientId, matterId, item.Name + System.IO.Path.GetExtension(item.FileName), masterDocumentId);
+                if (getEject())
+                {
+                    RefCounter.RemoveReference(refCounterName);
+                    return;
+                }
 
                 try
                 {
+                    // Registers the file name as item.Name plus the extension of the source file, for
+                    // example "Brief" and "a.docx" give "Brief.docx".
+                    result = model.SaveFile(item.DocumentId, clientId, matterId, item.Name + System.IO.Path.GetExtension(item.FileName), masterDocumentId);
+
                     if (!getEject())
                     {
                         // The registered name is the last path segment of the returned URI.
@@ -123,7 +127,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
 
                     // Tells the model the registered file holds no content before the exception
                     // goes up.
-                    model.FileNotSaved(result);
+                    if (result != null)
+                        model.FileNotSaved(result);
 
                     RefCounter.RemoveReference(refCounterName);
 
@@ -146,13 +151,16 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                     }
                 }
                 else
+                {
                     model.FileNotSaved(result);
+                    fileEventReset.Set();
+                }
                 
                 DateTime dtStart = DateTime.Now;
                 int allowedMinutes = 2;
 
-                // The event is set only after saveFile succeeds, so after an eject this wait runs
-                // the full two minutes while the model stays locked.
+                // The event is set after saveFile succeeds or once an eject reported the file
+                // not saved.
                 fileEventReset.WaitOne(new TimeSpan(0, allowedMinutes, 0));
 
                 // Minutes is the minutes part of the elapsed time, so this equals 2 only when the
