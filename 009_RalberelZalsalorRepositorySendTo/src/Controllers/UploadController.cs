@@ -134,17 +134,12 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                                     description.Value = item.Description;
                                 }
 
-                                // Files before a LastInGroup file share the first file's id as
-                                // master. The last file of a group clears it, so it is uploaded
-                                // with no master and the next file starts a new group.
+                                // The files of a group, up to its LastInGroup file, share the
+                                // first file's id as master. The last file clears it once its
+                                // upload ends, so the next file starts a new group.
                                 if (!masterDocumentId.HasValue)
                                 {
                                     masterDocumentId = item.DocumentId;
-                                }
-
-                                if (item.LastInGroup)
-                                {
-                                    masterDocumentId = null;
                                 }
                             }
                             catch
@@ -175,6 +170,13 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                                 while (RefCounter.RemoveReference(refCountName) != 0) ;
                                 while (RefCounter.RemoveReference(internalRefCountName) != 0) ;
                                 throw;
+                            }
+                            finally
+                            {
+                                if (item.LastInGroup)
+                                {
+                                    masterDocumentId = null;
+                                }
                             }
                                 
                         },
