@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Ralberel.Zalsalor.Repository.SendTo.Core;
+using Ralberel.Zalsalor.Repository.SendTo.Core.Controllers;
 using Ralberel.Zalsalor.Repository.SendTo.Core.Models;
 using Ralberel.Zalsalor.Repository.SendTo.Core.Views;
 using Xunit;
@@ -73,6 +74,22 @@ namespace SendTo.Tests
                     return true;
                 }
             };
+        }
+
+        [Fact]
+        public void AnEarlierSearchEndingLastLeavesTheRowsOfTheLatest()
+        {
+            string[] shown = null;
+
+            using (var view = new SelectMatterView())
+                Ui.Run(() =>
+                    {
+                        using (var controller = new SelectMatterController<DirectoryInfo>(new SendJobTests.SlowSearchModel(), view))
+                        using (var form = controller.CreateForm())
+                            form.ShowDialog();
+                    }, SendJobTests.TypeOnDuringASlowSearch(view, view.ToolStrip, view.TargetGrid, x => shown = x));
+
+            Assert.Equal(new[] { "1000-002" }, shown);
         }
 
         [Fact]

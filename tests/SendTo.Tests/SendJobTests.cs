@@ -275,6 +275,73 @@ namespace SendTo.Tests
             Assert.False(RefCounter.StillReferenced(name));
         }
 
+        /// <summary>
+        /// A model whose search for "Lejekontrakt" is slow.
+        /// </summary>
+        internal class SlowSearchModel : Model<DirectoryInfo>, IModel<DirectoryInfo>
+        {
+            public new System.Collections.Generic.IEnumerable<SearchResult> FindMatters(Scope scope, string query)
+            {
+                if (query == "Lejekontrakt")
+                    System.Threading.Thread.Sleep(2000);
+                return base.FindMatters(scope, query);
+            }
+        }
+
+        /// <summary>
+        /// The user types "Lejekontrakt", and "Inkasso*" after the pause that starts its slow
+        /// search; once both searches have ended, the matters shown are kept and the dialog
+        /// cancelled.
+        /// </summary>
+        internal static Func<Form[], bool>[] TypeOnDuringASlowSearch(Control view, IToolStripView bar, ITargetGridView grid, Action<string[]> shown)
+        {
+            var typed = DateTime.MaxValue;
+            return new Func<Form[], bool>[]
+            {
+                forms =>
+                {
+                    if (!forms.Contains(view.FindForm()))
+                        return false;
+                    bar.ViewState = Scope.AllMatters;
+                    bar.QueryText = "Lejekontrakt";
+                    typed = DateTime.Now;
+                    return true;
+                },
+                forms =>
+                {
+                    if (DateTime.Now - typed < TimeSpan.FromSeconds(1))
+                        return false;
+                    bar.QueryText = "Inkasso*";
+                    return true;
+                },
+                forms =>
+                {
+                    if (DateTime.Now - typed < TimeSpan.FromSeconds(4))
+                        return false;
+                    shown(grid.Items.Cast<ITarget<SearchResult>>().Select(x => x.Item.MatterNo).ToArray());
+                    return Ui.Click(forms, "Cancel");
+                }
+            };
+        }
+
+        [Fact]
+        public void AnEarlierSearchEndingLastLeavesTheRowsOfTheLatest()
+        {
+            var file = Path.Combine(Ui.TempFolder(), "Brev.txt");
+            File.WriteAllText(file, "brev");
+            string[] shown = null;
+
+            using (var view = new SelectTargetView())
+                Ui.Run(() =>
+                    {
+                        using (var controller = new SelectTargetController<DirectoryInfo>(new SlowSearchModel { Files = GetFiles(file) }, view))
+                        using (var form = controller.CreateForm())
+                            form.ShowDialog();
+                    }, TypeOnDuringASlowSearch(view, view.ToolStrip, view.TargetGrid, x => shown = x));
+
+            Assert.Equal(new[] { "1000-002" }, shown);
+        }
+
         [Fact]
         public void FailedUploadIsReportedNotSavedAndRetried()
         {

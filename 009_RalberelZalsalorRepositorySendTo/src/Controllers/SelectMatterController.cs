@@ -161,7 +161,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
         {
             lock (this)
             {
-                m_showTargetsThread = new Thread(() =>
+                Thread search = null;
+                search = m_showTargetsThread = new Thread(() =>
                                                     {
                                                         Trace.WriteLine("ShowTargets started");
 
@@ -176,6 +177,9 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
 
                                                             m_view.SafeInvoke(() =>
                                                                                 {
+                                                                                    // A later search has started: its rows are shown, not these.
+                                                                                    if (search != m_showTargetsThread)
+                                                                                        return;
                                                                                     if (m_view.MainControl.Cursor == Cursors.AppStarting)
                                                                                         m_view.MainControl.Cursor = Cursors.Default;
 

@@ -200,14 +200,16 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
         }
 
         /// <summary>
-        /// Each call starts a new thread and leaves earlier ones running; the lock covers only
-        /// creating and starting the thread, not the search itself.
+        /// Each call starts a new thread and leaves earlier ones running; only the latest one
+        /// shows its rows. The lock covers only creating and starting the thread, not the search
+        /// itself.
         /// </summary>
         private void ShowTargets(Scope scope, string queryText)
         {
             lock (this)
             {
-                m_showTargetsThread = new Thread(
+                Thread search = null;
+                search = m_showTargetsThread = new Thread(
                     () =>
                         {
                             Trace.WriteLine("ShowTargets started");
@@ -223,6 +225,9 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                                     .Select(x => new Target(x)).ToArray());
                                 m_view.SafeInvoke(() =>
                                                       {
+                                                          // A later search has started: its rows are shown, not these.
+                                                          if (search != m_showTargetsThread)
+                                                              return;
                                                           if (m_view.MainControl.Cursor == Cursors.AppStarting)
                                                           {
                                                               m_view.MainControl.Cursor = Cursors.Default;
