@@ -51,6 +51,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Converters
                     break;
                 case ".POT":
                 case ".POTX":
+                case ".PPT":
                 case ".PPS":
                 case ".PPSX":
                 case ".PPTM":

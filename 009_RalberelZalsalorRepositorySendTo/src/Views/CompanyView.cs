@@ -56,7 +56,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 
         public string GetSelectedCompany()
         {
-            return ListViewCompanies.SelectedItems.ToString();
+            return Company;
         }
 
         public Collection<DynamicsCompany> Companies
