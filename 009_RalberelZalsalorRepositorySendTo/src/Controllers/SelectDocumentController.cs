@@ -135,8 +135,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                                             row.Cells["colLink"].Value.ToString() == string.Empty ||
                                             !(bool)row.Cells["TreeGridViewColumnSelected"].Value)
                                         {
-                                            //If doc colLink is empty stop going through the selected documents
-                                            break;
+                                            //If doc colLink is empty skip it and go on with the selected documents
+                                            continue;
                                         }
 
                                         string file = row.Cells["colLink"].Value.ToString();
@@ -160,6 +160,12 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                                             TempFileName = GenerateFileLocalCopy(file, TempFileName);
                                         }
                                         #endregion
+
+                                        if (TempFileName == string.Empty)
+                                        {
+                                            MessageBox.Show(string.Format("Dokumentet {0} kunne ikke hentes", row.Cells["colTitle"].Value));
+                                            continue;
+                                        }
 
                                         sw.Start();
                                         RalberelAttachment attachment = new RalberelAttachment();
@@ -190,8 +196,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                                     {
                                         if (row.FullFileName == null || row.FullFileName == string.Empty)
                                         {
-                                            //If the document has no file stop going through the documents
-                                            break;
+                                            //If the document has no file skip it and go on with the documents
+                                            continue;
                                         }
 
                                         string file = row.FullFileName;
@@ -225,6 +231,11 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                                         }
                                         #endregion
 
+                                        if (TempFileName == string.Empty)
+                                        {
+                                            MessageBox.Show(string.Format("Dokumentet {0} kunne ikke hentes", row.Title));
+                                            continue;
+                                        }
 
                                         sw.Start();
                                         RalberelAttachment attachment = new RalberelAttachment();
@@ -498,7 +509,10 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
 
         internal void EndDataSourceUpdate()
         {
-            waitwindow.SafeClose();
+            // The window may not be made yet: the cancelled worker then never shows it.
+            bgWaitWindow.CancelAsync();
+            if (waitwindow != null)
+                waitwindow.SafeClose();
         }
     }
 }
