@@ -422,7 +422,10 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
         private void ShowWaitWindow(string matterno)
         {
             bgWaitWindow.WorkerSupportsCancellation = true;
+            // Each handler once, however often the window is shown.
+            bgWaitWindow.DoWork -= new DoWorkEventHandler(bgWaitWindow_DoWork);
             bgWaitWindow.DoWork += new DoWorkEventHandler(bgWaitWindow_DoWork);
+            bgWaitWindow.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(bgWaitWindow_RunWorkerCompleted);
             bgWaitWindow.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bgWaitWindow_RunWorkerCompleted);
 
             bgWaitWindow.RunWorkerAsync(matterno);
