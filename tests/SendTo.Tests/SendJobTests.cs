@@ -4,8 +4,10 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Ralberel.Zalsalor.Repository.SendTo.Core;
+using Ralberel.Zalsalor.Repository.SendTo.Core.Controllers;
 using Ralberel.Zalsalor.Repository.SendTo.Core.Models;
 using Ralberel.Zalsalor.Repository.SendTo.Core.Views;
+using Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.MatterMetaData;
 using Ralberel.Zalsalor.Repository.SendTo.NAVSvcClient.SearchMatter;
 using Xunit;
 
@@ -245,6 +247,105 @@ namespace SendTo.Tests
 
             Assert.Null(clientId);
             Assert.Null(matterId);
+        }
+
+        /// <summary>
+        /// A model whose NAV refuses to register a file.
+        /// </summary>
+        private class RefusingModel : Model<DirectoryInfo>, IModel<DirectoryInfo>
+        {
+            public new Uri SaveFile(Guid documentId, string clientNo, string matterNo, string file, Guid? masterDocumentId)
+            {
+                throw new IOException("NAV refused");
+            }
+        }
+
+        [Fact]
+        public void UploadReleasesItsReferenceWhenEjectedOrRefused()
+        {
+            var file = Path.Combine(Ui.TempFolder(), "Notat.txt");
+            File.WriteAllText(file, "notat");
+            var item = ItemDescription.FromFiles(GetFiles(file)).Single();
+            const string name = "UploadTest";
+            // Ejected before the file is registered, then after it.
+            foreach (var ejectAfter in new[] { 0, 1 })
+            {
+                var asked = 0;
+                RefCounter.AddReference(name);
+                var upload = System.Threading.Tasks.Task.Run(() => BaseUploadController.UploadFile(name, new Model<DirectoryInfo>(), ProgramSaveFile, "1000", "1000-001", p => { }, null, item, new MetaData[0], () => asked++ >= ejectAfter));
+                Assert.True(upload.Wait(TimeSpan.FromSeconds(20)), "the upload waits after an eject");
+                Assert.False(RefCounter.StillReferenced(name));
+            }
+            RefCounter.AddReference(name);
+            Assert.Throws<IOException>(() => BaseUploadController.UploadFile(name, new RefusingModel(), ProgramSaveFile, "1000", "1000-001", p => { }, null, item, new MetaData[0], () => false));
+            Assert.False(RefCounter.StillReferenced(name));
+        }
+
+        /// <summary>
+        /// A model whose search for "Lejekontrakt" is slow.
+        /// </summary>
+        internal class SlowSearchModel : Model<DirectoryInfo>, IModel<DirectoryInfo>
+        {
+            public new System.Collections.Generic.IEnumerable<SearchResult> FindMatters(Scope scope, string query)
+            {
+                if (query == "Lejekontrakt")
+                    System.Threading.Thread.Sleep(2000);
+                return base.FindMatters(scope, query);
+            }
+        }
+
+        /// <summary>
+        /// The user types "Lejekontrakt", and "Inkasso*" after the pause that starts its slow
+        /// search; once both searches have ended, the matters shown are kept and the dialog
+        /// cancelled.
+        /// </summary>
+        internal static Func<Form[], bool>[] TypeOnDuringASlowSearch(Control view, IToolStripView bar, ITargetGridView grid, Action<string[]> shown)
+        {
+            var typed = DateTime.MaxValue;
+            return new Func<Form[], bool>[]
+            {
+                forms =>
+                {
+                    if (!forms.Contains(view.FindForm()))
+                        return false;
+                    bar.ViewState = Scope.AllMatters;
+                    bar.QueryText = "Lejekontrakt";
+                    typed = DateTime.Now;
+                    return true;
+                },
+                forms =>
+                {
+                    if (DateTime.Now - typed < TimeSpan.FromSeconds(1))
+                        return false;
+                    bar.QueryText = "Inkasso*";
+                    return true;
+                },
+                forms =>
+                {
+                    if (DateTime.Now - typed < TimeSpan.FromSeconds(4))
+                        return false;
+                    shown(grid.Items.Cast<ITarget<SearchResult>>().Select(x => x.Item.MatterNo).ToArray());
+                    return Ui.Click(forms, "Cancel");
+                }
+            };
+        }
+
+        [Fact]
+        public void AnEarlierSearchEndingLastLeavesTheRowsOfTheLatest()
+        {
+            var file = Path.Combine(Ui.TempFolder(), "Brev.txt");
+            File.WriteAllText(file, "brev");
+            string[] shown = null;
+
+            using (var view = new SelectTargetView())
+                Ui.Run(() =>
+                    {
+                        using (var controller = new SelectTargetController<DirectoryInfo>(new SlowSearchModel { Files = GetFiles(file) }, view))
+                        using (var form = controller.CreateForm())
+                            form.ShowDialog();
+                    }, TypeOnDuringASlowSearch(view, view.ToolStrip, view.TargetGrid, x => shown = x));
+
+            Assert.Equal(new[] { "1000-002" }, shown);
         }
 
         [Fact]

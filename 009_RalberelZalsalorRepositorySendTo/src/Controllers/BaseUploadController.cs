@@ -18,8 +18,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
         /// <summary>
         /// Runs every item once per pass and repeats passes over the items still not completed
         /// until all succeed or shallRetry declines. Items are tracked by equality in a HashSet, so
-        /// duplicates in the list count once and the loop can never reach count. Returns the
-        /// completed items, not the failures.
+        /// an item listed twice runs once. Returns the completed items as listed, not the failures.
         /// </summary>
         protected IEnumerable<T> ProcessItems<T>(IList<T> items, Action<T, Action<int>> processItem, Func<IEnumerable<KeyValuePair<T, Exception>>, bool> shallRetry, Action<int> progress)
         {
@@ -65,11 +64,11 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                     eject = !shallRetry(failures);
                 }
             }
-            while (completedItems.Count < count && !(bool)eject);
+            while (items.Any(x => !completedItems.Contains(x)) && !(bool)eject);
 
             Log.Debug($"ProcessItem status : Count : {count}, CompletedCount : {completedItems.Count}, eject : {eject}");
 
-            return completedItems;
+            return items.Where(completedItems.Contains);
         }
 
         /// <summary>
@@ -96,17 +95,21 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
         {
             lock (model)
             {
-                var fileEventReset = new ManualResetEvent(false);
+                using var fileEventReset = new ManualResetEvent(false);
                 Uri result = null;
                 
-                if (getEject()) return;
-
-                // Registers the file name as item.Name plus the extension of the source file, for
-                // example "Brief" and "a.docx" give "Brief.docx".
-                result = model.SaveFile(item.DocumentId, clientId, matterId, item.Name + System.IO.Path.GetExtension(item.FileName), masterDocumentId);
+                if (getEject())
+                {
+                    RefCounter.RemoveReference(refCounterName);
+                    return;
+                }
 
                 try
                 {
+                    // Registers the file name as item.Name plus the extension of the source file, for
+                    // example "Brief" and "a.docx" give "Brief.docx".
+                    result = model.SaveFile(item.DocumentId, clientId, matterId, item.Name + System.IO.Path.GetExtension(item.FileName), masterDocumentId);
+
                     if (!getEject())
                     {
                         // The registered name is the last path segment of the returned URI.
@@ -124,7 +127,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
 
                     // Tells the model the registered file holds no content before the exception
                     // goes up.
-                    model.FileNotSaved(result);
+                    if (result != null)
+                        model.FileNotSaved(result);
 
                     RefCounter.RemoveReference(refCounterName);
 
@@ -147,13 +151,16 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                     }
                 }
                 else
+                {
                     model.FileNotSaved(result);
+                    fileEventReset.Set();
+                }
                 
                 DateTime dtStart = DateTime.Now;
                 int allowedMinutes = 2;
 
-                // The event is set only after saveFile succeeds, so after an eject this wait runs
-                // the full two minutes while the model stays locked.
+                // The event is set after saveFile succeeds or once an eject reported the file
+                // not saved.
                 fileEventReset.WaitOne(new TimeSpan(0, allowedMinutes, 0));
 
                 // Minutes is the minutes part of the elapsed time, so this equals 2 only when the
