@@ -18,6 +18,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Converters
             string tmpHtmlFileName = Path.ChangeExtension(tempFileName, ".html");
             string outputFile = RalberelPDFFileHelpers.GeneratePdfFileName(FileName);
 
+            // The mail of an earlier call is released before the next one takes its place.
+            if (mailitem != null) Marshal.FinalReleaseComObject(mailitem);
             mailitem = (MailItem)app.Session.OpenSharedItem(tempFileName);
             mailitem.SaveAs(tmpHtmlFileName, OlSaveAsType.olHTML);
             mailitem.Close(OlInspectorClose.olDiscard);
