@@ -49,7 +49,6 @@ namespace Ralberel.Zalsalor.Repository
             int retryAttempts = 4;
             int waitTimeInMilliseconds = 1000;
             int retryCount;
-            T result = default(T);
             var random = new Random();
 
             // Only InvalidOperationException is retried; any other exception propagates at once.
@@ -57,7 +56,7 @@ namespace Ralberel.Zalsalor.Repository
             {
                 try
                 {
-                    return result = retriableOperation();
+                    return retriableOperation();
                 }
                 catch (InvalidOperationException)
                 {

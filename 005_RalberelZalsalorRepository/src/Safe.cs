@@ -35,7 +35,6 @@ namespace Ralberel.Zalsalor.Repository
             const int RetryCount = 4;
 
             var backoffInterval = InitialBackoffInterval;
-            var r = default(T);
             var rnd = new Random();
 
             // Attemp to retry a specific number times.
@@ -46,7 +45,7 @@ namespace Ralberel.Zalsalor.Repository
                 try
                 {
                     // Return if the process execution is successful.
-                    return r = retriableOperation();
+                    return retriableOperation();
                 }
                 catch (InvalidOperationException)
                 {
