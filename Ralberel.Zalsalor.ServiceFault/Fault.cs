@@ -25,14 +25,13 @@ namespace Ralberel.Zalsalor
         public static Fault FromException(Exception e)
         {
             var protocolException = e as ProtocolException;
-            Fault fault = protocolException == null
+            return protocolException == null
                             ? new Fault
                                   {
                                       Reason = e.Message,
                                       Code = e.GetType().Name.Replace("Exception", string.Empty)
                                   }
                             : FromProtocolException(protocolException);
-            return fault;
         }
 
         /// <summary>
@@ -51,13 +50,12 @@ namespace Ralberel.Zalsalor
             Match match = _faultExtractor.Match(error.Message);
             if (!match.Success)
                 return new Fault { Reason = error.Message, Code = "Protocol" };
-            var fault = new Fault
+            return new Fault
                             {
                                 StatusCode = int.Parse(match.Groups["StatusCode"].Value),
                                 Code = match.Groups["Code"].Value,
                                 Reason = match.Groups["Reason"].Value
                             };
-            return fault;
         }
 
         #region Lame ToString override ...
