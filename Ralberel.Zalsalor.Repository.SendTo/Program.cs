@@ -110,8 +110,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo
         {
         // Both start as null and are passed by ref, so Save can fill them. Their returned values
         // are not used here.
-        String FolderName = null, FilterName = null;
-        Process.Save (null, files, SaveFile, ref FolderName, ref FilterName);
+        String clientId = null, matterId = null;
+        Process.Save (null, files, SaveFile, ref clientId, ref matterId);
         }
 
       return 0;
