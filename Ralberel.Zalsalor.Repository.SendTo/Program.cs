@@ -121,8 +121,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo
       {
       // ToArray forces the whole directory walk now, so the emptiness check and Process see one
       // fixed snapshot.
-      var items = GetFilesInternal (paths).GroupBy (f => new DirectoryInfo (Path.GetDirectoryName (f.FileName)), DirectoryInfoComparer.Instance).ToArray ();
-      return items;
+      return GetFilesInternal (paths).GroupBy (f => new DirectoryInfo (Path.GetDirectoryName (f.FileName)), DirectoryInfoComparer.Instance).ToArray ();
       }
 
     static IEnumerable<FileData> GetFilesInternal (IEnumerable<String> paths)
