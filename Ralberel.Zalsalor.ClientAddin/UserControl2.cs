@@ -198,7 +198,7 @@ namespace Ralberel.Zalsalor.ClientAddin
                     // The embedded view and the Outlook explorer are both switched, so the Display
                     // button later opens the same folder that is shown here.
                     this.axViewCtl2.Folder = _folder.FolderPath;
-                    ((Microsoft.Office.Interop.Outlook.Explorer)this._currentOutApplication.ActiveExplorer()).CurrentFolder = _folder;
+                    this._currentOutApplication.ActiveExplorer().CurrentFolder = _folder;
                 }
 
             }
@@ -217,7 +217,7 @@ namespace Ralberel.Zalsalor.ClientAddin
                 // The wait cursor covers the time Outlook takes to open the explorer's current
                 // folder in its own window.
                 Cursor.Current = Cursors.WaitCursor;
-                Microsoft.Office.Interop.Outlook.Explorer explorer = ((Microsoft.Office.Interop.Outlook.Explorer)this._currentOutApplication.ActiveExplorer());
+                Microsoft.Office.Interop.Outlook.Explorer explorer = this._currentOutApplication.ActiveExplorer();
                 MAPIFolder folder = explorer.CurrentFolder;
 
                 folder.Display();
