@@ -24,7 +24,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
         {
             int count = items.Count;
             var completedItems = new HashSet<T>();
-            bool? eject = false;
+            bool eject = false;
 
 
             do
@@ -64,7 +64,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                     eject = !shallRetry(failures);
                 }
             }
-            while (items.Any(x => !completedItems.Contains(x)) && !(bool)eject);
+            while (items.Any(x => !completedItems.Contains(x)) && !eject);
 
             Log.Debug($"ProcessItem status : Count : {count}, CompletedCount : {completedItems.Count}, eject : {eject}");
 

@@ -40,7 +40,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
 
 		private void ShowHelp()
 		{
-			using (var f = new ContainerForm((Control)new AboutView(Resources.AboutText2))
+			using (var f = new ContainerForm(new AboutView(Resources.AboutText2))
 			{
 				ShowOK = false,
 				Text = Resources.About,
@@ -58,7 +58,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
 				// The minimum size is the starting size, so the dialog can grow but never shrink
 				// below it.
 				f.MinimumSize = f.Size;
-				f.ShowDialog((IWin32Window)m_view);
+				f.ShowDialog(m_view);
 			}
 		}
 	}

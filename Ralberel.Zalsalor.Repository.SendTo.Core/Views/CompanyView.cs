@@ -72,7 +72,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 {
                     _companies = value;
                     ListViewCompanies.Items.Clear();
-                    ListViewCompanies.Items.AddRange(((IEnumerable<DynamicsCompany>)(value)).Select<DynamicsCompany, ListViewItem>(x => new ListViewItem(x.CompanyName)).ToArray<ListViewItem>());
+                    ListViewCompanies.Items.AddRange(value.Select(x => new ListViewItem(x.CompanyName)).ToArray());
                     DynamicsCompany item = _companies.FirstOrDefault(p => p.IsActive);
                     if (item != null)
                     {
