@@ -140,7 +140,6 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                                         }
 
                                         string file = row.Cells["colLink"].Value.ToString();
-                                        string ext = System.IO.Path.GetExtension(file);
 
                                         // if filename has another name than the one in doccollection copy to a new name from temp
                                         string TempFileName = string.Empty;
@@ -201,8 +200,6 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                                         }
 
                                         string file = row.FullFileName;
-
-                                        string ext = System.IO.Path.GetExtension(file);
 
                                         // if filename has another name than the one in doccollection copy to a new name from temp
                                         string TempFileName = string.Empty;
@@ -319,7 +316,6 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
 
         void selectDocumentView_ChangeFilter(object sender, EventArgs<string> e)
         {
-            SelectDocumentView documentView = (SelectDocumentView)sender;
         }
 
         void selectDocumentView_ClickFileIcon(object sender, EventArgs<string> e)

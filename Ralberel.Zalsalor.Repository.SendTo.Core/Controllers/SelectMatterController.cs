@@ -95,10 +95,6 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
             };
             FormViewSettings fvsettings = new FormViewSettings(Properties.Settings.Default.ZalsalorMailViewFile, form.Bounds, Versions.GetAssemblyVersion());
             fvsettings = FormViewSettings.Load();
-            if (m_model.MatterId == null)
-            {
-                var clientId = m_model.ClientId;
-            }
 
             if (fvsettings != null)
             {

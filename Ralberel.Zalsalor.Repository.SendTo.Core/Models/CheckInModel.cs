@@ -45,7 +45,6 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Models
 		{
 			foreach (var group in m_files)
 			{
-				var val = group.Key;
 				foreach (var file in group)
 				{
 					// Files pointed at Empty are skipped, so only files given a target get

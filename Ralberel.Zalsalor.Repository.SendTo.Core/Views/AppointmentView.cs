@@ -111,8 +111,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
         {
             get 
             {
-                string pjs = txtNote.Text;
-                return pjs;
+                return txtNote.Text;
             }
             set 
             {
