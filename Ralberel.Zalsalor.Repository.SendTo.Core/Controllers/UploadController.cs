@@ -105,7 +105,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
             lock (this)
             {
                 // Snapshot, so the list cannot change in the middle of the retry passes.
-                var m_filesToUpload = m_selectedFiles.ToArray();
+                var filesToUpload = m_selectedFiles.ToArray();
 
                 RefCounter.AddReference(refCountName);
                 RefCounter.AddReferenceToForm();
@@ -115,11 +115,11 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                     var description = m_metadata.FirstOrDefault(m => m.Name == Settings.Default.DokumentBeskrivelse);
                     Guid? masterDocumentId = null;
 
-                    int remaining = m_filesToUpload.Count();
+                    int remaining = filesToUpload.Count();
                     // One counter shared by all files; each file adds one reference and UploadFile
                     // removes one, so the block below waits for them all to finish.
                     string internalRefCountName = "internalRefCountName";
-                    var completedFiles = ProcessItems(m_filesToUpload,
+                    var completedFiles = ProcessItems(filesToUpload,
                         (item, p) =>
                         {
                             try
@@ -180,7 +180,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                             }
                                 
                         },
-                                               failures => AskRetry(form, failures.Count(), m_filesToUpload.Length, failures.Select(x => x.Value)),
+                                               failures => AskRetry(form, failures.Count(), filesToUpload.Length, failures.Select(x => x.Value)),
                                                p => form.SafeInvoke(() => m_view.Value = p));
 
                     //Wait for all internal files to be saved
@@ -193,7 +193,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                     form.DialogResult = DialogResult.Cancel;
                     ((ContainerForm) form).ResultFromDialog = DialogResult.Cancel;
 
-                    if (m_filesToUpload.Length == completedFiles.Count())
+                    if (filesToUpload.Length == completedFiles.Count())
                     {
                         //Success!
                         try

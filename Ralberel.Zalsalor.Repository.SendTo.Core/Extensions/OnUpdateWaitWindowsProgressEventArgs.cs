@@ -4,8 +4,8 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Extensions
 {
     public class OnUpdateWaitWindowsProgressEventArgs : EventArgs
     {
-        private string _pcrocesstext = "";
-        public string ProcessText { get { return _pcrocesstext; } set { _pcrocesstext = value; } }
+        private string _processtext = "";
+        public string ProcessText { get { return _processtext; } set { _processtext = value; } }
 
         private string _captiontext = "";
         public string CaptionText { get { return _captiontext; } set { _captiontext = value; } }

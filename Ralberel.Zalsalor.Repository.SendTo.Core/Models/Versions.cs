@@ -7,9 +7,9 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Models
     {
         public static string GetAssemblyVersion()
         {
-            Assembly assembly2 = Assembly.GetExecutingAssembly();
-            FileVersionInfo fvi2 = FileVersionInfo.GetVersionInfo(assembly2.Location);
-            return fvi2.FileVersion;
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(assembly.Location);
+            return fvi.FileVersion;
         }
     }
 }

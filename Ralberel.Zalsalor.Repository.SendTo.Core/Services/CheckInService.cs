@@ -20,12 +20,12 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Services
         {
             try
             {
-                exclientNS.UndoCheckOutFile undoUndoCheckOutFile = new exclientNS.UndoCheckOutFile(clientId, matterId, documentId);
+                exclientNS.UndoCheckOutFile undoCheckOutFile = new exclientNS.UndoCheckOutFile(clientId, matterId, documentId);
 
                 // Each call goes through its own channel from Channel.Use. Only a missing endpoint
                 // becomes a WarningException carrying the no-connection text; every other service
                 // fault reaches the caller unchanged.
-                Channel<exclientNS.ExternalCheckOut_Port>.Use(channel => channel.UndoCheckOutFile(undoUndoCheckOutFile));
+                Channel<exclientNS.ExternalCheckOut_Port>.Use(channel => channel.UndoCheckOutFile(undoCheckOutFile));
             }
             catch (EndpointNotFoundException ex)
             {

@@ -222,16 +222,16 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 var note = txtNote.Text;
                 var ok = true;
                 Control errorControl = txtDate;
-                var dataMissing = string.IsNullOrEmpty(date);
+                var dateMissing = string.IsNullOrEmpty(date);
                 var noteMissing = string.IsNullOrEmpty(note);
                 // The employee counts as invalid unless the box names a row, the one the follow-up
                 // is saved for.
                 var employeeInvalid = SelectedEmployee == null;
                 // A blank entry is accepted: Cancel stays false and existing error icons are not
                 // cleared.
-                if(dataMissing && noteMissing) // Check if user has left date and note empty
+                if(dateMissing && noteMissing) // Check if user has left date and note empty
                     return;
-                if (!dataMissing)
+                if (!dateMissing)
                 {
                     errorMsg = Resources.NotADate;
                     DateTime newTime;
@@ -247,7 +247,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 // failure the later checks are skipped, so only one problem is shown.
                 if (ok)
                 {
-                    if (dataMissing)
+                    if (dateMissing)
                     {
                         errorMsg = Resources.NotADate;
                         errorControl = txtDate;

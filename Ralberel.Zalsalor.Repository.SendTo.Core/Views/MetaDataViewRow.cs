@@ -95,13 +95,13 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 				{
 					// This cast assumes column 0 of the grid is a combo box column. Any other cell
 					// type gives null here and the next line throws.
-					var row = (m_row.Cells[0] as DataGridViewComboBoxCell);
-					row.Items.Clear();
-					row.Items.AddRange(m_items.Cast<Object>().ToArray());
-					row.DisplayStyleForCurrentCellOnly = true;
+					var cell = (m_row.Cells[0] as DataGridViewComboBoxCell);
+					cell.Items.Clear();
+					cell.Items.AddRange(m_items.Cast<Object>().ToArray());
+					cell.DisplayStyleForCurrentCellOnly = true;
 					// Choice must be set before Items, because the drop-down style is only applied
 					// here.
-					row.DisplayStyle = Choice ? DataGridViewComboBoxDisplayStyle.DropDownButton : DataGridViewComboBoxDisplayStyle.Nothing;
+					cell.DisplayStyle = Choice ? DataGridViewComboBoxDisplayStyle.DropDownButton : DataGridViewComboBoxDisplayStyle.Nothing;
 				}
 			}
 		}
