@@ -331,8 +331,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Controllers
                                     bool isEmailAddIn = string.Compare("outlook", m_program, true) == 0 ||
                                                         string.Compare("Ralberel.Zalsalor.Repository.SendTo", m_program, true) == 0;
 
-                                    System.Collections.Generic.IEnumerable<ItemDescription> itemDescriptions = m_view.Descriptor.Items;
-                                    foreach (ItemDescription itemDescription in itemDescriptions)
+                                    foreach (ItemDescription itemDescription in m_view.Descriptor.Items)
                                     {
                                         itemDescription.DescriptionRequired = description.Required;
                                         if (!isEmailAddIn)

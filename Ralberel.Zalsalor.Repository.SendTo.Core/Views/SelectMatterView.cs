@@ -196,7 +196,6 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
         {
             ISelectDocumentView view = new SelectDocumentView(_matterno, _officeversion);
             SelectDocumentController controller = new SelectDocumentController(view);
-            IWin32Window w = this;
 
             if (_matterno == string.Empty)
             {
@@ -204,7 +203,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 return;
             }
             controller.AllowAttachmentRename = this.allowattachmentrename;
-            DialogResult res = controller.ShowDialog(_matterno, w, _officeversion);
+            DialogResult res = controller.ShowDialog(_matterno, this, _officeversion);
             if (res == DialogResult.OK)
             {
                 foreach (RalberelAttachment attach in controller.Attachments)
@@ -219,7 +218,6 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
 
         private void ShowRecipientView()
         {
-            IWin32Window w = this;
             RecipientsController x = new RecipientsController();
 
             if (!string.IsNullOrEmpty(txtTo.Text))
@@ -239,7 +237,7 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                 return;
             }
 
-            DialogResult res = x.ShowDialog(_matterno, w);
+            DialogResult res = x.ShowDialog(_matterno, this);
 
             if (res == DialogResult.OK)
             {
@@ -249,13 +247,13 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                     if (txtTo.Text.Contains(';'))
                         p.AddRange(txtTo.Text.Trim().Split(';').ToList().Select(t => t.Trim()).Distinct());
                     else
-                        p.Add(txtTo.Text.ToString());
+                        p.Add(txtTo.Text);
 
                     foreach (var item in x.TO.Split(';'))
                     {
-                        if (!p.Contains(item.ToString()) && item.Trim() != string.Empty)
+                        if (!p.Contains(item) && item.Trim() != string.Empty)
                         {
-                            p.Add(item.ToString().Trim());
+                            p.Add(item.Trim());
                         }
                     }
 
@@ -277,13 +275,13 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                     if (txtCC.Text.Contains(';'))
                         p.AddRange(txtCC.Text.Trim().Split(';').ToList().Select(t => t.Trim()).Distinct());
                     else
-                        p.Add(txtCC.Text.ToString());
+                        p.Add(txtCC.Text);
 
                     foreach (var item in x.CC.Split(';'))
                     {
-                        if (!p.Contains(item.ToString()) && item.Trim() != string.Empty)
+                        if (!p.Contains(item) && item.Trim() != string.Empty)
                         {
-                            p.Add(item.ToString().Trim());
+                            p.Add(item.Trim());
                         }
                     }
                     txtCC.Text = string.Join("; ", p.Distinct().ToArray());
@@ -304,13 +302,13 @@ namespace Ralberel.Zalsalor.Repository.SendTo.Core.Views
                     if (txtBcc.Text.Contains(';'))
                         p.AddRange(txtBcc.Text.Trim().Split(';').ToList().Select(t => t.Trim()).Distinct());
                     else
-                        p.Add(txtBcc.Text.ToString());
+                        p.Add(txtBcc.Text);
 
                     foreach (var item in x.BCC.Split(';'))
                     {
-                        if (!p.Contains(item.ToString()) && item.Trim() != string.Empty)
+                        if (!p.Contains(item) && item.Trim() != string.Empty)
                         {
-                            p.Add(item.ToString().Trim());
+                            p.Add(item.Trim());
                         }
                     }
                     txtBcc.Text = string.Join("; ", p.Distinct().ToArray());
