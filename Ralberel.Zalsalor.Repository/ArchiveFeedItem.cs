@@ -107,8 +107,7 @@ namespace Ralberel.Zalsalor.Repository
         /// <returns>True if this instance equals the specified object.</returns>
         public override bool Equals(Object obj)
         {
-            var other = obj as ArchiveFeedItem;
-            return Equals(other);
+            return Equals(obj as ArchiveFeedItem);
         }
 
         /// <summary>

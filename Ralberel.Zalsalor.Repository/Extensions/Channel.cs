@@ -181,14 +181,12 @@ namespace Ralberel.Zalsalor.Repository.Extensions
 
         private static string GetSpn (RegistryKey key)
         {
-            var spn = GetRegKeyValue<string> (key, RegKeySPNName);
-            return spn;
+            return GetRegKeyValue<string> (key, RegKeySPNName);
         }
 
         private static string GetUpn (RegistryKey key)
         {
-            var upn = GetRegKeyValue<string> (key, RegKeyUPNName);
-            return upn;
+            return GetRegKeyValue<string> (key, RegKeyUPNName);
         }
 
         private static Boolean? GetNTLM (RegistryKey key)
@@ -207,8 +205,7 @@ namespace Ralberel.Zalsalor.Repository.Extensions
             {
                 // The direct cast throws if the stored type differs, for example a string where a
                 // DWORD is expected for NTLM.
-                var val = (U)rk.GetValue (name);
-                return val;
+                return (U)rk.GetValue (name);
             }
             finally
             {

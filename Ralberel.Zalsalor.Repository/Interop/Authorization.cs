@@ -27,28 +27,24 @@ namespace Ralberel.Zalsalor.Repository.Interop
 
         internal static Authorization CreateNew()
         {
-            var p = CreateNew (WindowsIdentity.GetCurrent().Name, (int)Repository.PermissionLevel.Owner);
-            return p;
+            return CreateNew (WindowsIdentity.GetCurrent().Name, (int)Repository.PermissionLevel.Owner);
         }
 
         internal static Authorization CreateNew (string logonName, int permissionLevel)
         {
-            var p = new Authorization (logonName, permissionLevel);
-            return p;
+            return new Authorization (logonName, permissionLevel);
         }
 
         internal static Authorization Map (Repository.Authorization a)
         {
-            var p = new Authorization (a.LogonName, (int)a.PermissionLevel);
-            return p;
+            return new Authorization (a.LogonName, (int)a.PermissionLevel);
         }
 
         internal Repository.Authorization Map()
         {
             // The integer level is cast without a range check. Validity is checked elsewhere, as
             // in CreateAuthorization.
-            var a = new Repository.Authorization { LogonName = LogonName, PermissionLevel = (Repository.PermissionLevel)PermissionLevel };
-            return a;
+            return new Repository.Authorization { LogonName = LogonName, PermissionLevel = (Repository.PermissionLevel)PermissionLevel };
         }
     }
 }

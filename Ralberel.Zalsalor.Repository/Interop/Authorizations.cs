@@ -73,8 +73,7 @@ namespace Ralberel.Zalsalor.Repository.Interop
             return Safe (() => {
                 Assert.IsLogonName (logonName, "logonName");
                 Assert.IsEnum<PermissionLevel> (permissionLevel, "permissionLevel");
-                var ac = Authorization.CreateNew (logonName, permissionLevel);
-                return ac;
+                return Authorization.CreateNew (logonName, permissionLevel);
             });
         }
 
@@ -144,10 +143,9 @@ namespace Ralberel.Zalsalor.Repository.Interop
 
         internal static Authorizations Map (ClientCase clientCase, IEnumerable<Repository.Authorization> a, int permissionLevel)
         {
-            var pc = new Authorizations (clientCase,
+            return new Authorizations (clientCase,
                 new CaseAuthorizations (clientCase),
                 a.Select (Authorization.Map), permissionLevel);
-            return pc;
         }
 
         /// <summary>
@@ -155,26 +153,23 @@ namespace Ralberel.Zalsalor.Repository.Interop
         /// </summary>
         internal static Authorizations CreateNew (ClientCase clientCase)
         {
-            var pc = new Authorizations (clientCase,
+            return new Authorizations (clientCase,
                 new CaseAuthorizations (clientCase),
                 new Authorization[] { Authorization.CreateNew() }, (int)Repository.PermissionLevel.Owner);
-            return pc;
         }
 
         internal static Authorizations Map (Client client, IEnumerable<Repository.Authorization> a, int permissionLevel)
         {
-            var pc = new Authorizations (client,
+            return new Authorizations (client,
                 new ClientAuthorizations (client),
                 a.Select (Authorization.Map), permissionLevel);
-            return pc;
         }
 
         internal static Authorizations CreateNew (Client client)
         {
-            var pc = new Authorizations (client,
+            return new Authorizations (client,
                 new ClientAuthorizations (client),
                 new Authorization[] { Authorization.CreateNew() }, (int)Repository.PermissionLevel.Owner);
-            return pc;
         }
 
         /// <summary>

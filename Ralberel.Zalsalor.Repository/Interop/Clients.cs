@@ -136,12 +136,8 @@ namespace Ralberel.Zalsalor.Repository.Interop
 		{
 			Safe(() => clientId.IsGuid("clientId"));
 
-			var clientResult = SafeService(
+			return SafeService(
 				new Func<ClientsService, Client>(svc => Client.Map(this, svc.GetClient(clientId))));
-
-			Client client = null;
-			client = clientResult;
-			return client;
 		}
 
 		/// <summary>
@@ -176,23 +172,20 @@ namespace Ralberel.Zalsalor.Repository.Interop
 				SafeService(
 					new Func<ClientsService, PagingList<ClientData>>(svc => svc.GetClients(title, page)));
 
-			var enumerator = new ClientEnumerator(this, pagingLinkingHandler);
-			return enumerator;
+			return new ClientEnumerator(this, pagingLinkingHandler);
 		}
 
 		public Client CreateClient(string clientId, string administrator)
 		{
 			// Id and logon-name checks run inside Safe, so a bad argument comes back in the same
 			// form as other failures.
-			var client = Safe(() =>
+			return Safe(() =>
 			{
 				clientId.IsGuid("clientId");
 				administrator.IsLogonName("administrator");
 
 				return Client.CreateNew(this, clientId, administrator);
 			});
-
-			return client;
 		}
 
 		public void Update(Client client)
@@ -210,8 +203,7 @@ namespace Ralberel.Zalsalor.Repository.Interop
 					new Func<DocumentsService, PagingList<SearchResultData>>(
 						svc => svc.FindDocuments(query, page)));
 
-			var enumerator = new SearchResultEnumerator(pagingLinkingHandler);
-			return enumerator;
+			return new SearchResultEnumerator(pagingLinkingHandler);
 		}
 
 		public void Upload(string url, string filePath)

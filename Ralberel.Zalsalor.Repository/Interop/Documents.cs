@@ -299,9 +299,7 @@ namespace Ralberel.Zalsalor.Repository.Interop
             // The id must be a GUID before any service call is made.
             Safe(() => Assert.IsGuid(documentId, "documentId"));
 
-            var document = SafeService(svc => m_strategy.GetById(svc, documentId));
-
-            return document;
+            return SafeService(svc => m_strategy.GetById(svc, documentId));
         }
 
         public DocumentEnumerator GetByTitleContains(string title)
@@ -310,35 +308,29 @@ namespace Ralberel.Zalsalor.Repository.Interop
 
             // No service call happens here; pages are fetched only when the enumerator asks for
             // them.
-            var enumerator = Safe(() => m_strategy.GetByTitleContains(title));
-
-            return enumerator;
+            return Safe(() => m_strategy.GetByTitleContains(title));
         }
 
         public DocumentEnumerator GetByParentId(string parentId)
         {
             // parentId is passed on unchecked, unlike the id checks in GetById and CreateDocument.
-            var enumerator = Safe(() => m_strategy.GetByParentId(parentId));
-
-            return enumerator;
+            return Safe(() => m_strategy.GetByParentId(parentId));
         }
 
         public SearchResultEnumerator Find(string query)
         {
-            var enumerator = Safe(() =>
+            return Safe(() =>
             {
                 // Query validation and enumerator creation run inside the same Safe call.
                 Common.ValidateQuery(query);
                 return m_strategy.Find(query);
             });
-
-            return enumerator;
         }
             
 
         public Document CreateDocument(string documentId, string parentId)
         {
-            var document = Safe(() =>
+            return Safe(() =>
                 {
                     Assert.IsGuid(documentId, "documentId");
                     // parentId is optional: a null or empty value skips the check, and any other
@@ -349,8 +341,6 @@ namespace Ralberel.Zalsalor.Repository.Interop
                     // stored until Add is called.
                     return Document.CreateNew(this, documentId, parentId);
                 });
-
-            return document;
         }
 
         public void Remove(Document document)

@@ -62,15 +62,12 @@ namespace Ralberel.Zalsalor.Repository.Interop
             // Commas inside each field are turned into semicolons, so the output always splits
             // into exactly four comma-separated fields. For example, the message "a, b" is written
             // as "a; b".
-            var results = string.Format(CultureInfo.InvariantCulture,
+            return string.Format(CultureInfo.InvariantCulture,
                 "{0}, {1}, {2}, {3}",
                 ErrorMessage.Replace(",", ";"),
                 ErrorType.Replace(",", ";"),
                 SourceType.Replace(",", ";"),
                 SourceMethod.Replace(",", ";"));
-
-            return results;
-
         }
     }
 }

@@ -53,9 +53,7 @@ namespace Ralberel.Zalsalor.Repository.Interop
         {
             // The client itself becomes the COM context, so errors and service calls made through
             // this collection run in the client's context.
-            var results = new FileProperties(c, new ClientPropertyStrategy(c.Id), properties.Map());
-            
-            return results;
+            return new FileProperties(c, new ClientPropertyStrategy(c.Id), properties.Map());
         }
 
         /// <summary>
@@ -68,24 +66,18 @@ namespace Ralberel.Zalsalor.Repository.Interop
         {
             // Case properties are addressed by both the parent client ID and the case ID. This
             // means the case must already have a Client parent when it is mapped.
-            var results = new FileProperties(cc, new CasePropertyStrategy(cc.GetParent<Client>().Id, cc.Id), properties.Map());
-            
-            return results;
+            return new FileProperties(cc, new CasePropertyStrategy(cc.GetParent<Client>().Id, cc.Id), properties.Map());
         }
 
 
         internal static FileProperties CreateNew(ClientCase cc)
         {
-            var results = new FileProperties(cc, new CasePropertyStrategy(cc.GetParent<Client>().Id, cc.Id), new FileProperty[] { });
-
-            return results;
+            return new FileProperties(cc, new CasePropertyStrategy(cc.GetParent<Client>().Id, cc.Id), new FileProperty[] { });
         }
 
         internal static FileProperties CreateNew(Client client)
         {
-            var results = new FileProperties(client, new ClientPropertyStrategy(client.Id), new FileProperty[] { });
-
-            return results;
+            return new FileProperties(client, new ClientPropertyStrategy(client.Id), new FileProperty[] { });
         }
 
         /// <summary>

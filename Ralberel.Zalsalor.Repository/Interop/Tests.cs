@@ -62,9 +62,7 @@ namespace Ralberel.Zalsalor.Repository.Interop
                                                                        // Reads the identity of the thread that actually
                                                                        // runs the work and returns it as the result given
                                                                        // to OnTestCallbackCompleted.
-                                                                       var executor = WindowsIdentity.GetCurrent().Name;
-
-                                                                       return executor;
+                                                                       return WindowsIdentity.GetCurrent().Name;
                                                                    }
                 );
         }
