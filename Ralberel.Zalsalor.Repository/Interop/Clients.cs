@@ -168,11 +168,11 @@ namespace Ralberel.Zalsalor.Repository.Interop
 
 			// Pages are fetched lazily. Each page number the enumerator asks for becomes one
 			// service call, run when that page is needed.
-			Func<int, PagingList<ClientData>> pagingLinkingHandler = page =>
+			Func<int, PagingList<ClientData>> getPage = page =>
 				SafeService(
 					new Func<ClientsService, PagingList<ClientData>>(svc => svc.GetClients(title, page)));
 
-			return new ClientEnumerator(this, pagingLinkingHandler);
+			return new ClientEnumerator(this, getPage);
 		}
 
 		public Client CreateClient(string clientId, string administrator)
@@ -198,12 +198,12 @@ namespace Ralberel.Zalsalor.Repository.Interop
 		{
 			Safe(() => query.ValidateQuery());
 
-			Func<int, PagingList<SearchResultData>> pagingLinkingHandler = page =>
+			Func<int, PagingList<SearchResultData>> getPage = page =>
 				SafeService(
 					new Func<DocumentsService, PagingList<SearchResultData>>(
 						svc => svc.FindDocuments(query, page)));
 
-			return new SearchResultEnumerator(pagingLinkingHandler);
+			return new SearchResultEnumerator(getPage);
 		}
 
 		public void Upload(string url, string filePath)
