@@ -81,8 +81,8 @@ namespace Ralberel.Zalsalor.Repository.Interop
             // Combines the value with a snapshot of the field and swaps it in only if the field is
             // unchanged. If another thread changed it, the loop retries with the newer value.
             // Remove uses the same loop with Delegate.Remove.
-            add { var handler = TestCallbackCompletedEvent; for (;;) { var original = handler; var combined = (AddEntityCompletedEventHandler)Delegate.Combine(original, (Delegate)value); handler = Interlocked.CompareExchange(ref TestCallbackCompletedEvent, combined, original); if (handler == original) break; } }
-            remove { var handler = TestCallbackCompletedEvent; for (;;) { var original = handler; var combined = (AddEntityCompletedEventHandler)Delegate.Remove(original, (Delegate)value); handler = Interlocked.CompareExchange(ref TestCallbackCompletedEvent, combined, original); if (handler == original) break; } }
+            add { var handler = TestCallbackCompletedEvent; for (;;) { var original = handler; var combined = (AddEntityCompletedEventHandler)Delegate.Combine(original, value); handler = Interlocked.CompareExchange(ref TestCallbackCompletedEvent, combined, original); if (handler == original) break; } }
+            remove { var handler = TestCallbackCompletedEvent; for (;;) { var original = handler; var combined = (AddEntityCompletedEventHandler)Delegate.Remove(original, value); handler = Interlocked.CompareExchange(ref TestCallbackCompletedEvent, combined, original); if (handler == original) break; } }
         }
     }
 }
