@@ -136,12 +136,8 @@ namespace Ralberel.Zalsalor.Repository.Interop
 		{
 			Safe(() => clientId.IsGuid("clientId"));
 
-			var clientResult = SafeService(
+			return SafeService(
 				new Func<ClientsService, Client>(svc => Client.Map(this, svc.GetClient(clientId))));
-
-			Client client = null;
-			client = clientResult;
-			return client;
 		}
 
 		/// <summary>
@@ -172,27 +168,24 @@ namespace Ralberel.Zalsalor.Repository.Interop
 
 			// Pages are fetched lazily. Each page number the enumerator asks for becomes one
 			// service call, run when that page is needed.
-			Func<int, PagingList<ClientData>> pagingLinkingHandler = page =>
+			Func<int, PagingList<ClientData>> getPage = page =>
 				SafeService(
 					new Func<ClientsService, PagingList<ClientData>>(svc => svc.GetClients(title, page)));
 
-			var enumerator = new ClientEnumerator(this, pagingLinkingHandler);
-			return enumerator;
+			return new ClientEnumerator(this, getPage);
 		}
 
 		public Client CreateClient(string clientId, string administrator)
 		{
 			// Id and logon-name checks run inside Safe, so a bad argument comes back in the same
 			// form as other failures.
-			var client = Safe(() =>
+			return Safe(() =>
 			{
 				clientId.IsGuid("clientId");
 				administrator.IsLogonName("administrator");
 
 				return Client.CreateNew(this, clientId, administrator);
 			});
-
-			return client;
 		}
 
 		public void Update(Client client)
@@ -205,13 +198,12 @@ namespace Ralberel.Zalsalor.Repository.Interop
 		{
 			Safe(() => query.ValidateQuery());
 
-			Func<int, PagingList<SearchResultData>> pagingLinkingHandler = page =>
+			Func<int, PagingList<SearchResultData>> getPage = page =>
 				SafeService(
 					new Func<DocumentsService, PagingList<SearchResultData>>(
 						svc => svc.FindDocuments(query, page)));
 
-			var enumerator = new SearchResultEnumerator(pagingLinkingHandler);
-			return enumerator;
+			return new SearchResultEnumerator(getPage);
 		}
 
 		public void Upload(string url, string filePath)
