@@ -86,13 +86,13 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
 
                     var grouping = m_mailStore.GetFileGroups(mailItems);
 
-                    string uploadReferenceNumber = first.BillingInformation;
-                    string phase = first.Mileage != "NAV" ? first.Mileage : string.Empty;
+                    string clientId = first.BillingInformation;
+                    string matterId = first.Mileage != "NAV" ? first.Mileage : string.Empty;
 
-                    Process.Save<MailItem>(GetActiveWindow(), grouping, SaveFile, ref uploadReferenceNumber, ref phase);
-                    if (uploadReferenceNumber != null)
+                    Process.Save<MailItem>(GetActiveWindow(), grouping, SaveFile, ref clientId, ref matterId);
+                    if (clientId != null)
                     {
-                        m_mailStore.MarkArchived(uploadReferenceNumber, phase, mailItems);
+                        m_mailStore.MarkArchived(clientId, matterId, mailItems);
                         if (!RefCounter.StillReferenced("UploadControllerRef"))
                         {
                             m_form.Close();
@@ -289,9 +289,9 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
             bool enabled = online && (isExplorerValid || isInspectorValid);
             if (m_sendToButton != null)
                 m_sendToButton.Enabled = enabled;
-            var x = Globals.Ribbons.Ribbon1;
-            if (x != null)
-                Globals.Ribbons.Ribbon1.SaveToMatter2.Enabled = enabled;
+            var ribbon = Globals.Ribbons.Ribbon1;
+            if (ribbon != null)
+                ribbon.SaveToMatter2.Enabled = enabled;
         }
 
         private CommandBarButton CreateButton(CommandBar commandBar, int? insertBeforeId, string caption, string description, System.Drawing.Image icon)
