@@ -99,14 +99,11 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
 
             string accountName = GetAccountName(mailItem);
             // Names are compared ignoring case, so "Work" also switches off "WORK".
-            bool result = !m_inhibited.Contains(accountName, StringComparer.CurrentCultureIgnoreCase);
-            return result;
+            return !m_inhibited.Contains(accountName, StringComparer.CurrentCultureIgnoreCase);
         }
 
         public bool IsActiveOnSend(Microsoft.Office.Interop.Outlook.MailItem mailItem)
         {
-            bool result = false;
-
             // Either marker skips the mail on send, before its account is looked at.
             if (mailItem.BillingInformation == IeuansMagicString || mailItem.Mileage == FinshellMagicString)
             {
@@ -114,8 +111,7 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
             }
 
             string accountName = GetAccountName(mailItem);
-            result = !m_inhibited.Contains(accountName, StringComparer.CurrentCultureIgnoreCase);
-            return result;
+            return !m_inhibited.Contains(accountName, StringComparer.CurrentCultureIgnoreCase);
         }
 
         public static OptionsModel Load()

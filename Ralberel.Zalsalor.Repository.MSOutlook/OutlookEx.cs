@@ -42,8 +42,7 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook {
 			var ssk = pa.BinaryToString(pa.GetProperty(PR_SEARCH_KEY));
 			// Null for mails without an Internet message id. The id then ends in ";".
 			var imid = mi.GetMessageId();
-			var id = cs.ToString("s") + ";" + ssk + ";" + imid;
-			return id;
+			return cs.ToString("s") + ";" + ssk + ";" + imid;
 		}
 		public static string GetMessageId(this MailItem mi) {
 			return mi.PropertyAccessor.GetProperty(PR_INTERNET_MESSAGE_ID) as string;

@@ -264,8 +264,7 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
                 return false;
 
             MailItem[] mailItems = explorer.Selection.OfType<MailItem>().ToArray();
-            var activeMailItems = mailItems.Where(Globals.ThisAddIn.IsActive).Any();
-            return activeMailItems;
+            return mailItems.Where(Globals.ThisAddIn.IsActive).Any();
         }
 
         private bool IsInspectorValid(Inspector inspector)
@@ -353,14 +352,14 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook
                         if (isAttachment)
                         {
                             var attachmentFileName = Path.GetFileName(fileName);
-                            var attachment = ((MailItem)state).Attachments.Cast<Attachment>()
-                                .First(x => MailStore.GetAttachmentFileName(((MailItem)state).Attachments, x) == attachmentFileName);
+                            var attachment = mailItem.Attachments.Cast<Attachment>()
+                                .First(x => MailStore.GetAttachmentFileName(mailItem.Attachments, x) == attachmentFileName);
                             progress(20);
                             attachment.SaveAsFile(tempFile);
                         }
                         else
                         {
-                            ((MailItem)state).SaveAs(tempFile, System.Reflection.Missing.Value);
+                            mailItem.SaveAs(tempFile, System.Reflection.Missing.Value);
                         }
                     }));
                 progress(50);
