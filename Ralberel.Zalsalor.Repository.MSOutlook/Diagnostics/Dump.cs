@@ -83,10 +83,10 @@ namespace Ralberel.Zalsalor.Repository.MSOutlook.Diagnostics {
 				s += AddToReportIfNotBlank("PR_STORE_ENTRYID", () => pa.BinaryToString(pa.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x0FFB0102")));
 				s += AddToReportIfNotBlank("PR_OBJECT_TYPE", () => pa.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x0FFE0003"));
 				s += AddToReportIfNotBlank("PR_ENTRYID", () => pa.BinaryToString(pa.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x0FFF0102")));
-				s += AddToReportIfNotBlank("PR_INTERNET_MESSAGE_ID", () => pa.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x1035001E"));
+				s += AddToReportIfNotBlank("PR_INTERNET_MESSAGE_ID", () => pa.GetProperty(OutlookEx.PR_INTERNET_MESSAGE_ID));
 				s += AddToReportIfNotBlank("PR_CREATION_TIME", () => pa.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x30070040"));
 				s += AddToReportIfNotBlank("PR_LAST_MODIFICATION_TIME", () => pa.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x30080040"));
-				s += AddToReportIfNotBlank("PR_SEARCH_KEY", () => pa.BinaryToString(pa.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x300B0102")));
+				s += AddToReportIfNotBlank("PR_SEARCH_KEY", () => pa.BinaryToString(pa.GetProperty(OutlookEx.PR_SEARCH_KEY)));
 				s += AddToReportIfNotBlank("PR_STORE_SUPPORT_MASK", () => pa.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x340D0003"));
 				// This tag is labelled N/A because the code gives it no named property.
 				s += AddToReportIfNotBlank("N/A", () => pa.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x340F0003"));
