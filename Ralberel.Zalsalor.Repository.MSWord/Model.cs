@@ -122,7 +122,6 @@ namespace Ralberel.Zalsalor.Repository.MSWord
             {
                 string tempName = null;
                 var document = (Document)state;
-                var app = document.Application;
                 object missing = Missing.Value;
 
                 // The title and the cleanup steps below are applied to the merge result, not to
