@@ -67,9 +67,9 @@ namespace Ralberel.Zalsalor.Repository.MSWord
             var doc = Globals.ThisAddIn.Application.ActiveDocument;
             // A document that already has an ID but is not marked for send-to only gets the
             // JustSave notice. It is not uploaded again.
-            var send = !String.IsNullOrEmpty(doc.GetDocumentID());
+            var stored = !String.IsNullOrEmpty(doc.GetDocumentID());
             var justSave = !doc.GetUseSendTo();
-            if (send && justSave)
+            if (stored && justSave)
             {
                 var owner = ThisAddIn.GetActiveWindow();
                 MessageBox.Show(owner, Properties.Resources.JustSave, "Zalsalor", MessageBoxButtons.OK, MessageBoxIcon.Information);
