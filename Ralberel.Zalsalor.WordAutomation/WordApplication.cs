@@ -837,9 +837,9 @@ namespace Ralberel.Zalsalor.WordAutomation
                     throw;
                 }
 
-                // -1 is wdNotAMergeDocument; any other main-document type is handled as a merge
+                // Any main-document type other than wdNotAMergeDocument is handled as a merge
                 // document.
-                var isMergeDocument = (int)doc.MailMerge.MainDocumentType != -1;
+                var isMergeDocument = doc.MailMerge.MainDocumentType != WdMailMergeMainDocType.wdNotAMergeDocument;
                 if (isMergeDocument)
                 {
                     try
@@ -907,7 +907,7 @@ namespace Ralberel.Zalsalor.WordAutomation
                 
                 var doc = OpenDocument(documentFilename, wrdApp, true, true);
 
-                var isMergeDocument = (int) doc.MailMerge.MainDocumentType != -1;
+                var isMergeDocument = doc.MailMerge.MainDocumentType != WdMailMergeMainDocType.wdNotAMergeDocument;
                 if (isMergeDocument)
                 {
                     // The merge runs only when the state is neither wdMainDocumentOnly nor
