@@ -11,14 +11,12 @@ namespace Ralberel.Zalsalor.WordAutomation
 		{
 			// The resource text is a format string whose first placeholder receives the document
 			// name.
-			var result = MessageBox.Show(owner,
+			return MessageBox.Show(owner,
 				string.Format(System.Globalization.CultureInfo.CurrentCulture, Resources.WannaSave, documentName),
 				Resources.MicrosoftWord,
 				MessageBoxButtons.YesNoCancel,
 				MessageBoxIcon.Exclamation,
 				MessageBoxDefaultButton.Button1);
-
-			return result;
 		}
 	}
 	///

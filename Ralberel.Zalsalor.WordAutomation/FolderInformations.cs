@@ -24,16 +24,14 @@ namespace Ralberel.Zalsalor.WordAutomation
 
         public FolderInformationEnumerator GetAllFiles(string path, bool recursive)
         {
-            var enumerator = GetFilesInternal(path, recursive);
-            var keyedEnumerator = new FolderInformationEnumerator(enumerator);
-            return keyedEnumerator;
+            return new FolderInformationEnumerator(GetFilesInternal(path, recursive));
         }
 
         public AutomationResult DeleteFile(string path)
         {
             // A missing file is reported as a FileNotFoundException carrying the path, passed into
             // the result from FromCommand.
-            var result = AutomationResult.FromCommand(() =>
+            return AutomationResult.FromCommand(() =>
             {
                 if (File.Exists(path))
                     File.Delete(path);
@@ -41,7 +39,6 @@ namespace Ralberel.Zalsalor.WordAutomation
                     throw new FileNotFoundException(path);
                 return null;
             });
-            return result;
         }
 
         /// <summary>

@@ -53,8 +53,7 @@ namespace Ralberel.Zalsalor.WordAutomation
 		internal static LdapUser CreateNew(string logonName, int type, string name, string sid, 
 			string accountName, bool disabled, string distinguishedName, string userPrincipalName)
 		{
-			var state = new LdapUser(logonName, type, name, sid, accountName, disabled, distinguishedName, userPrincipalName);
-			return state;
+			return new LdapUser(logonName, type, name, sid, accountName, disabled, distinguishedName, userPrincipalName);
 		}
 	}
 }

@@ -531,9 +531,7 @@ namespace Ralberel.Zalsalor.WordAutomation
 
                     // PrintOut's Background argument is false, so it returns only once the
                     // document is printed, before the document is closed.
-                    Object objFalse = false;
-                    object objPrintAllDocumentPages = objFalse;
-                    Application wordApp = wrdDoc.Application;
+                    object objPrintAllDocumentPages = false;
                     string prevPrinter = null;
                     // Only a non-empty activePrinter triggers the switch; prevPrinter stays null
                     // otherwise, and the finally block then has nothing to restore.
@@ -1551,8 +1549,7 @@ namespace Ralberel.Zalsalor.WordAutomation
         /// </summary>
         private AutomationResult Safe(Func<Application, object> func)
         {
-            var retVal = AutomationResult.FromCommand(() => m_wordApp.Safe(func));
-            return retVal;
+            return AutomationResult.FromCommand(() => m_wordApp.Safe(func));
         }
 
         /// <summary>
@@ -1561,8 +1558,7 @@ namespace Ralberel.Zalsalor.WordAutomation
         /// </summary>
         private AutomationResult SafeTimeout(TimeSpan timeout, Func<Application, object> func)
         {
-            var retVal = AutomationResult.FromCommand(() => m_wordApp.Safe(timeout, func));
-            return retVal;
+            return AutomationResult.FromCommand(() => m_wordApp.Safe(timeout, func));
         }
 
         /// <summary>

@@ -257,8 +257,7 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
 
         public static string GetDocumentID(this Microsoft.Office.Interop.Word.Document wrdDoc)
         {
-            string documentID = GetProperty(wrdDoc.CustomDocumentProperties, "DocumentId") as string;
-            return documentID;
+            return GetProperty(wrdDoc.CustomDocumentProperties, "DocumentId") as string;
         }
 
         /// <summary>
@@ -305,13 +304,11 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
         public static WdSaveFormat? GetFileFormat(this Microsoft.Office.Interop.Word.Document wrdDoc)
         {
             string documentID = GetProperty(wrdDoc.CustomDocumentProperties, "SaveFormat") as string;
-            WdSaveFormat format = WdSaveFormat.wdFormatDocument;
             if (documentID != null)
             {
                 try
                 {
-                    format = (WdSaveFormat)Enum.Parse(typeof(WdSaveFormat), documentID);
-                    return format;
+                    return (WdSaveFormat)Enum.Parse(typeof(WdSaveFormat), documentID);
                 }
                 catch
                 {
@@ -337,14 +334,12 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
 
         private static string GetClientId(this Microsoft.Office.Interop.Word.Document wrdDoc)
         {
-            string clientId = GetProperty(wrdDoc.CustomDocumentProperties, "ClientId") as string;
-            return clientId;
+            return GetProperty(wrdDoc.CustomDocumentProperties, "ClientId") as string;
         }
 
         private static string GetMatterId(this Microsoft.Office.Interop.Word.Document wrdDoc)
         {
-            string matterId = GetProperty(wrdDoc.CustomDocumentProperties, "MatterId") as string;
-            return matterId;
+            return GetProperty(wrdDoc.CustomDocumentProperties, "MatterId") as string;
         }
 
         public static bool GetUseSendTo(this Microsoft.Office.Interop.Word.Document wrdDoc)
@@ -358,8 +353,7 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
 
         public static string GetTitle(this Microsoft.Office.Interop.Word.Document wrdDoc)
         {
-            string title = GetProperty(wrdDoc.BuiltInDocumentProperties, WdBuiltInProperty.wdPropertyTitle) as string;
-            return title;
+            return GetProperty(wrdDoc.BuiltInDocumentProperties, WdBuiltInProperty.wdPropertyTitle) as string;
         }
 
         public static DocInfo GetDocInfo(this Microsoft.Office.Interop.Word.Document wrdDoc)

@@ -31,9 +31,7 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
 			if (propertyValueCollection == null || propertyValueCollection.Count == 0)
 				return null;
 			
-			var returnString = propertyValueCollection[0] as string;
-
-			return returnString;
+			return propertyValueCollection[0] as string;
 		}
 
 		/// <summary>
@@ -55,9 +53,7 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
 			if (propertyValueCollection == null || propertyValueCollection.Count == 0)
 				return default(int);
 
-			var returnString = (int)propertyValueCollection[0];
-
-			return returnString;
+			return (int)propertyValueCollection[0];
 		}
 
 		/// <summary>
@@ -92,8 +88,6 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
 		/// </summary>
 		public static string GetPropertyValueByte(this SearchResult sr, string key)
 		{
-			byte[] returnSid = null;
-
 			if (sr == null)
 				return null;
 
@@ -107,9 +101,7 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
 			if (propertyValueCollection == null || propertyValueCollection.Count == 0)
 				return null;
 			
-			returnSid = (byte[])propertyValueCollection[0];
-
-			return GetSidString(returnSid);
+			return GetSidString((byte[])propertyValueCollection[0]);
 		}
 
 		static string GetSidString(byte[] sid)
