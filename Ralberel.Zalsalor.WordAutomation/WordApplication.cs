@@ -170,7 +170,7 @@ namespace Ralberel.Zalsalor.WordAutomation
                 InitNewDocument(doc);
 
                 var useSendTo = false;
-                doc.SetDocumentId(new Nullable<Guid>(new Guid(documentId)), caption, useSendTo);
+                doc.SetDocumentId(new Guid(documentId), caption, useSendTo);
 
                 doc.SetMergeFile(mergeDataSourceFilename);
 
@@ -281,7 +281,7 @@ namespace Ralberel.Zalsalor.WordAutomation
                 if (!openReadOnly)
                 {
                     var useSendTo = false;
-                    doc.SetDocumentId(new Nullable<Guid>(new Guid(documentId)), caption, useSendTo);
+                    doc.SetDocumentId(new Guid(documentId), caption, useSendTo);
                 }
                 doc.SetMergeFile(mergeDataSourceFilename);
                 if (!openReadOnly)
@@ -326,7 +326,7 @@ namespace Ralberel.Zalsalor.WordAutomation
                 if (!openReadOnly)
                 {
                     var useSendTo = false;
-                    doc.SetDocumentId(new Nullable<Guid>(new Guid(documentId)), caption, useSendTo);
+                    doc.SetDocumentId(new Guid(documentId), caption, useSendTo);
                 }
                 // SetMergeFile's result picks the view: 0 shows merged values when the data source
                 // was attached, and -1 (COM true) shows the raw field codes when it was not.
@@ -1608,7 +1608,7 @@ namespace Ralberel.Zalsalor.WordAutomation
                 }
                 // The id and caption are set on the document the user will see, which is the merge
                 // result when a merge ran.
-                doc.SetDocumentId(new Nullable<Guid>(documentId), caption, useSendTo);
+                doc.SetDocumentId(documentId, caption, useSendTo);
                 doc.SetClientMatterId(clientId, matterId);
 
                 object userData = null;
@@ -1646,7 +1646,7 @@ namespace Ralberel.Zalsalor.WordAutomation
                 InitNewDocument(doc);
                 // SetMergeFile's result is ignored here; the document is used either way.
                 doc.SetMergeFile(mergeDataSourceFilename);
-                doc.SetDocumentId(new Nullable<Guid>(documentId), caption, useSendTo);
+                doc.SetDocumentId(documentId, caption, useSendTo);
                 doc.SetClientMatterId(clientId, matterId);
 
                 object userData = null;
@@ -1675,7 +1675,7 @@ namespace Ralberel.Zalsalor.WordAutomation
                 // The template file is opened directly rather than used as the base for a new
                 // document, so later saves can target that same file.
                 var doc = OpenDocument(templateFilename, wrdApp, false, false);
-                doc.SetDocumentId(new Nullable<Guid>(documentId), caption, useSendTo);
+                doc.SetDocumentId(documentId, caption, useSendTo);
                 doc.SetClientMatterId(clientId, matterId);
 
                 object userData = null;

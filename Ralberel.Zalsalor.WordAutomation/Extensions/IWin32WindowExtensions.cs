@@ -33,17 +33,17 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
             {
                 // Merge field codes are hidden only when the document is attached to a data
                 // source; a plain or main-only document is left as it is.
-                if (((_Document)wrdDoc).MailMerge.State != WdMailMergeState.wdMainDocumentOnly
-                    && ((_Document)wrdDoc).MailMerge.State != WdMailMergeState.wdNormalDocument)
+                if (wrdDoc.MailMerge.State != WdMailMergeState.wdMainDocumentOnly
+                    && wrdDoc.MailMerge.State != WdMailMergeState.wdNormalDocument)
                 {
-                    ((_Document)wrdDoc).MailMerge.ViewMailMergeFieldCodes = 0;
-                    ((_Document)wrdDoc).ActiveWindow.View.ShowFieldCodes = false;
+                    wrdDoc.MailMerge.ViewMailMergeFieldCodes = 0;
+                    wrdDoc.ActiveWindow.View.ShowFieldCodes = false;
                 }
 
                 // Each story (main text, headers, footers and so on) keeps its own Fields
                 // collection, so fields outside the body are only reached through StoryRanges.
                 // The fields are listed first, as deleting or unlinking one shrinks the collection.
-                foreach (Range storyRange in ((_Document)wrdDoc).StoryRanges)
+                foreach (Range storyRange in wrdDoc.StoryRanges)
                 {
                     foreach (Field field in storyRange.Fields.Cast<Field>().ToList())
                     {
@@ -60,10 +60,10 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
                                         field.Delete();
                                         object unit = WdUnits.wdLine;
                                         object missing = Missing.Value;
-                                        ((_Document)wrdDoc).Application.Selection.HomeKey(ref unit, ref missing);
+                                        wrdDoc.Application.Selection.HomeKey(ref unit, ref missing);
                                         object oUnit = WdUnits.wdLine, oExtend = WdMovementType.wdExtend;
-                                        ((_Document)wrdDoc).Application.Selection.EndKey(ref oUnit, ref oExtend);
-                                        string selectionText = ((_Document)wrdDoc).Application.Selection.Text;
+                                        wrdDoc.Application.Selection.EndKey(ref oUnit, ref oExtend);
+                                        string selectionText = wrdDoc.Application.Selection.Text;
                                         // After deleting an empty merge field, the caret goes to
                                         // the start of its line and the selection extends to the
                                         // line end. If that selection is only a paragraph mark
@@ -73,7 +73,7 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
                                         {
                                             object unit1 = WdUnits.wdCharacter;
                                             object count = 1;
-                                            ((_Document)wrdDoc).Application.Selection.Delete(ref unit1, ref count);
+                                            wrdDoc.Application.Selection.Delete(ref unit1, ref count);
                                         }
                                     }
                                     else
