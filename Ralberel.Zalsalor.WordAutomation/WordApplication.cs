@@ -531,7 +531,7 @@ namespace Ralberel.Zalsalor.WordAutomation
 
                     // PrintOut's Background argument is false, so it returns only once the
                     // document is printed, before the document is closed.
-                    object objPrintAllDocumentPages = false;
+                    object objBackground = false;
                     string prevPrinter = null;
                     // Only a non-empty activePrinter triggers the switch; prevPrinter stays null
                     // otherwise, and the finally block then has nothing to restore.
@@ -551,7 +551,7 @@ namespace Ralberel.Zalsalor.WordAutomation
                         // document is not shown, only sent to printer
                         wrdDoc.PrintOut
                         (
-                            ref objPrintAllDocumentPages, // Background
+                            ref objBackground, // Background
                             Type.Missing, // Append
                             Type.Missing, // Range
                             Type.Missing, // OutputFileName
@@ -687,14 +687,14 @@ namespace Ralberel.Zalsalor.WordAutomation
                                 object fileName = filename;
                                 object confirmConversions = Type.Missing;
                                 object readOnly = Type.Missing;
-                                object link = Type.Missing;
-                                object attachment = Type.Missing;
-                                object range = Type.Missing;
-                                object fastSave = Type.Missing;
+                                object passwordDocument = Type.Missing;
+                                object passwordTemplate = Type.Missing;
+                                object revert = Type.Missing;
+                                object writePasswordDocument = Type.Missing;
                                 object writePasswordTemplate = Type.Missing;
                                 // Each later file is inserted as a subdocument at the selection,
                                 // which was just moved to the end.
-                                doc.Subdocuments.AddFromFile(ref fileName, ref confirmConversions, ref readOnly, ref link, ref attachment, ref range, ref fastSave, ref writePasswordTemplate);
+                                doc.Subdocuments.AddFromFile(ref fileName, ref confirmConversions, ref readOnly, ref passwordDocument, ref passwordTemplate, ref revert, ref writePasswordDocument, ref writePasswordTemplate);
                             }
                             progress.Text = Path.GetFileNameWithoutExtension(filename);
                             // The percentage uses i before it is incremented, so with 4 files the
@@ -856,23 +856,23 @@ namespace Ralberel.Zalsalor.WordAutomation
                         const bool addToRecentFiles = false;
                         object objfilename = mergedDocument;
                         object objformat = (WdSaveFormat)saveFormat;
-                        object objdoNotSaveAs = Type.Missing;
-                        object objreadOnlyRecommended = Type.Missing;
+                        object objlockComments = Type.Missing;
+                        object objpassword = Type.Missing;
                         object objaddToRecentFiles = addToRecentFiles;
-                        object objCompression = Type.Missing;
-                        object objEmbedFonts = Type.Missing;
-                        object objLockComments = Type.Missing;
-                        object objPassword = Type.Missing;
-                        object objWritePassword = Type.Missing;
+                        object objwritePassword = Type.Missing;
+                        object objreadOnlyRecommended = Type.Missing;
+                        object objembedTrueTypeFonts = Type.Missing;
+                        object objsaveNativePictureFormat = Type.Missing;
+                        object objsaveFormsData = Type.Missing;
+                        object objsaveAsAOCELetter = Type.Missing;
+                        object objencoding = Type.Missing;
                         object objinsertLineBreaks = Type.Missing;
                         object objallowSubstitutions = Type.Missing;
-                        object objlineEnding = Type.Missing;
-                        object objadhocFileSaveOptions = Type.Missing;
 
                         // Saved with AddToRecentFiles false, so the temporary path does not appear
                         // in Word's recent list.
-                        doc.SaveAs(ref objfilename, ref objformat, ref objdoNotSaveAs, ref objreadOnlyRecommended, ref objaddToRecentFiles, ref objCompression, ref objEmbedFonts, ref objLockComments, ref objPassword, ref objWritePassword,
-                            ref objinsertLineBreaks, ref objallowSubstitutions, ref objlineEnding, ref objadhocFileSaveOptions);
+                        doc.SaveAs(ref objfilename, ref objformat, ref objlockComments, ref objpassword, ref objaddToRecentFiles, ref objwritePassword, ref objreadOnlyRecommended, ref objembedTrueTypeFonts, ref objsaveNativePictureFormat, ref objsaveFormsData,
+                            ref objsaveAsAOCELetter, ref objencoding, ref objinsertLineBreaks, ref objallowSubstitutions);
                     }
                     finally
                     {
@@ -951,21 +951,21 @@ namespace Ralberel.Zalsalor.WordAutomation
                             const bool addToRecentFiles = false;
                             object objfilename = mergedDocument;
                             object objformat = (WdSaveFormat)saveFormat;
-                            object objdoNotSaveAs = Type.Missing;
-                            object objreadOnlyRecommended = Type.Missing;
+                            object objlockComments = Type.Missing;
+                            object objpassword = Type.Missing;
                             object objaddToRecentFiles = addToRecentFiles;
-                            object objCompression = Type.Missing;
-                            object objEmbedFonts = Type.Missing;
-                            object objLockComments = Type.Missing;
-                            object objPassword = Type.Missing;
-                            object objWritePassword = Type.Missing;
+                            object objwritePassword = Type.Missing;
+                            object objreadOnlyRecommended = Type.Missing;
+                            object objembedTrueTypeFonts = Type.Missing;
+                            object objsaveNativePictureFormat = Type.Missing;
+                            object objsaveFormsData = Type.Missing;
+                            object objsaveAsAOCELetter = Type.Missing;
+                            object objencoding = Type.Missing;
                             object objinsertLineBreaks = Type.Missing;
                             object objallowSubstitutions = Type.Missing;
-                            object objlineEnding = Type.Missing;
-                            object objadhocFileSaveOptions = Type.Missing;
 
-                            doc.SaveAs(ref objfilename, ref objformat, ref objdoNotSaveAs, ref objreadOnlyRecommended, ref objaddToRecentFiles, ref objCompression, ref objEmbedFonts, ref objLockComments, ref objPassword, ref objWritePassword,
-                                ref objinsertLineBreaks, ref objallowSubstitutions, ref objlineEnding, ref objadhocFileSaveOptions);
+                            doc.SaveAs(ref objfilename, ref objformat, ref objlockComments, ref objpassword, ref objaddToRecentFiles, ref objwritePassword, ref objreadOnlyRecommended, ref objembedTrueTypeFonts, ref objsaveNativePictureFormat, ref objsaveFormsData,
+                                ref objsaveAsAOCELetter, ref objencoding, ref objinsertLineBreaks, ref objallowSubstitutions);
                         }
                         finally
                         {
@@ -1019,24 +1019,24 @@ namespace Ralberel.Zalsalor.WordAutomation
                 object objconfirmConversions = confirmConversions;
                 object objreadOnly = openReadOnly;
                 object objaddToRecentFiles = addToRecentFiles;
-                object objObject = Type.Missing;
-                object objObject1 = Type.Missing;
-                object objObject2 = Type.Missing;
-                object objObject3 = Type.Missing;
-                object objObject4 = Type.Missing;
-                object objObject5 = Type.Missing;
-                object objObject6 = Type.Missing;
+                object objpasswordDocument = Type.Missing;
+                object objpasswordTemplate = Type.Missing;
+                object objrevert = Type.Missing;
+                object objwritePasswordDocument = Type.Missing;
+                object objwritePasswordTemplate = Type.Missing;
+                object objformat = Type.Missing;
+                object objencoding = Type.Missing;
                 object objvisible = visible;
-                object objObject7 = Type.Missing;
-                object objObject8 = Type.Missing;
+                object objopenAndRepair = Type.Missing;
+                object objdocumentDirection = Type.Missing;
                 object objnoEncodingDialog = noEncodingDialog;
                 object objxmlTransform = Type.Missing;
                 // Documents.Open with every optional argument given by reference; Type.Missing
                 // lets Word use its defaults for the arguments not named here.
                 doc = wrdApp.Documents.Open(ref objdocumentFilename, ref objconfirmConversions, ref objreadOnly,
-                                            ref objaddToRecentFiles, ref objObject, ref objObject1,
-                                            ref objObject2, ref objObject3, ref objObject4, ref objObject5,
-                                            ref objObject6, ref objvisible, ref objObject7, ref objObject8,
+                                            ref objaddToRecentFiles, ref objpasswordDocument, ref objpasswordTemplate,
+                                            ref objrevert, ref objwritePasswordDocument, ref objwritePasswordTemplate, ref objformat,
+                                            ref objencoding, ref objvisible, ref objopenAndRepair, ref objdocumentDirection,
                                             ref objnoEncodingDialog, ref objxmlTransform);
             }
             finally
@@ -1278,21 +1278,21 @@ namespace Ralberel.Zalsalor.WordAutomation
                     const bool addToRecentFiles = false;
                     object objfilename = tempFilename;
                     object objformat = (WdSaveFormat)saveFormat;
-                    object objdoNotSaveAs = Type.Missing;
-                    object objreadOnlyRecommended = Type.Missing;
+                    object objlockComments = Type.Missing;
+                    object objpassword = Type.Missing;
                     object objaddToRecentFiles = addToRecentFiles;
-                    object objCompression = Type.Missing;
-                    object objEmbedFonts = Type.Missing;
-                    object objLockComments = Type.Missing;
-                    object objPassword = Type.Missing;
-                    object objWritePassword = Type.Missing;
+                    object objwritePassword = Type.Missing;
+                    object objreadOnlyRecommended = Type.Missing;
+                    object objembedTrueTypeFonts = Type.Missing;
+                    object objsaveNativePictureFormat = Type.Missing;
+                    object objsaveFormsData = Type.Missing;
+                    object objsaveAsAOCELetter = Type.Missing;
+                    object objencoding = Type.Missing;
                     object objinsertLineBreaks = Type.Missing;
                     object objallowSubstitutions = Type.Missing;
-                    object objlineEnding = Type.Missing;
-                    object objadhocFileSaveOptions = Type.Missing;
 
-                    wrdDoc.SaveAs(ref objfilename, ref objformat, ref objdoNotSaveAs, ref objreadOnlyRecommended, ref objaddToRecentFiles, ref objCompression, ref objEmbedFonts, ref objLockComments, ref objPassword, ref objWritePassword,
-                        ref objinsertLineBreaks, ref objallowSubstitutions, ref objlineEnding, ref objadhocFileSaveOptions);
+                    wrdDoc.SaveAs(ref objfilename, ref objformat, ref objlockComments, ref objpassword, ref objaddToRecentFiles, ref objwritePassword, ref objreadOnlyRecommended, ref objembedTrueTypeFonts, ref objsaveNativePictureFormat, ref objsaveFormsData,
+                        ref objsaveAsAOCELetter, ref objencoding, ref objinsertLineBreaks, ref objallowSubstitutions);
                 }
                 finally
                 {

@@ -303,12 +303,12 @@ namespace Ralberel.Zalsalor.WordAutomation.Extensions
         /// </summary>
         public static WdSaveFormat? GetFileFormat(this Microsoft.Office.Interop.Word.Document wrdDoc)
         {
-            string documentID = GetProperty(wrdDoc.CustomDocumentProperties, "SaveFormat") as string;
-            if (documentID != null)
+            string formatName = GetProperty(wrdDoc.CustomDocumentProperties, "SaveFormat") as string;
+            if (formatName != null)
             {
                 try
                 {
-                    return (WdSaveFormat)Enum.Parse(typeof(WdSaveFormat), documentID);
+                    return (WdSaveFormat)Enum.Parse(typeof(WdSaveFormat), formatName);
                 }
                 catch
                 {
