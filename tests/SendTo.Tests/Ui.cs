@@ -60,6 +60,7 @@ namespace SendTo.Tests
         public static Func<Form[], bool>[] ChooseMatter(string query, string matterNo, string documentType, Func<int, string> describe, params Func<SelectTargetView, Form[], bool>[] more)
         {
             SelectTargetView view = null;
+            IEnumerable<ITarget> before = null;
             return new Func<Form[], bool>[]
             {
                 forms =>
@@ -68,6 +69,9 @@ namespace SendTo.Tests
                     view = forms.Select(f => Find<SelectTargetView>(f)).FirstOrDefault(v => v != null);
                     if (view == null || !view.TargetGrid.Items.Any())
                         return false;
+                    // A change starts a search: the rows shown until it ends are the last dialog's.
+                    if (view.ToolStrip.ViewState != Scope.AllMatters || view.ToolStrip.QueryText != query)
+                        before = view.TargetGrid.Items;
                     view.ToolStrip.ViewState = Scope.AllMatters;
                     view.ToolStrip.QueryText = query;
                     return true;
@@ -75,7 +79,7 @@ namespace SendTo.Tests
                 forms =>
                 {
                     var rows = view.TargetGrid.Items.Cast<ITarget<SearchResult>>().ToArray();
-                    if (rows.Length != 1 || rows[0].Item.MatterNo != matterNo)
+                    if (view.TargetGrid.Items == before || rows.Length != 1 || rows[0].Item.MatterNo != matterNo)
                         return false;
                     view.TargetGrid.SelectedRowIndex = 0;
                     return true;
