@@ -1,4 +1,4 @@
-// Example of the NAV client add-ins (002), run as the Dynamics NAV Windows client runs them: each
+// Example of the NAV client add-ins (Ralberel.Zalsalor.ClientAddin), run as the Dynamics NAV Windows client runs them: each
 // add-in is found by its [ControlAddInExport] name and created, its control is put on a shown page,
 // its ControlAddIn event is listened to, and its Value is set. Run under Xvfb.
 using System;

@@ -1,6 +1,6 @@
 // Stand-in for the Dynamics NAV Windows client's control add-in API
 // (Microsoft.Dynamics.Framework.UI.Extensibility and the client's WinForms namespaces): what the add-ins
-// of 002 derive from and implement. The client creates an add-in class found by its
+// of Ralberel.Zalsalor.ClientAddin derive from and implement. The client creates an add-in class found by its
 // [ControlAddInExport] name, puts its Control on the page, sets Value and listens to ControlAddIn.
 using System;
 using System.Drawing;

@@ -1,5 +1,5 @@
 // Stand-in for the Dynamics NAV server of the law office: its SOAP web services (every port of
-// 010's NAVSvcClient, one endpoint per company in the data file) and the file store that
+// the NAVSvcClient assembly, one endpoint per company in the data file) and the file store that
 // SavingFile's URL points at (HTTP PUT of the file's bytes, GET of the stored file).
 using System;
 using System.IO;

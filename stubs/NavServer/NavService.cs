@@ -1,4 +1,4 @@
-// Stand-in for the Dynamics NAV codeunits and pages behind 010's ports: answers from the data
+// Stand-in for the Dynamics NAV codeunits and pages behind NAVSvcClient's ports: answers from the data
 // file, keeps what is written in memory and records it in the journal (journal.txt).
 using System;
 using System.Collections.Generic;
@@ -30,7 +30,7 @@ namespace NavServer
         LegalOfficeFunctions_Port, DocumentExport_Port, Emp.Employee_Port, App.Appointment_Port, TimeRegistration_Port,
         Mk2.TimeReg_Port, Wt.WorkType_Port, FileStoreInfo_Port
     {
-        /// <summary>_SearchType codes of matter search (009's Scope as int); other codes, such as 4 (AllMatters), search all matters.</summary>
+        /// <summary>_SearchType codes of matter search (the Send To core's Scope as int); other codes, such as 4 (AllMatters), search all matters.</summary>
         public const int SearchMine = 0, SearchClients = 2;
 
         private readonly string m_root, m_user, m_uploads;

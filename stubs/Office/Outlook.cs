@@ -1,5 +1,5 @@
-// Stand-in for Microsoft.Office.Interop.Outlook: the Outlook that 009's converter opens mails (.msg)
-// with, and the Outlook that the add-in (003) runs in. An opened mail's subject is its file name and
+// Stand-in for Microsoft.Office.Interop.Outlook: the Outlook that the Send To core's converter opens mails (.msg)
+// with, and the Outlook that the Outlook add-in runs in. An opened mail's subject is its file name and
 // its body is empty; a mail made here is saved as a text .msg of its headers and body. The host that
 // plays Outlook adds accounts, places mails in folders (Move), selects them in the explorer
 // (AddToSelection), opens them (Display) and sends them (Send). There are no command bars.

@@ -1,4 +1,4 @@
-// Stand-in for the part of Outlook that the NAV client's Outlook view (002 UserControl2, OutlookApp)
+// Stand-in for the part of Outlook that the NAV client's Outlook view (ClientAddin's UserControl2, OutlookApp)
 // calls: a MAPI session over a mailbox of the default folders, Outlook's "Select Folder" dialog, and
 // the explorer, which starts on the Inbox and shows its current folder in a window of its own.
 using System.Collections.Generic;

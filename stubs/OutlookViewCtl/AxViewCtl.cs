@@ -1,5 +1,5 @@
 // Stand-in for the Outlook View Control (AxInterop.OutlookViewCtl), which Mono cannot host as
-// ActiveX; built into the NAV add-ins (002). A plain control that shows which view of which folder
+// ActiveX; built into the NAV add-ins (ClientAddin). A plain control that shows which view of which folder
 // it is set to; NewMessage opens an empty mail window, as Outlook does.
 using System.ComponentModel;
 using System.Drawing;

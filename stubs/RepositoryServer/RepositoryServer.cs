@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Zalsalor repository REST service (not part of this project): serves the WCF
- * contracts of ZalsalorRepository over HTTP from an in-memory store, with 007's
+ * contracts of ZalsalorRepository over HTTP from an in-memory store, with ServiceFault's
  * FaultingWebHttpBehavior on every endpoint, so failures reach clients as the service's HTTP 400
  * faults. Start: mono RepositoryServer.exe [base address], default http://127.0.0.1:32042/RepositoryDev/.
  */
@@ -69,7 +69,7 @@ namespace Ralberel.Zalsalor.Stubs
         }
 
         /// <summary>
-        /// Reaches the behaviour that 007's configuration element creates.
+        /// Reaches the behaviour that ServiceFault's configuration element creates.
         /// </summary>
         private sealed class Faulting : FaultingWebHttpBehaviorElement
         {

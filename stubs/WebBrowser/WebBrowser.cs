@@ -1,4 +1,4 @@
-// Stand-in for System.Windows.Forms.WebBrowser in the NAV add-ins (002): Mono has no browser engine
+// Stand-in for System.Windows.Forms.WebBrowser in the NAV add-ins (ClientAddin): Mono has no browser engine
 // here. It is built into the add-in assembly, in its namespace, where it wins over the framework's
 // class. It keeps the document written into it, shows the document's text and links, and raises
 // Navigating as Internet Explorer does when a document is opened, navigated to or a link clicked;
